@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Letterboxes or pillarboxes the main camera so the view keeps a 9:16 portrait shape.
+/// </summary>
+public class AspectForcer : MonoBehaviour {
+
+  private float targetAspectWidth = 9f;
+  private float targetAspectHeight = 16f;
+
+  void Awake() {
+    float width = (float)Screen.width;
+		float height = (float)Screen.height;
+		float targetRatioWidth = width * (targetAspectHeight / targetAspectWidth);
+		float wr = 1f;
+		float hr = 1f;
+		float x = 0;
+		float y = 0;
+		float rx = 0;
+		float ry = 0;
+		// hr is the needed height share, e.g. 1080x1920 gives 1920/1920 = 1, no bars.
+		hr = targetRatioWidth / height;
+		// Above 1 the screen is too short, so the width is narrowed and centred instead; e.g.
+		// 1080x1080 gives width 0.5625, x 0.219.
+		if (hr > 1f)
+		{
+			float targetRatioHeight = height * (targetAspectWidth / targetAspectHeight);
+			wr = targetRatioHeight / width;
+			rx = (1f - wr) / 2f;
+		    x = rx;
+		}
+		else
+		{
+			// Otherwise bars go top and bottom, centred; e.g. 1080x2400 gives height 0.8, y 0.1.
+			ry = (1f - hr) / 2f;
+			y = ry;
+		}
+		Rect newCameraRect = new Rect();
+		newCameraRect.x = x;
+		newCameraRect.y = y;
+		newCameraRect.width = wr;
+		newCameraRect.height = hr;
+		 
+		Camera.main.rect = newCameraRect;
+  }
+}
