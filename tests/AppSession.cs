@@ -1,0 +1,80 @@
+// One run of the app for a test: fresh PlayerPrefs in a temporary file, the controller stand-in on
+// its real ports, the real scenes built by the player's builders, frames run faster than real time.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class AppSession : IDisposable
+{
+	public readonly ControllerStandIn Controller;
+	public readonly Driver Driver = new Driver(false);
+	readonly string prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	/// <summary>Starts the app; prefs are set before it starts; controller null for none at all.</summary>
+	public AppSession(ControllerStandIn controller, params string[] prefs)
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefsPath);
+		Engine.Reset();
+		for (int i = 0; i + 1 < prefs.Length; i += 2) {
+			PlayerPrefs.SetString(prefs[i], prefs[i + 1]);
+		}
+		Controller = controller;
+		if (Controller != null) {
+			Controller.Output = TextWriter.Null;
+			Controller.Start();
+		}
+		Driver.Start();
+	}
+
+	/// <summary>The same prefs file, a new start of the app (the controller stays).</summary>
+	public void Restart()
+	{
+		Engine.Quit();
+		Engine.Reset();
+		Driver.Start();
+	}
+
+	/// <summary>Runs frames until the condition holds; network replies arrive in real time, so frames are paced a little.</summary>
+	public bool WaitUntil(Func<bool> condition, float timeoutSeconds = 10)
+	{
+		DateTime end = DateTime.UtcNow.AddSeconds(timeoutSeconds);
+		while (DateTime.UtcNow < end) {
+			if (condition()) {
+				return true;
+			}
+			Driver.Frame();
+			Thread.Sleep(2);
+		}
+		return condition();
+	}
+
+	/// <summary>Runs game time forward (faster than real time).</summary>
+	public void Wait(float seconds) { Driver.Wait(seconds); }
+
+	public GameObject Find(string name) { return GameObject.Find(name); }
+
+	public bool Shows(string name) { return GameObject.Find(name) != null; }
+
+	/// <summary>Messages the controller got, oldest first.</summary>
+	public List<string> Received { get { return Controller.Received; } }
+
+	public bool Got(string message, float timeoutSeconds = 5)
+	{
+		return WaitUntil(() => Controller.Received.Any(m => m.Contains(message)), timeoutSeconds);
+	}
+
+	public void Dispose()
+	{
+		if (Controller != null) {
+			Controller.Stop();
+		}
+		Engine.Reset();
+		File.Delete(prefsPath);
+	}
+}
