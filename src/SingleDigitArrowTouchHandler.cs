@@ -226,7 +226,7 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
     private GameObject GetNextDecreasingNumber()
     {
         // it is the end time 100s digit
-        if (transform.parent.parent.name == "End Time Setter(Clone)(Clone)")
+        if (transform.parent.parent.name == "End Time Setter(Clone)")
         {
             switch (currentNumber.name)
             {
@@ -321,7 +321,7 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
     {
 
         // it is the end time 100s digit
-        if (transform.parent.parent.name == "End Time Setter(Clone)(Clone)")
+        if (transform.parent.parent.name == "End Time Setter(Clone)")
         {
             switch (currentNumber.name)
             {

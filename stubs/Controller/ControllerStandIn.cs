@@ -59,10 +59,6 @@ public class ControllerStandIn {
 	string pattern = "none";
 	string colorOrder = "rgb";
 	readonly List<Schedule> schedules = new List<Schedule>();
-	bool countdownSet;
-	int countdownHours;
-	int countdownMinutes;
-	long countdownStart;
 	string update;
 	string timeZone;
 
@@ -97,7 +93,7 @@ public class ControllerStandIn {
 
 	public bool Joined { get { lock(gate) { return joined; } } }
 	public string Network { get { lock(gate) { return network; } } }
-	public bool LightsOn { get { lock(gate) { ExpireCountdown(); return lightsOn; } } }
+	public bool LightsOn { get { lock(gate) { return lightsOn; } } }
 	public int NumberOfLights { get { lock(gate) { return colors.Length; } } }
 	/// <summary>Each LED's colour as "r&g&b", LED 0 first.</summary>
 	public string[] Colors { get { lock(gate) { return (string[])colors.Clone(); } } }
@@ -116,16 +112,6 @@ public class ControllerStandIn {
 					copy.Add(new Schedule { Name = s.Name, Once = s.Once, On = s.On, Pattern = s.Pattern, Message = s.Message });
 				}
 				return copy;
-			}
-		}
-	}
-
-	/// <summary>The running countdown as "hours&minutes&start" (start: UTC DateTime.ToBinary), or null.</summary>
-	public string Countdown {
-		get {
-			lock(gate) {
-				ExpireCountdown();
-				return countdownSet ? countdownHours + "&" + countdownMinutes + "&" + countdownStart : null;
 			}
 		}
 	}
@@ -247,7 +233,6 @@ public class ControllerStandIn {
 			lock(gate) {
 				Record(message, ColorPort);
 				Print("udp " + ColorPort + " <- " + message);
-				ExpireCountdown();
 				string problem = joined ? LiveColor(message) : "not on the home network";
 				if(problem != null) {
 					Print("ignored: " + problem);
@@ -374,7 +359,6 @@ public class ControllerStandIn {
 	/// </summary>
 	string[] Command(string message, out string note) {
 		note = null;
-		ExpireCountdown();
 		string[] f = message.Split('&');
 		string word = f[0];
 		string rest = message.IndexOf('&') < 0 ? "" : message.Substring(message.IndexOf('&') + 1);
@@ -478,30 +462,19 @@ public class ControllerStandIn {
 			case "timerDeleteAll":
 				schedules.Clear();
 				return Reply("Command Received");
-			case "countdown":
-				// countdown&hours&minutes[&start], start as UTC DateTime.ToBinary (default now)
-				long start = DateTime.UtcNow.ToBinary();
-				if((f.Length == 3 || (f.Length == 4 && ValidStart(f[3], out start))) && Ints(f, 1, 3, out v) && v[0] >= 0 && v[1] >= 0) {
-					countdownSet = true;
-					countdownHours = v[0];
-					countdownMinutes = v[1];
-					countdownStart = start;
-					return Reply("Command Received");
-				}
-				break;
 			case "cancel timer":
-				if(!countdownSet) {
-					note = "no countdown to cancel";
-				}
-				countdownSet = false;
+				// The app's countdown runs on the phone (its Set sends nothing): nothing to stop here.
 				return Reply("Command Received");
 			case "getTimeStamp":
-				// Anything but "Already Updated" makes the app darken its "update controller" shade.
-				return Reply(update == "update" ? "Not Updated" : "Already Updated");
+				// The controller's clock (UTC DateTime.ToBinary). The app darkens its shade on any reply
+				// but "Already Updated" (which it answers with "updateFlag" and "timezone" at once,
+				// two commands racing for one reply), then sends "timezone".
+				return Reply("" + DateTime.UtcNow.ToBinary());
 			case "timezone":
-				// timezone&zone&local time: the app then shows the countdown, or the wheels on "none".
+				// timezone&zone&local time: "none", no countdown here (the app's runs on the phone), so
+				// the app shows its wheels.
 				timeZone = rest;
-				return Reply(countdownSet ? "timestamp&" + countdownHours + "&" + countdownMinutes + "&" + countdownStart : "none");
+				return Reply("none");
 			case "updateFlag":
 				return Reply(update == "update" ? "True" : "False");
 			case "checkupdate":
@@ -750,31 +723,6 @@ public class ControllerStandIn {
 		return null;
 	}
 
-	static bool ValidStart(string text, out long start) {
-		if(!long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out start)) {
-			return false;
-		}
-		try {
-			DateTime.FromBinary(start);
-			return true;
-		} catch(ArgumentException) {
-			return false;
-		}
-	}
-
-	/// <summary>A countdown that has run out is over: it turns the lights off. Called with the lock held.</summary>
-	void ExpireCountdown() {
-		if(!countdownSet) {
-			return;
-		}
-		DateTime end = DateTime.FromBinary(countdownStart).ToUniversalTime().AddHours(countdownHours).AddMinutes(countdownMinutes);
-		if(DateTime.UtcNow >= end) {
-			countdownSet = false;
-			lightsOn = false;
-			Print("countdown ended: lights off");
-		}
-	}
-
 	/// <summary>One line: network, lights, strip colours (runs of equal colours), pattern, settings.</summary>
 	void PrintState() {
 		StringBuilder strip = new StringBuilder();
@@ -796,7 +744,6 @@ public class ControllerStandIn {
 			+ " | pattern " + pattern
 			+ " | order " + colorOrder
 			+ " | schedules [" + timers + "]"
-			+ " | countdown " + (countdownSet ? countdownHours + "h" + countdownMinutes + "m from " + countdownStart : "none")
 			+ " | update " + update);
 	}
 
