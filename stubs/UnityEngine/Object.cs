@@ -281,13 +281,19 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = Routine(methodName, 0);
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = Routine(methodName, 1);
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, new[] { value }), methodName);
+		}
+		/// <summary>The coroutine method of that name (an overload that is no coroutine is passed over).</summary>
+		MethodInfo Routine(string methodName, int parameters)
+		{
+			return GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.First(x => x.Name == methodName && x.ReturnType == typeof(IEnumerator) && x.GetParameters().Length == parameters);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
