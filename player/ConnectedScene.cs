@@ -21,9 +21,10 @@ public static partial class Scenes
 		GameObject wheel = Obj("Color Wheel", 0, WheelY, 0, null, typeof(SpriteRenderer), typeof(CustomLEDController), typeof(ColorWheelTouchHandler));
 		wheel.AddComponent<CircleCollider2D>().radius = 2;
 		Obj("Selector Circle", 0, WheelY, -1, null, typeof(SpriteRenderer), typeof(CustomLEDController));
-		Obj("Brightness Slider", 0, SliderY, 0, null, typeof(SpriteRenderer), typeof(CustomLEDController));
+		GameObject slider = Obj("Brightness Slider", 0, SliderY, 0, null, typeof(SpriteRenderer), typeof(CustomLEDController));
 		Obj("Brightness Slider Dot", 2.5f, SliderY, -1, null, typeof(SpriteRenderer), typeof(CustomLEDController));
-		Obj("Brightness Slider Collision Box", 0, SliderY, -0.5f, null, typeof(BrightnessSliderTouchHandler)).AddComponent<BoxCollider2D>().size = new Vector2(5.6f, 0.6f);
+		// Goes off screen with the slider when a screen hides it.
+		Obj("Brightness Slider Collision Box", 0, 0, -0.5f, slider.transform, typeof(BrightnessSliderTouchHandler)).AddComponent<BoxCollider2D>().size = new Vector2(5.6f, 0.6f);
 		GameObject colorController = Obj("Color Selection Controller", 0, 0, 0, null, typeof(CalculateColor));
 
 		// Off screen above until a screen calls it in (VerticalSlide to y 4.58).
