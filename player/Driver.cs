@@ -66,8 +66,8 @@ public class Driver
 		Frame();
 	}
 
-	/// <summary>Press at the first point, move to the second over several frames, release.</summary>
-	public void Drag(float x1, float y1, float x2, float y2)
+	/// <summary>Press at the first point, move to the second over several frames, rest there hold seconds (no fling), release.</summary>
+	public void Drag(float x1, float y1, float x2, float y2, float hold = 0)
 	{
 		const int steps = 12;
 		Engine.SetPointer(Pixels(x1, y1), true);
@@ -76,6 +76,7 @@ public class Driver
 			Engine.SetPointer(Pixels(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps), true);
 			Frame();
 		}
+		Wait(hold);
 		Engine.SetPointer(Pixels(x2, y2), false);
 		Frame();
 	}

@@ -36,14 +36,14 @@ public static class Program
 			try {
 				switch (w[0]) {
 					case "tap": driver.Tap(n[0], n[1]); break;
-					case "drag": driver.Drag(n[0], n[1], n[2], n[3]); break;
+					case "drag": driver.Drag(n[0], n[1], n[2], n[3], n.Length > 4 ? n[4] : 0); break;
 					case "type": driver.Type(rest); break;
 					case "choose": if (!driver.Choose((int)n[0])) Console.WriteLine("no dropdown has the focus, or no such option"); break;
 					case "wait": driver.Wait(n[0]); break;
 					case "screen": Console.Write(Driver.Screen()); break;
 					case "prefs": Console.Write(Driver.Prefs()); break;
 					case "quit": Engine.Quit(); return;
-					default: Console.WriteLine("commands: tap X Y, drag X1 Y1 X2 Y2, type TEXT, choose N, wait S, screen, prefs, quit"); break;
+					default: Console.WriteLine("commands: tap X Y, drag X1 Y1 X2 Y2 [HOLD], type TEXT, choose N, wait S, screen, prefs, quit"); break;
 				}
 			}
 			catch (IndexOutOfRangeException) {

@@ -91,6 +91,9 @@ public class SettingsButtonTouchHandler : MonoBehaviour {
 			// never stack duplicates.
 			if (GameObject.Find ("Number Of Lights Banner(Clone)") == null) {
 				numberOfLights = Instantiate (numberOfLightsBanner, new Vector3(10, Camera.main.ViewportToWorldPoint (new Vector3 (0, .9f, 0)).y, -20), Quaternion.identity) as GameObject;
+				// No banners showing (they also leave on a banner tap or a tap elsewhere), so this
+				// tap brings them in.
+				moveIn = true;
 			} else {
 				numberOfLights = GameObject.Find ("Number Of Lights Banner(Clone)");
 			}

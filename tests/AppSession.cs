@@ -16,13 +16,21 @@ public sealed class AppSession : IDisposable
 	public readonly Driver Driver = new Driver(false);
 	readonly string prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 
-	/// <summary>Starts the app; prefs are set before it starts; controller null for none at all.</summary>
-	public AppSession(ControllerStandIn controller, params string[] prefs)
+	/// <summary>Starts the app; prefs (key, value: string, int or float) are set before it starts; controller null for none at all.</summary>
+	public AppSession(ControllerStandIn controller, params object[] prefs)
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefsPath);
 		Engine.Reset();
 		for (int i = 0; i + 1 < prefs.Length; i += 2) {
-			PlayerPrefs.SetString(prefs[i], prefs[i + 1]);
+			if (prefs[i + 1] is int) {
+				PlayerPrefs.SetInt((string)prefs[i], (int)prefs[i + 1]);
+			}
+			else if (prefs[i + 1] is float) {
+				PlayerPrefs.SetFloat((string)prefs[i], (float)prefs[i + 1]);
+			}
+			else {
+				PlayerPrefs.SetString((string)prefs[i], (string)prefs[i + 1]);
+			}
 		}
 		Controller = controller;
 		if (Controller != null) {
