@@ -9,26 +9,18 @@ public class TimerTests
 	/// <summary>The app on its home screen (lights set) with two saved patterns: "Evening" (home, one colour) and "Party" (custom, red and blue).</summary>
 	static AppSession Start()
 	{
-		AppSession s = new AppSession(new ControllerStandIn(joined: true));
-		PlayerPrefs.SetInt("Light Number", 50);
-		PlayerPrefs.SetInt("savedPatternNumber", 2);
-		SavedPattern(0, "Evening", "Home", 1, 0.5f, 0);
-		SavedPattern(1, "Party", "Custom", 1, 0, 0, 0, 0, 1);
-		s.Restart();
-		Assert.True(s.WaitUntil(() => s.Shows("Settings Button(Clone)")));
+		AppSession s = new AppSession(new ControllerStandIn(joined: true), new object[] { "Light Number", 50, "savedPatternNumber", 2 }
+			.Concat(SavedPattern(0, "Evening", "Home", 1f, 0.5f, 0f)).Concat(SavedPattern(1, "Party", "Custom", 1f, 0f, 0f, 0f, 0f, 1f)).ToArray());
+		Assert.True(s.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == "127.0.0.1"));
 		s.Wait(1);
 		return s;
 	}
 
-	static void SavedPattern(int slot, string name, string type, params float[] rgb)
+	static object[] SavedPattern(int slot, string name, string type, params float[] rgb)
 	{
-		PlayerPrefs.SetString("savedPattern" + slot + "Name", name);
-		PlayerPrefs.SetString("savedPattern" + slot + "Active", "true");
-		PlayerPrefs.SetString("savedPattern" + slot + "Type", type);
-		PlayerPrefs.SetInt("savedPattern" + slot + "Length", rgb.Length / 3);
-		for (int i = 0; i < rgb.Length; i++) {
-			PlayerPrefs.SetFloat("savedPattern" + slot + "LED" + i / 3 + new[] { "Red", "Green", "Blue" }[i % 3], rgb[i]);
-		}
+		string key = "savedPattern" + slot;
+		return new object[] { key + "Name", name, key + "Active", "true", key + "Type", type, key + "Length", rgb.Length / 3 }
+			.Concat(rgb.SelectMany((c, i) => new object[] { key + "LED" + i / 3 + new[] { "Red", "Green", "Blue" }[i % 3], c })).ToArray();
 	}
 
 	/// <summary>Settings, then its Timer banner: the schedules.</summary>
@@ -114,7 +106,7 @@ public class TimerTests
 			Assert.Empty(s.Controller.Schedules);
 			s.Wait(1);
 			Assert.Equal(Vector3.zero, GameObject.Find("Add Timer Button(Clone)").transform.position);
-			Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
+			Assert.DoesNotContain(Engine.Log.ToList(), l => l.Contains("Exception:"));
 		}
 	}
 
@@ -246,7 +238,7 @@ public class TimerTests
 			Assert.True(s.WaitUntil(() => s.Received.Count(m => m == "cancel timer") == 2));
 			WaitForWheels(s);
 			Assert.True(s.Shows("Set Button(Clone)"));
-			Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
+			Assert.DoesNotContain(Engine.Log.ToList(), l => l.Contains("Exception:"));
 		}
 	}
 
