@@ -37,7 +37,7 @@ public class TimerTests
 	{
 		s.Driver.Tap(x, y);
 		s.Wait(1.5f);
-		Assert.True(s.Shows("Saved Pattern Background(Clone)"));
+		Assert.Contains(Engine.Objects(), g => g.GetComponent<SavedPatternTouchHandler>() != null);
 		s.Driver.Tap(0, rowY);
 		s.Wait(2);
 		Assert.True(s.Shows("Save Button(Clone)"));
@@ -208,6 +208,7 @@ public class TimerTests
 			WaitForWheels(s);
 			Assert.True(s.Shows("Hours Text(Clone)") && s.Shows("Min Text(Clone)"));
 
+			// Let go while moving: the wheel glides on past the next digit.
 			s.Driver.Drag(1.5f, 0.88f, 1.5f, 0.28f);
 			s.Wait(1.5f);
 			Assert.Equal("2", Wheel(1.5f));
@@ -249,10 +250,11 @@ public class TimerTests
 		using (AppSession s = Start()) {
 			OpenCountdown(s);
 			WaitForWheels(s);
-			s.Driver.Drag(-1.5f, 0.88f, -1.5f, 1.18f);
-			s.Driver.Drag(-0.75f, 0.88f, -0.75f, 0.58f);
-			s.Driver.Drag(0.75f, 0.88f, 0.75f, 1.18f);
-			s.Driver.Drag(1.5f, 0.88f, 1.5f, 0.28f);
+			// Digits are 0.6 apart; resting before letting go, the wheel does not glide on.
+			s.Driver.Drag(-1.5f, 0.88f, -1.5f, 1.48f, 0.2f);
+			s.Driver.Drag(-0.75f, 0.88f, -0.75f, 0.28f, 0.2f);
+			s.Driver.Drag(0.75f, 0.88f, 0.75f, 1.48f, 0.2f);
+			s.Driver.Drag(1.5f, 0.88f, 1.5f, -0.32f, 0.2f);
 			s.Wait(1.5f);
 			Assert.Equal("91:52", Wheel(-1.5f) + Wheel(-0.75f) + ":" + Wheel(0.75f) + Wheel(1.5f));
 			s.Driver.Tap(1.83f, -3.5f);
