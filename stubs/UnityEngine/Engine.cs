@@ -523,14 +523,14 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CloneObject(source, map);
 			copy.name = source.name + "(Clone)";
-			if (position.HasValue) {
-				copy.transform.localPosition = position.Value;
-				copy.transform.localRotation = rotation.Value;
-			}
 			foreach (KeyValuePair<Object, Object> pair in map.ToList()) {
 				if (pair.Key is Component) {
 					CopyFields((Component)pair.Key, (Component)pair.Value, map);
 				}
+			}
+			if (position.HasValue) {
+				copy.transform.localPosition = position.Value;
+				copy.transform.localRotation = rotation.Value;
 			}
 			AwakeHierarchy(copy);
 			return map[original];
