@@ -3,7 +3,6 @@
 // controller's own address, the change-wifi canvas asks the user to go back to the home network, and
 // the "Connecting" letters move while the app waits for the controller's hello. The logo hides the
 // debug mode (20 taps).
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,12 +10,6 @@ public static partial class Scenes
 {
 	static void BuildWifiSelectionScreen()
 	{
-		// An Inspector field of the component (most are private [SerializeField] fields).
-		void Field(Component c, string field, object value)
-		{
-			c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
-		}
-
 		// A UI input field (w x h units) on a canvas: a tap focuses it, typing fills it.
 		InputField InputBox(string name, float x, float y, float w, float h, Transform parent)
 		{
@@ -59,7 +52,7 @@ public static partial class Scenes
 		UIText("Text", 0, 1.5f, 4.6f, 3, "Connect your phone to the controller's own Wi-Fi, then tap Next.", tutorial1.transform);
 		GameObject next = ButtonObj("Next Button", 0, -2.5f, 2.5f, 0.8f, tutorial1.transform, null, null);
 		TutorialNextButtonTouchHandler nextHandler = next.AddComponent<TutorialNextButtonTouchHandler>();
-		Field(nextHandler, "tutorial2Canvas", tutorial2);
+		Set(nextHandler, "tutorial2Canvas", tutorial2);
 		next.GetComponent<Button>().onClick.AddPersistentListener(nextHandler, "nextTouched");
 
 		// After "OK" from the controller: go back to the home network, then OK.
@@ -69,14 +62,12 @@ public static partial class Scenes
 		OKButtonHandler okHandler = ok.AddComponent<OKButtonHandler>();
 		ok.GetComponent<Button>().onClick.AddPersistentListener(okHandler, "okTouched");
 
-		GameObject tutorialController = Obj("Tutorial Controller", 0, 0, 0, null, typeof(TutorialController));
-		Field(tutorialController.GetComponent<TutorialController>(), "changeWifiBanner", changeWifi);
-		Field(tutorialController.GetComponent<TutorialController>(), "wrongWifiSlide",
-			RetrySlide("Wrong Wifi Slide", "The controller did not join your home Wi-Fi. Check its name and password and retry."));
+		Set(Obj("Tutorial Controller", 0, 0, 0, null, typeof(TutorialController)).GetComponent<TutorialController>(),
+			"changeWifiBanner", changeWifi,
+			"wrongWifiSlide", RetrySlide("Wrong Wifi Slide", "The controller did not join your home Wi-Fi. Check its name and password and retry."));
 
-		GameObject wifiConnector = Obj("Wifi Connector", 0, 0, 0, null, typeof(WifiConnector));
-		Field(wifiConnector.GetComponent<WifiConnector>(), "connectionFailedSlide",
-			RetrySlide("Connection Failed Slide", "Could not reach the controller. Connect your phone to its own Wi-Fi and retry."));
+		Set(Obj("Wifi Connector", 0, 0, 0, null, typeof(WifiConnector)).GetComponent<WifiConnector>(),
+			"connectionFailedSlide", RetrySlide("Connection Failed Slide", "Could not reach the controller. Connect your phone to its own Wi-Fi and retry."));
 
 		// "Connecting" and its three dots: letters 1 to 13 wait off screen until OK moves them in.
 		Obj("Connecting Text", 0, 0, 0, null, typeof(EllipsisController));
