@@ -52,7 +52,7 @@ public class FirstConnectionTests
 	[Fact]
 	public void NoAnswerAtStartOpensWifiSelectionScreen()
 	{
-		using (AppSession s = new AppSession(new ControllerStandIn(), "IPAddress", "10.0.0.7")) {
+		using (AppSession s = new AppSession(new ControllerStandIn(), "IPAddress", "192.0.2.7")) {
 			s.Wait(2.5f);
 			Assert.True(s.Shows("Screen Instantiator"));
 			Assert.False(OnWifiSelectionScreen(s));

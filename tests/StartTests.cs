@@ -74,19 +74,6 @@ public class StartTests
 	}
 
 	[Fact]
-	public void NoAnswerToTheBroadcastLoadsTheWifiSelectionScreen()
-	{
-		using (AppSession app = new AppSession(null, "Light Number", 50)) {
-			app.Wait(2.5f);
-			Assert.Equal("Connected Scene", SceneManager.GetActiveScene().name);
-			app.Wait(0.6f);
-			Assert.True(app.WaitUntil(() => SceneManager.GetActiveScene().name == "Wifi Selection Screen"));
-			app.Wait(0.5f);
-			AssertNoException();
-		}
-	}
-
-	[Fact]
 	public void SetsTheNumberOfLightsOnFirstStartAndFromTheSettingsMenu()
 	{
 		using (AppSession app = new AppSession(new ControllerStandIn(joined: true))) {
