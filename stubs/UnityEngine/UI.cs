@@ -80,6 +80,11 @@ namespace UnityEngine.Events
 				PropertyInfo property = p.target.GetType().GetProperty(p.method);
 				MethodInfo m = property != null && property.CanWrite ? property.SetMethod
 					: p.target.GetType().GetMethods().FirstOrDefault(x => x.Name == p.method && x.GetParameters().Length == args.Length);
+				// A method without parameters can be bound to any event; it gets no argument.
+				if (m == null && !p.hasArgument) {
+					m = p.target.GetType().GetMethods().FirstOrDefault(x => x.Name == p.method && x.GetParameters().Length == 0);
+					args = new object[0];
+				}
 				try {
 					m.Invoke(p.target, args);
 				}
