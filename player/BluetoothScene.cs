@@ -14,19 +14,23 @@ public static partial class Scenes
 
 		GameObject creator = Obj("Screen Creator", 0, 0, 0, null, typeof(InstantiateScanningScreen), typeof(FoundWiFiController));
 		InstantiateScanningScreen scanning = creator.GetComponent<InstantiateScanningScreen>();
-		scanning.slideMenuIcon = SpritePrefab("Slide Menu Icon");
-		scanning.solidTopBorder = SpritePrefab("Solid Top Border");
+		scanning.slideMenuIcon = BlankPrefab("Slide Menu Icon");
+		scanning.solidTopBorder = BlankPrefab("Solid Top Border");
 
 		GameObject scanButton = Engine.Prefab(Sprite("Scan Button", 0, 0, 0, 2.5f, 2.5f, null, typeof(ScanButtonTouchHandler), typeof(FadeAndDestroy)));
 		Label("Scan Text", 0, -1.6f, 0, "scan", scanButton.transform);
 		ScanButtonTouchHandler scan = scanButton.GetComponent<ScanButtonTouchHandler>();
-		scan.pressedScanButton = SpritePrefab("Pressed Scan Button");
+		scan.pressedScanButton = BlankPrefab("Pressed Scan Button");
 		GameObject scanningText = Prefab("Scanning Text", typeof(TextMesh), typeof(ScanningTextController));
 		scanningText.GetComponent<TextMesh>().text = "scanning";
 		ScanningTextController dots = scanningText.GetComponent<ScanningTextController>();
-		dots.redEllipsis = SpritePrefab("Red Ellipsis Dots", typeof(EllipsisDotController));
-		dots.greenEllipsis = SpritePrefab("Green Ellipsis Dots", typeof(EllipsisDotController));
-		dots.blueEllipsis = SpritePrefab("Blue Ellipsis Dots", typeof(EllipsisDotController));
+		// The dots fade in from clear.
+		dots.redEllipsis = BlankPrefab("Red Ellipsis Dots", typeof(EllipsisDotController));
+		dots.greenEllipsis = BlankPrefab("Green Ellipsis Dots", typeof(EllipsisDotController));
+		dots.blueEllipsis = BlankPrefab("Blue Ellipsis Dots", typeof(EllipsisDotController));
+		foreach (GameObject dot in new[] { dots.redEllipsis, dots.greenEllipsis, dots.blueEllipsis }) {
+			dot.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+		}
 		scan.scanningText = scanningText;
 		scanning.scanButton = scanButton;
 
@@ -38,7 +42,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A blank sprite prefab with no collider (missing art).</summary>
-	static GameObject SpritePrefab(string name, params System.Type[] components)
+	static GameObject BlankPrefab(string name, params System.Type[] components)
 	{
 		GameObject g = Prefab(name, components);
 		if (g.GetComponent<SpriteRenderer>() == null) {
@@ -53,16 +57,15 @@ public static partial class Scenes
 	/// </summary>
 	static void SlideHandler(GameObject handler)
 	{
-		SelectWifiSlideHandler slides = handler.GetComponent<SelectWifiSlideHandler>();
-		Inspector(slides, "changingWifiText", TextPrefab("Changing Wifi Text", "the controller is changing to its own wifi"));
-		Inspector(slides, "countdownText", TextPrefab("Countdown Text", ""));
-		Inspector(slides, "changeWifiInstructions", TextPrefab("Change Wifi Instructions", "the controller did not answer: change its wifi by hand"));
-
 		GameObject failed = Engine.Prefab(CanvasObj("Connection Failed Screen", 0, 0, 0, 5.625f, 10, null, typeof(CustomLEDController), typeof(RetryButtonTouchHandler)));
 		UIText("Connection Failed Text", 0, 1.5f, 5, 1, "could not connect to the controller", failed.transform);
 		GameObject retry = ButtonObj("Retry Button", 0, -1.5f, 3, 1, failed.transform, failed.GetComponent<RetryButtonTouchHandler>(), "retryTouched");
 		UIText("Retry Text", 0, 0, 3, 1, "retry", retry.transform);
-		Inspector(slides, "connectionFailedScreen", failed);
+		Set(handler.GetComponent<SelectWifiSlideHandler>(),
+			"changingWifiText", TextPrefab("Changing Wifi Text", "the controller is changing to its own wifi"),
+			"countdownText", TextPrefab("Countdown Text", ""),
+			"changeWifiInstructions", TextPrefab("Change Wifi Instructions", "the controller did not answer: change its wifi by hand"),
+			"connectionFailedScreen", failed);
 	}
 
 	/// <summary>A text mesh prefab that slides (CustomLEDController).</summary>

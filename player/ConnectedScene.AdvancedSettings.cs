@@ -1,7 +1,6 @@
 // "Connected Scene": the advanced settings (AdvancedSettingsScreenHandler's "Canvas") and the canvases
 // its PersonalTouchHandler buttons bring in, as prefabs named as GetRidOfScreen, TCPSender and
 // PersonalTouchHandler find their clones. The buttons are Inspector bindings to PersonalTouchHandler.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,26 +9,27 @@ public static partial class Scenes
 	static partial void BuildAdvancedSettingsScreens(GameObject screens)
 	{
 		// The update check's answers: TCPSender finds "updateLogo(Clone)" and calls its handler.
-		GameObject noUpdate = MessageCanvas("No Update Canvas", null, "noUpdateOk");
 		GameObject logo = Prefab("updateLogo", typeof(SpriteRenderer), typeof(CustomLEDController), typeof(PersonalTouchHandler));
-		Inspector(logo.GetComponent<PersonalTouchHandler>(), "noUpdateCanvas", noUpdate);
-		Inspector(logo.GetComponent<PersonalTouchHandler>(), "hsmiley", SlidingPrefab("Happy Smiley", null));
-		Inspector(logo.GetComponent<PersonalTouchHandler>(), "ssmiley", SlidingPrefab("Sad Smiley", null));
-		Inspector(logo.GetComponent<PersonalTouchHandler>(), "available", SlidingPrefab("Update Available", "update available"));
-		Inspector(logo.GetComponent<PersonalTouchHandler>(), "navailable", SlidingPrefab("No Update Available", "no update available"));
-		Inspector(logo.GetComponent<PersonalTouchHandler>(), "noInternetCanvas", MessageCanvas("No Internet Canvas", "the controller could not reach the internet", "okButtonPressed"));
+		Set(logo.GetComponent<PersonalTouchHandler>(),
+			"noUpdateCanvas", MessageCanvas("No Update Canvas", null, "noUpdateOk"),
+			"hsmiley", SlidingPrefab("Happy Smiley", null),
+			"ssmiley", SlidingPrefab("Sad Smiley", null),
+			"available", SlidingPrefab("Update Available", "update available"),
+			"navailable", SlidingPrefab("No Update Available", "no update available"),
+			"noInternetCanvas", MessageCanvas("No Internet Canvas", "the controller could not reach the internet", "okButtonPressed"));
 
 		// The update itself: TCPSender ends it through "Progress Bar Canvas(Clone)" after 60 s.
 		GameObject progress = MessageCanvas("Progress Bar Canvas", "updating the controller", null, typeof(Progress));
-		GameObject bar = Sized(Obj("Foreground", 0, -1, 0, progress.transform, typeof(RectTransform)), 4, 0.4f);
-		bar.AddComponent<Image>().fillAmount = 0;
-		Inspector(progress.GetComponent<PersonalTouchHandler>(), "updateCompleteCanvas", MessageCanvas("Update Complete Canvas", "update complete", "okButtonPressed"));
+		Sized(Obj("Foreground", 0, -1, 0, progress.transform, typeof(RectTransform)), 4, 0.4f).AddComponent<Image>().fillAmount = 0;
+		Set(progress.GetComponent<PersonalTouchHandler>(), "updateCompleteCanvas", MessageCanvas("Update Complete Canvas", "update complete", "okButtonPressed"));
+		// TCPSender's own update (after "updateFlag" is answered "True") shows the same canvas.
+		Set(GameObject.Find("HTTP Request Handler").GetComponent<TCPSender>(), "progressCanvas", progress);
 
 		GameObject delete = MessageCanvas("Delete Canvas", "delete all schedules?", null);
 		PersonalTouchHandler deleteHandler = delete.GetComponent<PersonalTouchHandler>();
 		Labelled(ButtonObj("Yes Button", -1.2f, -2, 2, 1, delete.transform, deleteHandler, "deleteYesPressed"), "yes");
 		Labelled(ButtonObj("No Button", 1.2f, -2, 2, 1, delete.transform, deleteHandler, "okButtonPressed"), "no");
-		Inspector(deleteHandler, "schedulesDeletedCanvas", MessageCanvas("Schedules Deleted Canvas", "all schedules deleted", "okButtonPressed"));
+		Set(deleteHandler, "schedulesDeletedCanvas", MessageCanvas("Schedules Deleted Canvas", "all schedules deleted", "okButtonPressed"));
 
 		// The advanced settings screen.
 		GameObject canvas = Engine.Prefab(CanvasObj("Canvas", 0, 0, 0, 5.625f, 10, null, typeof(CustomLEDController), typeof(PersonalTouchHandler)));
@@ -47,27 +47,26 @@ public static partial class Scenes
 			dropdown.options.Add(new Dropdown.OptionData(option));
 		}
 		dropdown.onValueChanged.AddPersistentListener(buttons, "changeOrder");
-		buttons.myDropDown = dropdown;
 
 		Labelled(ButtonObj("Delete Schedules Button", 0, 0, 4.4f, 0.9f, canvas.transform, buttons, "deleteButtonPressed"), "delete all schedules");
 		Labelled(ButtonObj("House Wifi Button", 0, -1.3f, 4.4f, 0.9f, canvas.transform, buttons, "changeToHouseWifi"), "change to house wifi");
 		Labelled(ButtonObj("Controller Wifi Button", 0, -2.6f, 4.4f, 0.9f, canvas.transform, buttons, "changeToControllerWifi"), "change to controller wifi");
 
-		Inspector(buttons, "icon", logo);
-		Inspector(buttons, "updateText", SlidingPrefab("checkingUpdateText", "checking for update"));
-		Inspector(buttons, "progressCanvas", progress);
-		Inspector(buttons, "deleteCanvas", delete);
-		Inspector(buttons, "personalCanvas", MessageCanvas("Personal Canvas", "the controller is already on your house wifi", "okButtonPressed"));
-		Inspector(buttons, "controllerCanvas", MessageCanvas("Controller Canvas", "the controller is already on its own wifi", "okButtonPressed"));
-		Inspector(buttons, "changeWifi", Prefab("ChangeWifiTCP", typeof(ChangeWifiTCP)));
 		GameObject slider = Prefab("Slide Handler", typeof(SelectWifiSlideHandler));
 		SlideHandler(slider);
-		Inspector(buttons, "slider", slider);
+		Set(buttons,
+			"myDropDown", dropdown,
+			"icon", logo,
+			"updateText", SlidingPrefab("checkingUpdateText", "checking for update"),
+			"progressCanvas", progress,
+			"deleteCanvas", delete,
+			"personalCanvas", MessageCanvas("Personal Canvas", "the controller is already on your house wifi", "okButtonPressed"),
+			"controllerCanvas", MessageCanvas("Controller Canvas", "the controller is already on its own wifi", "okButtonPressed"),
+			"changeWifi", Prefab("ChangeWifiTCP", typeof(ChangeWifiTCP)),
+			"slider", slider);
 
-		AdvancedSettingsScreenHandler advanced = screens.GetComponent<AdvancedSettingsScreenHandler>() ?? screens.AddComponent<AdvancedSettingsScreenHandler>();
-		Inspector(advanced, "canvas", canvas);
 		// A scene object can only point at the prefab's dropdown, not at a clone made later.
-		advanced.myDropDown = dropdown;
+		Set(screens.GetComponent<AdvancedSettingsScreenHandler>(), "canvas", canvas, "myDropDown", dropdown);
 	}
 
 	/// <summary>A full-screen canvas prefab that slides in, with a message and, if okMethod is given, an OK button bound to its PersonalTouchHandler.</summary>
@@ -99,11 +98,5 @@ public static partial class Scenes
 	{
 		UIText("Text", 0, 0, ((RectTransform)button.transform).sizeDelta.x, 1, text, button.transform);
 		return button;
-	}
-
-	/// <summary>Sets a [SerializeField] field, as the Inspector does.</summary>
-	static void Inspector(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 }

@@ -1,0 +1,260 @@
+// Jobs 15 and 16: the advanced settings (update check and update, colour order, delete all
+// schedules) and moving the controller between the home network and its own.
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class AdvancedSettingsTests
+{
+	const string Home = "127.0.0.1", Own = "172.24.1.1";
+
+	/// <summary>
+	/// The app on its home screen, its number of lights set (an int, so a first start sets it). With
+	/// an address given, discovery is skipped as after a connection; else the controller is found.
+	/// </summary>
+	static AppSession Start(ControllerStandIn controller, string address = null)
+	{
+		AppSession app = new AppSession(controller, "Connected", "true");
+		PlayerPrefs.SetInt("Light Number", 50);
+		PlayerPrefs.DeleteKey("IPAddress");
+		if (address != null) {
+			PlayerPrefs.SetString("IPAddress", address);
+			PlayerPrefs.SetString("Connected", "true");
+		}
+		app.Restart();
+		Assert.True(app.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == (address ?? Home) && app.Shows("Settings Button(Clone)")));
+		app.Wait(1);
+		return app;
+	}
+
+	static void TapOn(AppSession app, string name)
+	{
+		GameObject g = app.Find(name);
+		Assert.True(g != null, name + " is not on screen");
+		app.Driver.Tap(g.transform.position.x, g.transform.position.y);
+	}
+
+	/// <summary>Settings button, then the Advanced Settings banner.</summary>
+	static void OpenAdvancedSettings(AppSession app)
+	{
+		TapOn(app, "Settings Button(Clone)");
+		app.Wait(1.5f);
+		TapOn(app, "Advanced Settings Banner(Clone)");
+		app.Wait(2);
+	}
+
+	/// <summary>Taps a button and lets the screens slide.</summary>
+	static void Press(AppSession app, string name)
+	{
+		TapOn(app, name);
+		app.Wait(2);
+	}
+
+	static string UpdateButtonText(AppSession app)
+	{
+		return app.Find("Check Update Button").transform.Find("Update Button Text").GetComponent<Text>().text;
+	}
+
+	static void NoExceptions()
+	{
+		lock (Engine.Log) {
+			Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception:"));
+		}
+	}
+
+	[Fact]
+	public void CheckForUpdateThenUpdateTheController()
+	{
+		using (AppSession app = Start(new ControllerStandIn(joined: true, update: "update"))) {
+			OpenAdvancedSettings(app);
+			Assert.Equal("check for update", UpdateButtonText(app));
+			TapOn(app, "Check Update Button");
+			Assert.True(app.WaitUntil(() => app.Shows("Happy Smiley(Clone)") && app.Shows("Update Available(Clone)")));
+			app.Wait(1);
+			Press(app, "OK Button");
+			Assert.Equal("update controller now", UpdateButtonText(app));
+
+			TapOn(app, "Check Update Button");
+			Assert.True(app.WaitUntil(() => app.Received.Contains("update") && app.Controller.Update == "noupdate"));
+			Assert.True(app.WaitUntil(() => app.Find("Foreground").GetComponent<Image>().fillAmount > 0));
+			app.Wait(62);
+			Assert.True(app.Shows("Update Complete Canvas(Clone)"));
+			Assert.False(app.Shows("Progress Bar Canvas(Clone)"));
+			Press(app, "OK Button");
+			Assert.Equal("check for update", UpdateButtonText(app));
+			NoExceptions();
+		}
+	}
+
+	[Theory]
+	[InlineData("noupdate", "Sad Smiley(Clone)", "No Update Available(Clone)")]
+	[InlineData("nointernet", "No Internet Canvas(Clone)", null)]
+	public void CheckForUpdateFindsNoneOrNoInternet(string update, string shown, string label)
+	{
+		using (AppSession app = Start(new ControllerStandIn(joined: true, update: update))) {
+			OpenAdvancedSettings(app);
+			TapOn(app, "Check Update Button");
+			Assert.True(app.WaitUntil(() => app.Shows(shown) && (label == null || app.Shows(label))));
+			Assert.False(app.Shows("Happy Smiley(Clone)"));
+			app.Wait(1);
+			Press(app, "OK Button");
+			Assert.Equal("check for update", UpdateButtonText(app));
+			Assert.DoesNotContain("update", app.Received);
+			NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ColourOrderIsSentAndShownWhenTheScreenReopens()
+	{
+		using (AppSession app = Start(new ControllerStandIn(joined: true))) {
+			OpenAdvancedSettings(app);
+			Assert.Equal("select one", app.Find("Color Order Dropdown").GetComponent<Dropdown>().captionText.text);
+			TapOn(app, "Color Order Dropdown");
+			foreach (var (option, order) in new[] { (1, "grb"), (0, "rgb"), (3, "grb2strands"), (2, "rgb2strands") }) {
+				Assert.True(app.Driver.Choose(option));
+				Assert.True(app.WaitUntil(() => app.Controller.ColorOrder == order && app.Received.Last() == order));
+			}
+
+			app.Restart();
+			Assert.True(app.WaitUntil(() => app.Shows("Settings Button(Clone)")));
+			app.Wait(1);
+			OpenAdvancedSettings(app);
+			Assert.Equal("RGB, two strands", app.Find("Color Order Dropdown").GetComponent<Dropdown>().captionText.text);
+			NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void DeleteAllSchedules()
+	{
+		using (AppSession app = Start(new ControllerStandIn(joined: true))) {
+			SendToController("timer&Morning&7&0&0111110&8&0&0111110&255&0&0");
+			SendToController("timerOnce&Nap&13&0&1&0&0&0&255");
+			Assert.Equal(2, app.Controller.Schedules.Count);
+			PlayerPrefs.SetInt("TimerNumber", 3);
+			for (int n = 1; n <= 3; n++) {
+				PlayerPrefs.SetString("Timer" + n + "Destroyed", n == 2 ? "true" : "false");
+				PlayerPrefs.SetString("Timer" + n + "Active", "true");
+			}
+
+			OpenAdvancedSettings(app);
+			Press(app, "Delete Schedules Button");
+			Press(app, "Yes Button");
+			Assert.True(app.Got("timerDeleteAll"));
+			Assert.True(app.Controller.WaitUntil(() => app.Controller.Schedules.Count == 0, 2000));
+			for (int n = 1; n <= 3; n++) {
+				Assert.Equal("true", PlayerPrefs.GetString("Timer" + n + "Destroyed"));
+				Assert.Equal("false", PlayerPrefs.GetString("Timer" + n + "Active"));
+			}
+			Assert.True(app.Shows("Schedules Deleted Canvas(Clone)"));
+			Press(app, "OK Button");
+			Assert.True(app.Shows("Canvas(Clone)"));
+			NoExceptions();
+		}
+	}
+
+	/// <summary>Seeds the stand-in as the app's own schedule command would.</summary>
+	static void SendToController(string message)
+	{
+		using (TcpClient client = new TcpClient(Home, ControllerStandIn.CommandPort)) {
+			byte[] data = Encoding.ASCII.GetBytes(message);
+			client.GetStream().Write(data, 0, data.Length);
+			Assert.Equal("Command Received", Encoding.ASCII.GetString(data = new byte[64], 0, client.GetStream().Read(data, 0, data.Length)));
+		}
+	}
+
+	[Fact]
+	public void ChangeToControllerWifiOnTheHomeNetwork()
+	{
+		using (AppSession app = Start(new ControllerStandIn(joined: true))) {
+			Assert.NotEqual(Own, PlayerPrefs.GetString("IPAddress"));
+			OpenAdvancedSettings(app);
+			TapOn(app, "Controller Wifi Button");
+			Assert.True(app.Shows("ChangeWifiTCP") && app.Shows("Slide Handler"));
+			Assert.True(app.Got("pifi"));
+			Assert.True(app.WaitUntil(() => app.Shows("Countdown Text(Clone)")));
+			Assert.False(app.Controller.Joined);
+			app.Wait(2);
+			Assert.True(app.Shows("Changing Wifi Text(Clone)"));
+			Assert.False(app.Shows("Canvas(Clone)") || app.Shows("Settings Button(Clone)"));
+			app.Wait(8.5f);
+			Assert.Equal("20", app.Find("Countdown Text(Clone)").GetComponent<TextMesh>().text);
+			NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ChangeToControllerWifiWithNoAnswerShowsTheInstructions()
+	{
+		using (AppSession app = Start(null, Home)) {
+			OpenAdvancedSettings(app);
+			TapOn(app, "Controller Wifi Button");
+			Assert.True(app.WaitUntil(() => app.Shows("Change Wifi Instructions(Clone)")));
+			app.Wait(2);
+			Assert.False(app.Shows("Changing Wifi Text(Clone)") || app.Shows("Countdown Text(Clone)"));
+			Assert.False(app.Shows("Connection Failed Screen(Clone)"));
+			NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ChangeToControllerWifiOnItsOwnNetworkShowsTheControllerCanvas()
+	{
+		using (AppSession app = Start(new ControllerStandIn(joined: false), Own)) {
+			OpenAdvancedSettings(app);
+			Press(app, "Controller Wifi Button");
+			Assert.True(app.Shows("Controller Canvas(Clone)"));
+			Assert.False(app.Shows("ChangeWifiTCP"));
+			Press(app, "OK Button");
+			Assert.True(app.Shows("Canvas(Clone)"));
+			Assert.Empty(app.Controller.ReceivedOn(ControllerStandIn.CommandPort));
+			NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void ChangeToHouseWifiLoadsTheBluetoothSceneOnlyOnTheControllersNetwork()
+	{
+		using (AppSession app = Start(new ControllerStandIn(joined: true))) {
+			OpenAdvancedSettings(app);
+			Press(app, "House Wifi Button");
+			Assert.True(app.Shows("Personal Canvas(Clone)"));
+			Assert.Equal("Connected Scene", Application.loadedLevelName);
+		}
+		using (AppSession app = Start(null, Own)) {
+			OpenAdvancedSettings(app);
+			Press(app, "House Wifi Button");
+			Assert.Equal("Bluetooth Scene", Application.loadedLevelName);
+			Assert.True(app.Shows("ChangeWifiTCP") && app.Shows("Slide Handler") && app.Shows("Scan Button(Clone)"));
+			TapOn(app, "Scan Button(Clone)");
+			app.Wait(8);
+			Assert.True(app.Shows("Scanning Text(Clone)") && app.Shows("Found WiFi 1(Clone)") && app.Shows("Found WiFi 2(Clone)"));
+			NoExceptions();
+		}
+	}
+
+	[Fact]
+	public void RetryOnTheConnectionFailedScreenReloadsTheBluetoothScene()
+	{
+		using (AppSession app = Start(null, Own)) {
+			OpenAdvancedSettings(app);
+			Press(app, "House Wifi Button");
+			TapOn(app, "Scan Button(Clone)");
+			app.Wait(8);
+			// Nothing in the app sends from this scene any more; a command here that gets no answer
+			// (no controller at its address) ends on the failed screen.
+			app.Find("ChangeWifiTCP").GetComponent<ChangeWifiTCP>().Connect("connected");
+			Assert.True(app.WaitUntil(() => app.Shows("Connection Failed Screen(Clone)")));
+			app.Wait(1);
+			Press(app, "Retry Button");
+			Assert.Equal("Bluetooth Scene", Application.loadedLevelName);
+			Assert.False(app.Shows("Connection Failed Screen(Clone)") || app.Shows("Found WiFi 1(Clone)"));
+			Assert.True(app.Shows("Scan Button(Clone)"));
+			NoExceptions();
+		}
+	}
+}
