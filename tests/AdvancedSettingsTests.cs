@@ -11,20 +11,11 @@ public class AdvancedSettingsTests
 {
 	const string Home = "127.0.0.1", Own = "172.24.1.1";
 
-	/// <summary>
-	/// The app on its home screen, its number of lights set (an int, so a first start sets it). With
-	/// an address given, discovery is skipped as after a connection; else the controller is found.
-	/// </summary>
-	static AppSession Start(ControllerStandIn controller, string address = null)
+	/// <summary>The app on its home screen; with an address given, discovery is skipped as after a connection.</summary>
+	static AppSession Start(ControllerStandIn controller, string address = null, params object[] prefs)
 	{
-		AppSession app = new AppSession(controller, "Connected", "true");
-		PlayerPrefs.SetInt("Light Number", 50);
-		PlayerPrefs.DeleteKey("IPAddress");
-		if (address != null) {
-			PlayerPrefs.SetString("IPAddress", address);
-			PlayerPrefs.SetString("Connected", "true");
-		}
-		app.Restart();
+		object[] start = address == null ? new object[] { "Light Number", 50 } : new object[] { "Light Number", 50, "IPAddress", address, "Connected", "true" };
+		AppSession app = new AppSession(controller, start.Concat(prefs).ToArray());
 		Assert.True(app.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == (address ?? Home) && app.Shows("Settings Button(Clone)")));
 		app.Wait(1);
 		return app;
@@ -131,15 +122,12 @@ public class AdvancedSettingsTests
 	[Fact]
 	public void DeleteAllSchedules()
 	{
-		using (AppSession app = Start(new ControllerStandIn(joined: true))) {
+		// Three schedules saved, the second already deleted; the controller holds the other two.
+		using (AppSession app = Start(new ControllerStandIn(joined: true), null, "TimerNumber", 3,
+			"Timer1Destroyed", "false", "Timer1Active", "true", "Timer2Destroyed", "true", "Timer2Active", "false", "Timer3Destroyed", "false", "Timer3Active", "true")) {
 			SendToController("timer&Morning&7&0&0111110&8&0&0111110&255&0&0");
 			SendToController("timerOnce&Nap&13&0&1&0&0&0&255");
 			Assert.Equal(2, app.Controller.Schedules.Count);
-			PlayerPrefs.SetInt("TimerNumber", 3);
-			for (int n = 1; n <= 3; n++) {
-				PlayerPrefs.SetString("Timer" + n + "Destroyed", n == 2 ? "true" : "false");
-				PlayerPrefs.SetString("Timer" + n + "Active", "true");
-			}
 
 			OpenAdvancedSettings(app);
 			Press(app, "Delete Schedules Button");
@@ -163,7 +151,9 @@ public class AdvancedSettingsTests
 		using (TcpClient client = new TcpClient(Home, ControllerStandIn.CommandPort)) {
 			byte[] data = Encoding.ASCII.GetBytes(message);
 			client.GetStream().Write(data, 0, data.Length);
-			Assert.Equal("Command Received", Encoding.ASCII.GetString(data = new byte[64], 0, client.GetStream().Read(data, 0, data.Length)));
+			byte[] reply = new byte[64];
+			int count = client.GetStream().Read(reply, 0, reply.Length);
+			Assert.Equal("Command Received", Encoding.ASCII.GetString(reply, 0, count));
 		}
 	}
 
