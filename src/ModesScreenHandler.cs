@@ -97,11 +97,24 @@ public class ModesScreenHandler : MonoBehaviour
     }
 
     public void GetRidOfScreen()
-    {          
-        // Code should simply let the scripts run their course until
-        // the screen check is enabled.
-        // Destroying objects is inadvisible, because it can cause
-        // unexpected results as more and more objects are destroyed.
+    {
+        if (!screenInstantiated)
+        {
+            return;
+        }
+        screenInstantiated = false;
+        startRainbow = false;
+        // The lights and text slide off to the right and are destroyed on arrival; the colour
+        // controls come back, and ScreenManager's own hidden flag is cleared with them.
+        foreach (GameObject background in ledList)
+        {
+            background.GetComponent<CustomLEDController>().Destroy(10f, 10f);
+        }
+        instantiatedRainbowText.GetComponent<CustomLEDController>().Destroy(10f, 10f);
+        ledList.Clear();
+        lightList.Clear();
+        GetComponent<ScreenManager>().BringBackColorWheelAndSlider();
+        BringBackColorUIElements();
     }
     
     public void BringBackColorUIElements()

@@ -18,6 +18,8 @@ public class ScreenManager : MonoBehaviour {
 		if (screenInstantiator != null) {
 			screenInstantiator.GetComponent<HomeScreenInstantiator>().GetRidOfScreen();
 			screenInstantiator.GetComponent<AlternateCustomScreenInstantiator>().GetRidOfScreen();
+			screenInstantiator.GetComponent<CustomLEDScreenHandler>().GetRidOfScreen();
+			screenInstantiator.GetComponent<ModesScreenHandler>().GetRidOfScreen();
 			screenInstantiator.GetComponent<ChaseScreenHandler>().GetRidOfScreen();
 			screenInstantiator.GetComponent<NumberOfLightsScreenHandler>().GetRidOfScreen();
 			screenInstantiator.GetComponent<TimerScreenHandler>().GetRidOfScreen();
