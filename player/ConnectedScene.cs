@@ -28,8 +28,9 @@ public static partial class Scenes
 
 		// Off screen above until a screen calls it in (VerticalSlide to y 4.58).
 		Sprite("Save Button", 1.83f, 7, -1, 0.6f, 0.6f, null, typeof(VerticalSlide), typeof(CustomLEDController), typeof(SaveButtonTouchHandler));
-		// Home (closed) off screen to the left; open at viewport x -0.1 its collider covers the screen.
-		Sprite("Slide Menu", -10.5f, 0, -12, 12.4f, 10, null, typeof(SlideMenuSlideController), typeof(SlideMenuBoxColliderTouchHandler));
+		// Home (closed) off screen to the left but for its collider's edge (x < -2.6, where a drag
+		// opens it); open at viewport x -0.1 its collider covers the screen.
+		Sprite("Slide Menu", -8.8f, 0, -12, 12.4f, 10, null, typeof(SlideMenuSlideController), typeof(SlideMenuBoxColliderTouchHandler));
 		// The custom screen's "+" rests under this; the chase colours' swatches wait off screen.
 		Obj("Plus Sign Background", 0, 0, 0, null);
 		Obj("Swatch Light", 0, 0, -0.1f, Obj("Color Swatch One", 10, -2, 0, null, typeof(SpriteRenderer)).transform, typeof(Light));

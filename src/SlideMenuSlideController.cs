@@ -7,6 +7,7 @@ using UnityEngine;
 public class SlideMenuSlideController : MonoBehaviour {
 
 	private float homeX, openX, targetX;
+	private Vector2 colliderSize;
 	private bool slide;
 
 	// Use this for initialization
@@ -14,6 +15,7 @@ public class SlideMenuSlideController : MonoBehaviour {
 		homeX = transform.position.x;
 		openX = Camera.main.ViewportToWorldPoint(new Vector3(-0.1f, 0)).x;
 		targetX = homeX;
+		colliderSize = GetComponent<BoxCollider2D>().size;
 	}
 
 	void FixedUpdate () {
@@ -22,6 +24,9 @@ public class SlideMenuSlideController : MonoBehaviour {
 			if (Mathf.Abs(targetX - transform.position.x) < 0.01f) {
 				transform.position = new Vector3(targetX, transform.position.y, transform.position.z);
 				slide = false;
+				// SlideMenuBoxColliderTouchHandler widens the collider while the menu is held; at
+				// rest it is back to its own size, so at home only its edge reaches the screen.
+				GetComponent<BoxCollider2D>().size = colliderSize;
 			}
 		}
 	}
