@@ -87,6 +87,8 @@ public class CustomLEDScreenHandler : MonoBehaviour {
 			return;
 		}
 
+		// The colour wheel picks each light's colour, so it comes back if a screen hid it.
+		GetComponent<ScreenManager>().BringBackColorWheelAndSlider();
 		// Blanks the real strip for about a second so that only lights set on this screen stay
 		// lit.
 		StartCoroutine("DarkenLights");
