@@ -184,10 +184,12 @@ public class TimerTests
 			&& g != wheel).name.Substring(13, 1);
 	}
 
+	/// <summary>The slide menu (its icon at the top left), then its Timer entry: the countdown timer.</summary>
 	static void OpenCountdown(AppSession s)
 	{
-		// As the slide menu's Timer entry does (its binding comes with the screens part).
-		GameObject.Find("Screen Instantiator").GetComponent<TimerScreenHandler>().InstantiateScreen();
+		s.Driver.Tap(-2.53f, 4.5f);
+		s.Wait(1);
+		s.Driver.Tap(-1.4f, -2.35f);
 		Assert.True(s.WaitUntil(() => s.Shows("Set Button(Clone)")));
 		s.Wait(1.5f);
 	}
