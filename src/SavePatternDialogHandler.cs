@@ -76,29 +76,25 @@ public class SavePatternDialogHandler : MonoBehaviour {
 
     public bool SaveStringAsNewPattern()
     {
-        // Duplicate checks run only once a name has been stored in slot 0.
-        if (PlayerPrefs.HasKey("savedPatternName0"))
+        // A name is taken while an active pattern's slot holds it under its Name key.
+        PrintOutPatternNames();
+        for (int i = 0; i < savedPatternNumber; i++)
         {
-            PrintOutPatternNames();
-            for (int i = 0; i < savedPatternNumber; i++)
+            if (PlayerPrefs.GetString("savedPattern" + i + "Active") == "true" && PlayerPrefs.GetString("savedPattern" + i + "Name") == stringToEdit)
             {
-                if (PlayerPrefs.GetString("savedPattern" + i + "Active") == "true" && PlayerPrefs.GetString("savedPatternName" + i) == stringToEdit)
+                if (GameObject.Find("Pattern Name Exists Dialog(Clone)") == null)
                 {
-                    if (GameObject.Find("Pattern Name Exists Dialog(Clone)") == null)
-                    {
-                        Instantiate(patternNameAlreadyExists);
-                    }
-                    else
-                    {
-                        GameObject.Find("Pattern Name Exists Dialog(Clone)").GetComponent<PatternNameExistsDialogController>().Darken();
-                    }
-                    return false;
+                    Instantiate(patternNameAlreadyExists);
                 }
+                else
+                {
+                    GameObject.Find("Pattern Name Exists Dialog(Clone)").GetComponent<PatternNameExistsDialogController>().Darken();
+                }
+                return false;
             }
         }
-        // The name goes in slot savedPatternNumber - 1, then the counter is incremented and
-        // persisted.
-        PlayerPrefs.SetString("savedPatternName" + (savedPatternNumber - 1), stringToEdit);
+        // The name is stored with the pattern in slot savedPatternNumber, then the counter is
+        // incremented and persisted.
         savedPatternNumber++;
         PlayerPrefs.SetInt("savedPatternNumber", savedPatternNumber);
         return true;
