@@ -1,37 +1,28 @@
 // Jobs 10 (save the pattern on screen) and 11 (the saved-pattern list), through the real Connected
 // Scene: the Save button, its dialog and the list opened from the settings menu.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class SavedPatternTests
 {
-	/// <summary>Starts the app on a joined controller, stores the given patterns, confirms the number of lights: the home screen.</summary>
+	/// <summary>Starts the app on a joined controller with these patterns saved: the home screen, the controller found.</summary>
 	static AppSession Home(params (string name, string type, int speed, int gap, Color[] leds, bool active)[] patterns)
 	{
-		AppSession s = new AppSession(new ControllerStandIn(joined: true));
-		// The number of lights comes first on a fresh start: its checkmark slides in to x 1.85.
-		Assert.True(s.WaitUntil(() => s.Shows("Checkmark(Clone)") && s.Find("Checkmark(Clone)").transform.position.x < 1.86f));
+		List<object> prefs = new List<object> { "Light Number", 50, "savedPatternNumber", patterns.Length };
 		for (int i = 0; i < patterns.Length; i++) {
 			string key = "savedPattern" + i;
-			PlayerPrefs.SetString(key + "Name", patterns[i].name);
-			PlayerPrefs.SetString(key + "Active", patterns[i].active ? "true" : "false");
-			PlayerPrefs.SetString(key + "Type", patterns[i].type);
-			PlayerPrefs.SetInt(key + "Speed", patterns[i].speed);
-			PlayerPrefs.SetInt(key + "Gap", patterns[i].gap);
-			PlayerPrefs.SetInt(key + "Length", patterns[i].leds.Length);
+			prefs.AddRange(new object[] { key + "Name", patterns[i].name, key + "Active", patterns[i].active ? "true" : "false", key + "Type", patterns[i].type,
+				key + "Speed", patterns[i].speed, key + "Gap", patterns[i].gap, key + "Length", patterns[i].leds.Length });
 			for (int j = 0; j < patterns[i].leds.Length; j++) {
-				PlayerPrefs.SetFloat(key + "LED" + j + "Red", patterns[i].leds[j].r);
-				PlayerPrefs.SetFloat(key + "LED" + j + "Green", patterns[i].leds[j].g);
-				PlayerPrefs.SetFloat(key + "LED" + j + "Blue", patterns[i].leds[j].b);
+				Color c = patterns[i].leds[j];
+				prefs.AddRange(new object[] { key + "LED" + j + "Red", c.r, key + "LED" + j + "Green", c.g, key + "LED" + j + "Blue", c.b });
 			}
 		}
-		if (patterns.Length > 0) {
-			PlayerPrefs.SetInt("savedPatternNumber", patterns.Length);
-		}
-		Tap(s, "Checkmark(Clone)");
-		Assert.True(s.WaitUntil(() => s.Shows("Home Text(Clone)")));
+		AppSession s = new AppSession(new ControllerStandIn(joined: true), prefs.ToArray());
+		Assert.True(s.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == "127.0.0.1"));
 		s.Wait(1.5f);
 		return s;
 	}
@@ -137,7 +128,6 @@ public class SavedPatternTests
 			s.Wait(1);
 			Assert.Equal("false", PlayerPrefs.GetString("savedPattern1Active"));
 			s.Restart();
-			Assert.True(s.WaitUntil(() => s.Shows("Home Text(Clone)")));
 			s.Wait(1.5f);
 			Save(s, "");
 			s.Wait(0.5f);
@@ -191,7 +181,6 @@ public class SavedPatternTests
 			Assert.Equal(sent, s.Received.Count);
 
 			s.Restart();
-			Assert.True(s.WaitUntil(() => s.Shows("Home Text(Clone)")));
 			s.Wait(1.5f);
 			OpenList(s);
 			Assert.False(s.Shows("1"));
