@@ -87,6 +87,8 @@ public class CustomLEDScreenHandler : MonoBehaviour {
 			return;
 		}
 
+		// The colour wheel picks each light's colour, so it comes back if a screen hid it.
+		GetComponent<ScreenManager>().BringBackColorWheelAndSlider();
 		// Blanks the real strip for about a second so that only lights set on this screen stay
 		// lit.
 		StartCoroutine("DarkenLights");
@@ -262,7 +264,8 @@ public class CustomLEDScreenHandler : MonoBehaviour {
 		ledLayer = 0;
 		// These lookups depend on the default "(Clone)" names that Unity gives to instantiated
 		// prefabs.
-		GameObject.Find("Selector Square(Clone)").GetComponent<CustomLEDController>().Destroy(10f, 5f);
+		GameObject.Find("LED Strip Background(Clone)").GetComponent<CustomLEDController>().Destroy(10f, 5f);
+		Destroy(GameObject.Find("LED Movement Box(Clone)"));
 		GameObject.Find("Pattern Button(Clone)").GetComponent<CustomLEDController>().Destroy(10f, 5f);
 		screenInstantiated = false;
 	}
