@@ -103,6 +103,38 @@ public class SavedPatternTests
 	}
 
 	[Fact]
+	public void Job10_SaveFromPatternEditor()
+	{
+		using (AppSession s = Home()) {
+			// A streak of two LEDs at speed 3 with a gap of 2, from the slide menu's entry.
+			Tap(s, "Slide Menu Icon(Clone)");
+			s.Wait(1);
+			Tap(s, "Streak Entry");
+			s.Wait(2);
+			Tap(s, "Plus Sign Button");
+			s.Wait(1.5f);
+			s.Driver.Tap(-1, 0.1f);
+			Tap(s, "Speed Arrows Up(Clone)");
+			Tap(s, "Speed Arrows Up(Clone)");
+			Tap(s, "Gap Up Arrow");
+			s.Wait(1.5f);
+			Color one = s.Find("LED 1").GetComponentInChildren<Light>().color, two = s.Find("LED 2").GetComponentInChildren<Light>().color;
+			Save(s, " Comet");
+			s.Wait(4);
+			Assert.Equal("Saved Pattern 1 Comet", PlayerPrefs.GetString("savedPattern0Name"));
+			Assert.Equal("Streak", PlayerPrefs.GetString("savedPattern0Type"));
+			Assert.Equal(3, PlayerPrefs.GetInt("savedPattern0Speed"));
+			Assert.Equal(2, PlayerPrefs.GetInt("savedPattern0Gap"));
+			Assert.Equal(2, PlayerPrefs.GetInt("savedPattern0Length"));
+			Assert.Equal(one, new Color(PlayerPrefs.GetFloat("savedPattern0LED0Red"), PlayerPrefs.GetFloat("savedPattern0LED0Green"), PlayerPrefs.GetFloat("savedPattern0LED0Blue")));
+			Assert.Equal(two, new Color(PlayerPrefs.GetFloat("savedPattern0LED1Red"), PlayerPrefs.GetFloat("savedPattern0LED1Green"), PlayerPrefs.GetFloat("savedPattern0LED1Blue")));
+			Assert.NotEqual(one, two);
+			Assert.False(s.Shows("Pattern Saved Banner(Clone)"));
+			NoExceptions();
+		}
+	}
+
+	[Fact]
 	public void NameHeldByAnActivePatternIsRefusedCancelStoresNothingDeletedNameIsFree()
 	{
 		// Deleted "Saved Pattern 1" and active "Saved Pattern 2": one active, so the suggested name
