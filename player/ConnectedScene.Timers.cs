@@ -18,41 +18,12 @@ public static partial class Scenes
 		BuildScheduler(screens);
 		BuildAddTimerScreen(screens);
 		BuildCountdownTimer(screens);
-		FillSavedPatternList(screens);
 	}
 
+	/// <summary>Whether a component's serialized field is still empty.</summary>
 	static bool Unset(Component component, string field)
 	{
 		return component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(component) == null;
-	}
-
-	/// <summary>
-	/// Choosing a schedule's pattern runs through the saved-pattern list: the prefabs it needs, for
-	/// any of its fields that the saved-patterns part has left empty.
-	/// </summary>
-	static void FillSavedPatternList(GameObject screens)
-	{
-		SavedPatternsScreenHandler list = screens.GetComponent<SavedPatternsScreenHandler>();
-		if (Unset(list, "textMesh")) {
-			Set(list, "textMesh", Engine.Prefab(Label("Saved Pattern Text", 0, 0, 0, "", null, typeof(CustomLEDController), typeof(TotalDistanceVerticalSlider))));
-		}
-		if (Unset(list, "textBackground")) {
-			Set(list, "textBackground", SpritePrefab("Saved Pattern Background", 5.4f, 1, typeof(SavedPatternTouchHandler)));
-		}
-		if (Unset(list, "deleteX")) {
-			Set(list, "deleteX", SpritePrefab("Delete X", 0.4f, 0.4f, typeof(DeleteXTouchHandler)));
-		}
-		if (Unset(list, "led")) {
-			GameObject led = Prefab("Saved Pattern LED", typeof(SpriteRenderer), typeof(CustomLEDController), typeof(TotalDistanceVerticalSlider));
-			Obj("LED Glow", 0, 0, 0.01f, led.transform, typeof(SpriteRenderer));
-			Set(list, "led", led);
-		}
-		if (Unset(list, "noSavedPatternsText")) {
-			Set(list, "noSavedPatternsText", Engine.Prefab(Label("No Saved Patterns Text", 0, 0, 0, "no saved patterns", null, typeof(CustomLEDController))));
-		}
-		if (Unset(list, "spotlight")) {
-			Set(list, "spotlight", Prefab("Saved Patterns Spotlight", typeof(Light)));
-		}
 	}
 
 	/// <summary>The scheduler: title, "+" and one banner per schedule.</summary>
