@@ -25,8 +25,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 		Material material_;
 
 		public Material material
@@ -34,7 +32,6 @@ namespace UnityEngine
 			get { return material_ ?? (material_ = new Material((Shader)null)); }
 			set { material_ = value; }
 		}
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class SpriteRenderer : Renderer
@@ -43,17 +40,13 @@ namespace UnityEngine
 		public Sprite sprite;
 	}
 
-	public class MeshRenderer : Renderer { }
 
-	public enum LightType { Spot, Directional, Point }
 
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
 		public float intensity = 1;
-		public float range = 10;
 		public int cullingMask = -1;
-		public LightType type = LightType.Point;
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -63,8 +56,6 @@ namespace UnityEngine
 		public string text = "";
 		public Color color = Color.white;
 		public int fontSize;
-		public float characterSize = 1;
-		public TextAnchor anchor;
 	}
 
 	/// <summary>Orthographic, as the app's 2D camera: the view is 2 x orthographicSize high.</summary>
@@ -73,7 +64,6 @@ namespace UnityEngine
 		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
 
 		public static Camera main
 		{
@@ -86,7 +76,6 @@ namespace UnityEngine
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public Rect pixelRect { get { return new Rect(0, 0, pixelWidth, pixelHeight); } }
 		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
 
 		public Vector3 ViewportToWorldPoint(Vector3 v)

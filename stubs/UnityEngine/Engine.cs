@@ -265,7 +265,7 @@ namespace UnityEngine
 			if (!mouseDown && !mouseUp) {
 				return;
 			}
-			Vector2 world = Camera.main != null ? (Vector2)Camera.main.ScreenToWorldPoint(mousePosition) : Vector2.zero;
+			Vector2 world = Camera.main != null ? (Vector2)Camera.main.ScreenToWorldPoint(mousePosition) : new Vector2(0, 0);
 			Component hit = null;
 			float bestZ = float.MaxValue;
 			foreach (GameObject g in Objects().Where(g => g.activeInHierarchy)) {
@@ -373,19 +373,6 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.Where(c => c.owner == (object)owner && (methodName == null || c.methodName == methodName))) {
 				c.done = true;
 			}
-		}
-
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.owner == (object)owner && c.routine == routine)) {
-				c.done = true;
-			}
-		}
-
-		internal static IEnumerator InvokeLater(MonoBehaviour owner, string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Send(owner, methodName);
 		}
 
 		static void Advance(Coroutine c)

@@ -8,12 +8,8 @@ namespace UnityEngine
 	{
 		public int fontSize;
 		public TextClipping clipping;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
-		public bool wordWrap;
 	}
 
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public static class GUI
 	{

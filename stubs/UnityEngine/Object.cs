@@ -12,15 +12,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public class RequireComponent : Attribute
-	{
-		public RequireComponent(Type type) { }
-	}
-
 	public class UnityException : Exception
 	{
 		public UnityException(string message) : base(message) { }
@@ -62,9 +53,7 @@ namespace UnityEngine
 		}
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
 		public static void Destroy(Object obj, float delay) { Engine.Destroy(obj, delay); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj) { Engine.GameObjectOf(obj).transform.root.gameObject.keptOnLoad = true; }
-		public static T FindObjectOfType<T>() where T : Object { return Engine.AllComponents().OfType<T>().FirstOrDefault(); }
 	}
 
 	public sealed class GameObject : Object
@@ -147,12 +136,7 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public static GameObject Find(string name) { return Engine.Find(name); }
-		public static GameObject FindWithTag(string tag) { return Engine.Objects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Objects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
 	public class Component : Object
@@ -172,16 +156,13 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return gameObject_.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
-		public T[] GetComponents<T>() { return gameObject_.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject_.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return gameObject_.GetComponentsInChildren<T>(); }
 		public T GetComponentInParent<T>() { return gameObject_.GetComponentInParent<T>(); }
-		public bool CompareTag(string t) { return gameObject_.tag == t; }
 	}
 
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parent_;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -209,24 +190,12 @@ namespace UnityEngine
 				position = world;
 			}
 		}
-		public void DetachChildren()
-		{
-			foreach (Transform c in children.ToList()) {
-				c.SetParent(null);
-			}
-		}
-
 		public Vector3 lossyScale { get { return parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale); } }
 		public Vector3 position
 		{
 			get { return parent_ == null ? localPosition : parent_.TransformPoint(localPosition); }
 			set { localPosition = parent_ == null ? value : parent_.InverseTransformPoint(value); }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(0, 0, value.z); } }
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-		public Vector3 right { get { return Vector3.right; } }
-		public Vector3 up { get { return Vector3.up; } }
 
 		/// <summary>Rotation is kept as data only: children follow position and scale.</summary>
 		public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
@@ -242,20 +211,11 @@ namespace UnityEngine
 		public void Translate(Vector3 translation, Space relativeTo) { position = position + translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 euler) { localRotation.z += euler.z; }
-		public void Rotate(float x, float y, float z) { localRotation.z += z; }
 
 		public Transform Find(string n)
 		{
 			return children.FirstOrDefault(c => c.gameObject.name == n && !c.gameObject.destroyed);
 		}
-		public bool IsChildOf(Transform t)
-		{
-			for (Transform p = this; p != null; p = p.parent_) {
-				if (p == t) return true;
-			}
-			return false;
-		}
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	public class Behaviour : Component
@@ -296,11 +256,6 @@ namespace UnityEngine
 				.First(x => x.Name == methodName && x.ReturnType == typeof(IEnumerator) && x.GetParameters().Length == parameters);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-		public void Invoke(string methodName, float time) { StartCoroutine(Engine.InvokeLater(this, methodName, time)); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -311,6 +266,4 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

@@ -12,10 +12,7 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime { get { return Engine.FixedStep; } }
 		public static int frameCount { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 
 	public static class Input
@@ -35,7 +32,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogException(Exception e) { Write("Exception: " + e); }
 
@@ -178,7 +174,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static void LoadScene(string name) { Engine.RequestScene(name); }
-		public static void LoadScene(int index) { }
 		public static Scene GetActiveScene() { return new Scene { name = Engine.activeScene }; }
 	}
 }

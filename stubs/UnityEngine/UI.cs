@@ -23,7 +23,6 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(1, 1);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 
 		internal bool WorldContains(Vector2 p)
@@ -100,8 +99,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke()
 		{
 			InvokePersistent(new object[0]);
@@ -116,8 +113,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction<T>> listeners = new List<UnityAction<T>>();
 
 		public void AddListener(UnityAction<T> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T> call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke(T arg)
 		{
 			InvokePersistent(new object[] { arg });
