@@ -389,24 +389,10 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 		}
 	}	
 
-	// Undoes DarkenListObjects: the same sprites and text go back to full alpha.
+	// Undoes DarkenListObjects: CorrectColor gives the row back the alpha its position calls for.
 	public void LightenListObject(int listIndex) {
 		List<GameObject> tempList = patternList[listIndex];
-		foreach(GameObject go in tempList) {
-			if(go != null) {
-				if(go.transform.childCount > 0) {
-					SpriteRenderer sp = go.transform.GetChild(0).GetComponent<SpriteRenderer>();
-					Color tempColor = sp.color;
-					sp.color = new Color(tempColor.r, tempColor.g, tempColor.b, 1f);
-				}
-
-				TextMesh tm = go.GetComponent<TextMesh>();
-				if(tm != null) {
-					Color tempColor = tm.color;
-					tm.color = new Color(tempColor.r, tempColor.g, tempColor.b, 1f);
-				}
-			}
-		}
+		CorrectColor();
 	}
 
 	//Corrects the color of the objects in the list
