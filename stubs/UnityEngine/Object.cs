@@ -89,7 +89,6 @@ namespace UnityEngine
 		{
 			get { return !destroyed && activeSelf_ && (transform_.parent == null || transform_.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -155,7 +154,6 @@ namespace UnityEngine
 		internal override bool IsFakeNull() { return destroyed || gameObject_ == null || gameObject_.destroyed; }
 
 		public T GetComponent<T>() { return gameObject_.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return gameObject_.GetComponentInChildren<T>(); }
 		public T GetComponentInParent<T>() { return gameObject_.GetComponentInParent<T>(); }
 	}
@@ -221,7 +219,6 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
-		public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class Coroutine

@@ -48,7 +48,6 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate { get; set; }
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
-		public static void Quit() { Engine.Quit(); }
 		public static string loadedLevelName { get { return Engine.activeScene; } }
 	}
 

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public RenderMode renderMode;
 		public Camera worldCamera;
 		public float scaleFactor = 1;
-		public int sortingOrder;
 	}
 
 	/// <summary>A world-space rect: sizeDelta (scaled) centred on the position.</summary>
