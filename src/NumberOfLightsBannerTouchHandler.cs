@@ -150,6 +150,8 @@ public class NumberOfLightsBannerTouchHandler : MonoBehaviour
             // previous patterns banner
             else if (touched && name == "Saved Patterns Banner(Clone)")
             {
+                // From its banner the list sends patterns, even where "+" left it choosing one.
+                GameObject.Find("Screen Instantiator").GetComponent<SavedPatternsScreenHandler>().ChoosePatternForTimer = false;
                 GameObject.Find("Screen Instantiator").GetComponent<SavedPatternsScreenHandler>().InstantiateScreen();
                 GetComponent<CustomLEDController>().Destroy(10, 5); // Destroy outlines and banners
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Set button under the countdown timer's wheels: a tap that starts and ends on it starts the
-/// countdown from the wheels. Nothing is sent to the controller; the timer runs on the phone.
+/// countdown from the wheels, which ShowCurrentTimer also hands to the controller.
 /// </summary>
 public class SetTimerButtonTouchHandler : MonoBehaviour {
 	Collider2D hit1;

@@ -381,11 +381,12 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
 
                     return two;
                 case "Speed Numbers 2(Clone)":
-                    // Start time: 12 stepping to 13 is invalid, so the tens digit changes and the
-                    // result is 13 with tens 1, i.e. within the 12-hour range.
+                    // Start time: 12 stepping to 13 is invalid, so the tens digit steps down and the
+                    // 12-hour clock goes on to 01.
                     if(hourNumber.name == "Speed Numbers 1(Clone)")
                     {
                         hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().ChangeToOne();
+                        return one;
                     }
                     return three;
                 case "Speed Numbers 3(Clone)":

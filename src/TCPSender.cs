@@ -156,6 +156,9 @@ public class TCPSender : MonoBehaviour {
 			else if (responseData == "none") {
 				responseData = null;
 				Debug.Log ("Received no timer");
+				// The controller holds no countdown, so one the phone still keeps is over.
+				PlayerPrefs.DeleteKey ("Timer Set");
+				PlayerPrefs.DeleteKey ("Timer Started Time");
 				timerScreenHandler.InstantiateTimerWheels ();
 			}
 				

@@ -319,6 +319,8 @@ public class TimerScreenHandler : MonoBehaviour {
             // 1h 30m begins the countdown at 1:29:59 rather than 1:30:00.
             PlayerPrefs.SetInt("minutes", (minuteTenthNumberWheel.GetComponent<NumberWheel>().GetCurrentNumber() * 10) + minuteSingleNumberWheel.GetComponent<NumberWheel>().GetCurrentNumber() - 1);
             PlayerPrefs.SetInt("seconds", 59);
+            // The controller keeps the countdown too, so the screen can show it again later.
+            tcpSender.Connect("set timer&" + PlayerPrefs.GetInt("hours") + "&" + (PlayerPrefs.GetInt("minutes") + 1) + "&" + PlayerPrefs.GetString("Timer Started Time"));
 
 
             // Wheels are read above before they are removed here, so this order must stay.
@@ -553,6 +555,11 @@ public class TimerScreenHandler : MonoBehaviour {
 
 
         startTimer = false;
+
+        // The shade TCPSender darkened behind the timer goes with it.
+        GameObject timerShade = GameObject.Find("Timer Shade(Clone)");
+        if (timerShade != null)
+            timerShade.GetComponent<DarkenShadeController>().Lighten(true);
 
         // Without a running timer the screen holds wheels and the set button; with one it holds
         // digits and cancel or reset.

@@ -7,10 +7,10 @@ using Xunit;
 public class TimerTests
 {
 	/// <summary>The app on its home screen (lights set) with two saved patterns: "Evening" (home, one colour) and "Party" (custom, red and blue).</summary>
-	static AppSession Start()
+	static AppSession Start(params object[] prefs)
 	{
 		AppSession s = new AppSession(new ControllerStandIn(joined: true), new object[] { "Light Number", 50, "savedPatternNumber", 2 }
-			.Concat(SavedPattern(0, "Evening", "Home", 1f, 0.5f, 0f)).Concat(SavedPattern(1, "Party", "Custom", 1f, 0f, 0f, 0f, 0f, 1f)).ToArray());
+			.Concat(SavedPattern(0, "Evening", "Home", 1f, 0.5f, 0f)).Concat(SavedPattern(1, "Party", "Custom", 1f, 0f, 0f, 0f, 0f, 1f)).Concat(prefs).ToArray());
 		Assert.True(s.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == "127.0.0.1"));
 		s.Wait(1);
 		return s;
@@ -106,6 +106,17 @@ public class TimerTests
 			Assert.Empty(s.Controller.Schedules);
 			s.Wait(1);
 			Assert.Equal(Vector3.zero, GameObject.Find("Add Timer Button(Clone)").transform.position);
+
+			// "+" opens the list to choose a pattern; from its banner it sends the tapped one again.
+			s.Driver.Tap(0, 0);
+			s.Wait(1.5f);
+			s.Driver.Tap(2.53f, 4.6f);
+			s.Wait(1);
+			s.Driver.Tap(1.97f, 2.9f);
+			s.Wait(1.5f);
+			s.Driver.Tap(0, 4.04f);
+			Assert.True(s.Got("255&127&0"));
+			Assert.False(s.Shows("Save Button(Clone)"));
 			Assert.DoesNotContain(Engine.Log.ToList(), l => l.Contains("Exception:"));
 		}
 	}
@@ -120,12 +131,12 @@ public class TimerTests
 		using (AppSession s = Start()) {
 			OpenSchedules(s);
 			ChoosePattern(s, 0, 0, 2.84f);
-			s.Driver.Tap(-0.95f, 1.97f);    // start hour 11
+			s.Driver.Tap(-0.95f, 3.07f);    // start hour 12 up: 01
 			ChoosePattern(s, 0, -2.62f, 4.04f);
 			s.Driver.Tap(0, -3.394f);
 
 			Assert.True(s.Got("timerOnce&"));
-			Assert.Equal("timerOnce&" + PlayerPrefs.GetString("Timer1Name") + "&11&0&1&0&255&127&0", s.Received.Single(m => m.StartsWith("timer")));
+			Assert.Equal("timerOnce&" + PlayerPrefs.GetString("Timer1Name") + "&1&0&1&0&255&127&0", s.Received.Single(m => m.StartsWith("timer")));
 			Assert.True(s.WaitUntil(() => s.Shows("Schedule Banner(Clone)")));
 			s.Wait(1.5f);
 			Assert.Equal("Pattern: Evening", Text("Pattern Name"));
@@ -221,6 +232,20 @@ public class TimerTests
 			Assert.Equal("00:01:58", Countdown());
 			s.Wait(1);
 			Assert.Equal("00:01:57", Countdown());
+			Assert.True(s.Got("set timer&0&2&" + PlayerPrefs.GetString("Timer Started Time")));
+
+			// Home and back: the controller still holds the countdown, and the timer's shade went.
+			s.Driver.Tap(-2.53f, 4.5f);
+			s.Wait(1);
+			s.Driver.Tap(-1.4f, 3.6f);
+			s.Wait(1);
+			Assert.False(s.Shows("Timer Shade(Clone)"));
+			s.Driver.Tap(-2.53f, 4.5f);
+			s.Wait(1);
+			s.Driver.Tap(-1.4f, -2.35f);
+			Assert.True(s.WaitUntil(() => s.Shows("Cancel Timer Button(Clone)")));
+			s.Wait(1.5f);
+			Assert.StartsWith("00:01:5", Countdown());
 
 			s.Driver.Tap(1.83f, -3.5f);     // Cancel
 			Assert.True(s.Got("cancel timer"));
@@ -241,6 +266,24 @@ public class TimerTests
 			Assert.True(s.WaitUntil(() => s.Received.Count(m => m == "cancel timer") == 2));
 			WaitForWheels(s);
 			Assert.True(s.Shows("Set Button(Clone)"));
+			Assert.DoesNotContain(Engine.Log.ToList(), l => l.Contains("Exception:"));
+		}
+	}
+
+	/// <summary>A countdown the phone still keeps but the controller does not (it restarted): the wheels, and Set starts anew.</summary>
+	[Fact]
+	public void StaleTimerGoesWhenTheControllerHoldsNone()
+	{
+		using (AppSession s = Start("Timer Set", "true", "Timer Started Time", "" + DateTime.UtcNow.ToBinary(), "minutes", 9)) {
+			OpenCountdown(s);
+			WaitForWheels(s);
+			Assert.False(PlayerPrefs.HasKey("Timer Set"));
+			s.Driver.Drag(1.5f, 0.88f, 1.5f, 0.58f);
+			s.Wait(1.5f);
+			s.Driver.Tap(1.83f, -3.5f);
+			Assert.True(s.Got("set timer&0&1&"));
+			s.Wait(1.5f);
+			Assert.True(s.Shows("Cancel Timer Button(Clone)"));
 			Assert.DoesNotContain(Engine.Log.ToList(), l => l.Contains("Exception:"));
 		}
 	}

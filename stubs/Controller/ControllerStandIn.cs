@@ -61,6 +61,8 @@ public class ControllerStandIn {
 	readonly List<Schedule> schedules = new List<Schedule>();
 	string update;
 	string timeZone;
+	// The countdown timer as "hours&minutes&start" (start: UTC DateTime.ToBinary), or null.
+	string countdown;
 
 	readonly List<string> received = new List<string>();
 	readonly List<int> receivedPorts = new List<int>();
@@ -462,8 +464,18 @@ public class ControllerStandIn {
 			case "timerDeleteAll":
 				schedules.Clear();
 				return Reply("Command Received");
+			case "set timer":
+				// set timer&hours&minutes&start: held until cancelled or the time is up.
+				long start;
+				if(f.Length == 4 && Ints(f, 1, 3, out v) && long.TryParse(f[3], out start)) {
+					string held = countdown = rest;
+					DateTime end = DateTime.FromBinary(start).AddHours(v[0]).AddMinutes(v[1]);
+					Run(() => CountDown(held, end));
+					return Reply("Command Received");
+				}
+				break;
 			case "cancel timer":
-				// The app's countdown runs on the phone (its Set sends nothing): nothing to stop here.
+				countdown = null;
 				return Reply("Command Received");
 			case "getTimeStamp":
 				// The controller's clock (UTC DateTime.ToBinary). The app darkens its shade on any reply
@@ -471,10 +483,10 @@ public class ControllerStandIn {
 				// two commands racing for one reply), then sends "timezone".
 				return Reply("" + DateTime.UtcNow.ToBinary());
 			case "timezone":
-				// timezone&zone&local time: "none", no countdown here (the app's runs on the phone), so
-				// the app shows its wheels.
+				// timezone&zone&local time: the countdown held ("timestamp&hours&minutes&start"), or
+				// "none", and the app shows its wheels.
 				timeZone = rest;
-				return Reply("none");
+				return Reply(countdown == null ? "none" : "timestamp&" + countdown);
 			case "updateFlag":
 				return Reply(update == "update" ? "True" : "False");
 			case "checkupdate":
@@ -495,6 +507,23 @@ public class ControllerStandIn {
 
 	static string[] Reply(params string[] replies) {
 		return replies;
+	}
+
+	/// <summary>When the countdown's time is up, unless it was cancelled or set again: the strip goes off.</summary>
+	void CountDown(string held, DateTime end) {
+		TimeSpan left = end - DateTime.UtcNow;
+		if(left > TimeSpan.Zero && stopped.WaitOne(left)) {
+			return;
+		}
+		lock(gate) {
+			if(!running || countdown != held) {
+				return;
+			}
+			countdown = null;
+			lightsOn = false;
+			Print("countdown timer " + held + " is up: lights off");
+			PrintState();
+		}
 	}
 
 	#endregion
@@ -744,6 +773,7 @@ public class ControllerStandIn {
 			+ " | pattern " + pattern
 			+ " | order " + colorOrder
 			+ " | schedules [" + timers + "]"
+			+ " | countdown " + (countdown ?? "none")
 			+ " | update " + update);
 	}
 
