@@ -195,13 +195,13 @@ public class TimerTests
 			&& g != wheel).name.Substring(13, 1);
 	}
 
-	/// <summary>The slide menu (its icon at the top left), then its Timer entry: the countdown timer.</summary>
-	static void OpenCountdown(AppSession s)
+	/// <summary>The slide menu (its icon at the top left), then its Timer entry: the countdown timer, once it shows its button.</summary>
+	static void OpenCountdown(AppSession s, string button = "Set Button(Clone)")
 	{
 		s.Driver.Tap(-2.53f, 4.5f);
 		s.Wait(1);
 		s.Driver.Tap(-1.4f, -2.35f);
-		Assert.True(s.WaitUntil(() => s.Shows("Set Button(Clone)")));
+		Assert.True(s.WaitUntil(() => s.Shows(button)));
 		s.Wait(1.5f);
 	}
 
@@ -240,11 +240,7 @@ public class TimerTests
 			s.Driver.Tap(-1.4f, 3.6f);
 			s.Wait(1);
 			Assert.False(s.Shows("Timer Shade(Clone)"));
-			s.Driver.Tap(-2.53f, 4.5f);
-			s.Wait(1);
-			s.Driver.Tap(-1.4f, -2.35f);
-			Assert.True(s.WaitUntil(() => s.Shows("Cancel Timer Button(Clone)")));
-			s.Wait(1.5f);
+			OpenCountdown(s, "Cancel Timer Button(Clone)");
 			Assert.StartsWith("00:01:5", Countdown());
 
 			s.Driver.Tap(1.83f, -3.5f);     // Cancel
