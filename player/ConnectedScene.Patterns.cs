@@ -63,7 +63,7 @@ public static partial class Scenes
 		box.AddComponent<BoxCollider2D>().size = new Vector2(5.625f, 1.2f);
 		CustomLEDScreenHandler handler = Set(screens.GetComponent<CustomLEDScreenHandler>(),
 			"led", led,
-			"ledBackground", Prefab("LED Strip Background", typeof(SpriteRenderer), typeof(CustomLEDController)),
+			"ledBackground", Prefab("Selector Square", typeof(SpriteRenderer), typeof(CustomLEDController)),
 			"ledCollisionBox", box,
 			"pointLight", Prefab("Point Light", typeof(Light)),
 			"setPatternButton", Prefab("Pattern Button", typeof(SpriteRenderer), typeof(CustomLEDController)));

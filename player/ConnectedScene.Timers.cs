@@ -6,7 +6,6 @@
 // 0.8 apart), then choose pattern, save and cancel at x 0; the countdown's wheels at y 0.88 (hour
 // tens x -1.5 .. minute ones 1.5) and its Set, Cancel or Reset button at (1.83, -3.5).
 using System;
-using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -18,12 +17,6 @@ public static partial class Scenes
 		BuildScheduler(screens);
 		BuildAddTimerScreen(screens);
 		BuildCountdownTimer(screens);
-	}
-
-	/// <summary>Whether a component's serialized field is still empty.</summary>
-	static bool Unset(Component component, string field)
-	{
-		return component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(component) == null;
 	}
 
 	/// <summary>The scheduler: title, "+" and one banner per schedule.</summary>
@@ -168,9 +161,6 @@ public static partial class Scenes
 		// The shade the HTTP Request Handler darkens behind the timer when the controller answers
 		// "getTimeStamp"; it takes no touches.
 		TCPSender sender = GameObject.Find("HTTP Request Handler").GetComponent<TCPSender>();
-		if (!Unset(sender, "shade")) {
-			return;
-		}
 		GameObject shade = Prefab("Timer Shade", typeof(SpriteRenderer), typeof(DarkenShadeController));
 		shade.transform.position = new Vector3(0, 0, 4);
 		shade.GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);

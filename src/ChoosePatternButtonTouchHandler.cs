@@ -43,7 +43,7 @@ public class ChoosePatternButtonTouchHandler : MonoBehaviour
 		}
 	}
 
-	public void CheckTouch1 (Vector3 pos)
+	private void CheckTouch1 (Vector3 pos)
 	{
 		Vector3 wp = Camera.main.ScreenToWorldPoint(pos);
 		hit1 = Physics2D.OverlapPoint(new Vector2(wp.x, wp.y));
@@ -54,7 +54,7 @@ public class ChoosePatternButtonTouchHandler : MonoBehaviour
 		}
 	}
 
-	public void CheckTouch2 (Vector3 pos)
+	private void CheckTouch2 (Vector3 pos)
 	{
 		Vector3 wp = Camera.main.ScreenToWorldPoint(pos);
 		hit2 = Physics2D.OverlapPoint(new Vector2(wp.x, wp.y));
@@ -68,7 +68,7 @@ public class ChoosePatternButtonTouchHandler : MonoBehaviour
 		}
 	}
 
-	public void CheckTouch3 (Vector3 pos)
+	private void CheckTouch3 (Vector3 pos)
 	{
 		Vector3 wp = Camera.main.ScreenToWorldPoint(pos);
 		hit3 = Physics2D.OverlapPoint(new Vector2(wp.x, wp.y));

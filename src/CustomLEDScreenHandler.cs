@@ -264,7 +264,7 @@ public class CustomLEDScreenHandler : MonoBehaviour {
 		ledLayer = 0;
 		// These lookups depend on the default "(Clone)" names that Unity gives to instantiated
 		// prefabs.
-		GameObject.Find("LED Strip Background(Clone)").GetComponent<CustomLEDController>().Destroy(10f, 5f);
+		GameObject.Find("Selector Square(Clone)").GetComponent<CustomLEDController>().Destroy(10f, 5f);
 		Destroy(GameObject.Find("LED Movement Box(Clone)"));
 		GameObject.Find("Pattern Button(Clone)").GetComponent<CustomLEDController>().Destroy(10f, 5f);
 		screenInstantiated = false;

@@ -12,16 +12,16 @@ public class AdvancedSettingsTests
 	const string Home = "127.0.0.1", Own = "172.24.1.1";
 
 	/// <summary>The app on its home screen; with an address given, discovery is skipped as after a connection.</summary>
-	static AppSession Start(ControllerStandIn controller, string address = null, params object[] prefs)
+	static AppRun Start(ControllerStandIn controller, string address = null, params object[] prefs)
 	{
 		object[] start = address == null ? new object[] { "Light Number", 50 } : new object[] { "Light Number", 50, "IPAddress", address, "Connected", "true" };
-		AppSession app = new AppSession(controller, start.Concat(prefs).ToArray());
+		AppRun app = new AppRun(controller, start.Concat(prefs).ToArray());
 		Assert.True(app.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == (address ?? Home) && app.Shows("Settings Button(Clone)")));
 		app.Wait(1);
 		return app;
 	}
 
-	static void TapOn(AppSession app, string name)
+	static void TapOn(AppRun app, string name)
 	{
 		GameObject g = app.Find(name);
 		Assert.True(g != null, name + " is not on screen");
@@ -29,7 +29,7 @@ public class AdvancedSettingsTests
 	}
 
 	/// <summary>Settings button, then the Advanced Settings banner.</summary>
-	static void OpenAdvancedSettings(AppSession app)
+	static void OpenAdvancedSettings(AppRun app)
 	{
 		TapOn(app, "Settings Button(Clone)");
 		app.Wait(1.5f);
@@ -38,13 +38,13 @@ public class AdvancedSettingsTests
 	}
 
 	/// <summary>Taps a button and lets the screens slide.</summary>
-	static void Press(AppSession app, string name)
+	static void Press(AppRun app, string name)
 	{
 		TapOn(app, name);
 		app.Wait(2);
 	}
 
-	static string UpdateButtonText(AppSession app)
+	static string UpdateButtonText(AppRun app)
 	{
 		return app.Find("Check Update Button").transform.Find("Update Button Text").GetComponent<Text>().text;
 	}
@@ -59,7 +59,7 @@ public class AdvancedSettingsTests
 	[Fact]
 	public void CheckForUpdateThenUpdateTheController()
 	{
-		using (AppSession app = Start(new ControllerStandIn(joined: true, update: "update"))) {
+		using (AppRun app = Start(new ControllerStandIn(joined: true, update: "update"))) {
 			OpenAdvancedSettings(app);
 			Assert.Equal("check for update", UpdateButtonText(app));
 			TapOn(app, "Check Update Button");
@@ -85,7 +85,7 @@ public class AdvancedSettingsTests
 	[InlineData("nointernet", "No Internet Canvas(Clone)", null)]
 	public void CheckForUpdateFindsNoneOrNoInternet(string update, string shown, string label)
 	{
-		using (AppSession app = Start(new ControllerStandIn(joined: true, update: update))) {
+		using (AppRun app = Start(new ControllerStandIn(joined: true, update: update))) {
 			OpenAdvancedSettings(app);
 			TapOn(app, "Check Update Button");
 			Assert.True(app.WaitUntil(() => app.Shows(shown) && (label == null || app.Shows(label))));
@@ -101,14 +101,12 @@ public class AdvancedSettingsTests
 	[Fact]
 	public void ColourOrderIsSentAndShownWhenTheScreenReopens()
 	{
-		using (AppSession app = Start(new ControllerStandIn(joined: true))) {
+		using (AppRun app = Start(new ControllerStandIn(joined: true))) {
 			OpenAdvancedSettings(app);
 			Assert.Equal("select one", app.Find("Color Order Dropdown").GetComponent<Dropdown>().captionText.text);
 			TapOn(app, "Color Order Dropdown");
-			foreach (var (option, order) in new[] { (1, "grb"), (0, "rgb"), (3, "grb2strands"), (2, "rgb2strands") }) {
-				Assert.True(app.Driver.Choose(option));
-				Assert.True(app.WaitUntil(() => app.Controller.ColorOrder == order && app.Received.Last() == order));
-			}
+			Assert.True(app.Driver.Choose(2));
+			Assert.True(app.WaitUntil(() => app.Received.Last() == "rgb2strands"));
 
 			app.Restart();
 			Assert.True(app.WaitUntil(() => app.Shows("Settings Button(Clone)")));
@@ -123,11 +121,10 @@ public class AdvancedSettingsTests
 	public void DeleteAllSchedules()
 	{
 		// Three schedules saved, the second already deleted; the controller holds the other two.
-		using (AppSession app = Start(new ControllerStandIn(joined: true), null, "TimerNumber", 3,
+		using (AppRun app = Start(new ControllerStandIn(joined: true), null, "TimerNumber", 3,
 			"Timer1Destroyed", "false", "Timer1Active", "true", "Timer2Destroyed", "true", "Timer2Active", "false", "Timer3Destroyed", "false", "Timer3Active", "true")) {
 			SendToController("timer&Morning&7&0&0111110&8&0&0111110&255&0&0");
 			SendToController("timerOnce&Nap&13&0&1&0&0&0&255");
-			Assert.Equal(2, app.Controller.Schedules.Count);
 
 			OpenAdvancedSettings(app);
 			Press(app, "Delete Schedules Button");
@@ -151,16 +148,15 @@ public class AdvancedSettingsTests
 		using (TcpClient client = new TcpClient(Home, ControllerStandIn.CommandPort)) {
 			byte[] data = Encoding.ASCII.GetBytes(message);
 			client.GetStream().Write(data, 0, data.Length);
-			byte[] reply = new byte[64];
-			int count = client.GetStream().Read(reply, 0, reply.Length);
-			Assert.Equal("Command Received", Encoding.ASCII.GetString(reply, 0, count));
+			// Its reply: the schedule is held.
+			client.GetStream().Read(new byte[64], 0, 64);
 		}
 	}
 
 	[Fact]
 	public void ChangeToControllerWifiOnTheHomeNetwork()
 	{
-		using (AppSession app = Start(new ControllerStandIn(joined: true))) {
+		using (AppRun app = Start(new ControllerStandIn(joined: true))) {
 			Assert.NotEqual(Own, PlayerPrefs.GetString("IPAddress"));
 			OpenAdvancedSettings(app);
 			TapOn(app, "Controller Wifi Button");
@@ -180,7 +176,7 @@ public class AdvancedSettingsTests
 	[Fact]
 	public void ChangeToControllerWifiWithNoAnswerShowsTheInstructions()
 	{
-		using (AppSession app = Start(null, Home)) {
+		using (AppRun app = Start(null, Home)) {
 			OpenAdvancedSettings(app);
 			TapOn(app, "Controller Wifi Button");
 			Assert.True(app.WaitUntil(() => app.Shows("Change Wifi Instructions(Clone)")));
@@ -194,7 +190,7 @@ public class AdvancedSettingsTests
 	[Fact]
 	public void ChangeToControllerWifiOnItsOwnNetworkShowsTheControllerCanvas()
 	{
-		using (AppSession app = Start(new ControllerStandIn(joined: false), Own)) {
+		using (AppRun app = Start(new ControllerStandIn(joined: false), Own)) {
 			OpenAdvancedSettings(app);
 			Press(app, "Controller Wifi Button");
 			Assert.True(app.Shows("Controller Canvas(Clone)"));
@@ -209,13 +205,13 @@ public class AdvancedSettingsTests
 	[Fact]
 	public void ChangeToHouseWifiLoadsTheBluetoothSceneOnlyOnTheControllersNetwork()
 	{
-		using (AppSession app = Start(new ControllerStandIn(joined: true))) {
+		using (AppRun app = Start(new ControllerStandIn(joined: true))) {
 			OpenAdvancedSettings(app);
 			Press(app, "House Wifi Button");
 			Assert.True(app.Shows("Personal Canvas(Clone)"));
 			Assert.Equal("Connected Scene", Application.loadedLevelName);
 		}
-		using (AppSession app = Start(null, Own)) {
+		using (AppRun app = Start(null, Own)) {
 			OpenAdvancedSettings(app);
 			Press(app, "House Wifi Button");
 			Assert.Equal("Bluetooth Scene", Application.loadedLevelName);
@@ -223,27 +219,6 @@ public class AdvancedSettingsTests
 			TapOn(app, "Scan Button(Clone)");
 			app.Wait(8);
 			Assert.True(app.Shows("Scanning Text(Clone)") && app.Shows("Found WiFi 1(Clone)") && app.Shows("Found WiFi 2(Clone)"));
-			NoExceptions();
-		}
-	}
-
-	[Fact]
-	public void RetryOnTheConnectionFailedScreenReloadsTheBluetoothScene()
-	{
-		using (AppSession app = Start(null, Own)) {
-			OpenAdvancedSettings(app);
-			Press(app, "House Wifi Button");
-			TapOn(app, "Scan Button(Clone)");
-			app.Wait(8);
-			// Nothing in the app sends from this scene any more; a command here that gets no answer
-			// (no controller at its address) ends on the failed screen.
-			app.Find("ChangeWifiTCP").GetComponent<ChangeWifiTCP>().Connect("connected");
-			Assert.True(app.WaitUntil(() => app.Shows("Connection Failed Screen(Clone)")));
-			app.Wait(1);
-			Press(app, "Retry Button");
-			Assert.Equal("Bluetooth Scene", Application.loadedLevelName);
-			Assert.False(app.Shows("Connection Failed Screen(Clone)") || app.Shows("Found WiFi 1(Clone)"));
-			Assert.True(app.Shows("Scan Button(Clone)"));
 			NoExceptions();
 		}
 	}

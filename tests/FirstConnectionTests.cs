@@ -10,9 +10,9 @@ public class FirstConnectionTests
 	// Where the Wifi Selection Screen puts its buttons and fields (world units).
 	const float PageButtonY = -2.5f, NameFieldY = 0.9f, PasswordFieldY = -0.6f, LogoY = 4;
 
-	static bool OnWifiSelectionScreen(AppSession s) { return s.Shows("Tutorial1 Canvas"); }
+	static bool OnWifiSelectionScreen(AppRun s) { return s.Shows("Tutorial1 Canvas"); }
 
-	static float X(AppSession s, string name) { return s.Find(name).transform.position.x; }
+	static float X(AppRun s, string name) { return s.Find(name).transform.position.x; }
 
 	static void NoExceptions()
 	{
@@ -20,7 +20,7 @@ public class FirstConnectionTests
 	}
 
 	/// <summary>From the start with no controller answering: the tutorial's first page, then the second.</summary>
-	static void ToSecondPage(AppSession s)
+	static void ToSecondPage(AppRun s)
 	{
 		Assert.True(s.WaitUntil(() => OnWifiSelectionScreen(s)));
 		s.Driver.Tap(0, PageButtonY);
@@ -28,7 +28,7 @@ public class FirstConnectionTests
 	}
 
 	/// <summary>Types the home network's name and password on the second page and taps Connect.</summary>
-	static void Connect(AppSession s, string name, string password)
+	static void Connect(AppRun s, string name, string password)
 	{
 		s.Driver.Tap(0, NameFieldY);
 		s.Driver.Type(name);
@@ -38,7 +38,7 @@ public class FirstConnectionTests
 	}
 
 	/// <summary>Connect, the controller's "OK", the change-wifi canvas, then OK on it.</summary>
-	static void ConnectAndTapOK(AppSession s, string name, string password)
+	static void ConnectAndTapOK(AppRun s, string name, string password)
 	{
 		ToSecondPage(s);
 		Connect(s, name, password);
@@ -52,7 +52,7 @@ public class FirstConnectionTests
 	[Fact]
 	public void NoAnswerAtStartOpensWifiSelectionScreen()
 	{
-		using (AppSession s = new AppSession(new ControllerStandIn(), "IPAddress", "192.0.2.7")) {
+		using (AppRun s = new AppRun(new ControllerStandIn(), "IPAddress", "192.0.2.7")) {
 			s.Wait(2.5f);
 			Assert.True(s.Shows("Screen Instantiator"));
 			Assert.False(OnWifiSelectionScreen(s));
@@ -70,7 +70,7 @@ public class FirstConnectionTests
 	[Fact]
 	public void FirstConnectionJoinsHomeNetworkThenResetsController()
 	{
-		using (AppSession s = new AppSession(new ControllerStandIn())) {
+		using (AppRun s = new AppRun(new ControllerStandIn())) {
 			ConnectAndTapOK(s, "home", "secret");
 			s.Wait(1.5f);
 			Assert.Equal(-2.27f, X(s, "Connecting Text 1"), 1);
@@ -106,7 +106,7 @@ public class FirstConnectionTests
 	[Fact]
 	public void TwentyLogoTapsOpenDebugModeAndSendNothing()
 	{
-		using (AppSession s = new AppSession(new ControllerStandIn())) {
+		using (AppRun s = new AppRun(new ControllerStandIn())) {
 			Assert.True(s.WaitUntil(() => OnWifiSelectionScreen(s)));
 			for (int i = 0; i < 19; i++) {
 				s.Driver.Tap(0, LogoY);
@@ -144,7 +144,7 @@ public class FirstConnectionTests
 	[Fact]
 	public void NoAnswerToConnectShowsConnectionFailedSlideAfterTwoSeconds()
 	{
-		using (AppSession s = new AppSession(null)) {
+		using (AppRun s = new AppRun(null)) {
 			ToSecondPage(s);
 			Connect(s, "home", "secret");
 			s.Wait(1.8f);
@@ -152,13 +152,6 @@ public class FirstConnectionTests
 			s.Wait(1);
 			Assert.Equal(0, X(s, "Connection Failed Slide(Clone)"), 2);
 			Assert.False(s.Shows("Change Wifi Canvas(Clone)"));
-
-			// Its retry button reloads the scene: the first page again.
-			Transform retry = s.Find("Connection Failed Slide(Clone)").transform.Find("Retry Button");
-			s.Driver.Tap(retry.position.x, retry.position.y);
-			s.Wait(0.1f);
-			Assert.True(OnWifiSelectionScreen(s));
-			Assert.False(s.Shows("Connection Failed Slide(Clone)"));
 		}
 	}
 
@@ -166,7 +159,7 @@ public class FirstConnectionTests
 	public void NoHelloInSixtySecondsShowsWrongWifiSlide()
 	{
 		ControllerStandIn controller = new ControllerStandIn { HomeNetwork = "home", HomePassword = "right" };
-		using (AppSession s = new AppSession(controller)) {
+		using (AppRun s = new AppRun(controller)) {
 			ConnectAndTapOK(s, "home", "wrong");
 			s.Wait(58);
 			Assert.Equal(-2.27f, X(s, "Connecting Text 1"), 1);

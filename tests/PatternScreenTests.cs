@@ -11,24 +11,24 @@ public class PatternScreenTests
 	const float MenuHomeX = -8.8f, MenuOpenX = -3.375f;
 
 	/// <summary>The app on its home screen with a strip of the given length saved and on the controller.</summary>
-	static AppSession Home(int lights = 30)
+	static AppRun Home(int lights = 30)
 	{
-		AppSession app = new AppSession(new ControllerStandIn(joined: true, lights: lights), "Light Number", lights);
+		AppRun app = new AppRun(new ControllerStandIn(joined: true, lights: lights), "Light Number", lights);
 		Assert.True(app.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == "127.0.0.1"));
 		app.Wait(1);
 		return app;
 	}
 
-	static void Tap(AppSession app, string name)
+	static void Tap(AppRun app, string name)
 	{
 		Vector3 p = app.Find(name).transform.position;
 		app.Driver.Tap(p.x, p.y);
 	}
 
-	static float MenuX(AppSession app) { return app.Find("Slide Menu").transform.position.x; }
+	static float MenuX(AppRun app) { return app.Find("Slide Menu").transform.position.x; }
 
 	/// <summary>Opens the menu by its icon and taps an entry; the screens have time to slide.</summary>
-	static void Open(AppSession app, string entry)
+	static void Open(AppRun app, string entry)
 	{
 		Tap(app, "Slide Menu Icon(Clone)");
 		app.Wait(1);
@@ -36,7 +36,7 @@ public class PatternScreenTests
 		app.Wait(2);
 	}
 
-	static List<string> Sent(AppSession app, int port) { return app.Controller.ReceivedOn(port); }
+	static List<string> Sent(AppRun app, int port) { return app.Controller.ReceivedOn(port); }
 
 	static void AssertNoException()
 	{
@@ -49,7 +49,7 @@ public class PatternScreenTests
 	}
 
 	/// <summary>The light the user sees on pattern LED n (1 = the first).</summary>
-	static Color LedColor(AppSession app, int n)
+	static Color LedColor(AppRun app, int n)
 	{
 		return app.Find("LED " + n).GetComponentInChildren<Light>().color;
 	}
@@ -57,7 +57,7 @@ public class PatternScreenTests
 	[Fact]
 	public void SlideMenuOpensByIconOrDragAndEachEntryOpensItsScreen()
 	{
-		using (AppSession app = Home()) {
+		using (AppRun app = Home()) {
 			Tap(app, "Slide Menu Icon(Clone)");
 			app.Wait(1);
 			Assert.Equal(MenuOpenX, MenuX(app), 2);
@@ -101,7 +101,7 @@ public class PatternScreenTests
 	[Fact]
 	public void CustomLEDScreenScrollsTheStripAndColoursTheCentredLED()
 	{
-		using (AppSession app = Home(30)) {
+		using (AppRun app = Home(30)) {
 			Open(app, "Custom LED Entry");
 			Assert.Equal(19, Engine.Objects().Count(g => g.name == "Custom LED(Clone)"));
 			Assert.Contains("0&0&0", Sent(app, ControllerStandIn.ColorPort));
@@ -123,7 +123,7 @@ public class PatternScreenTests
 	}
 
 	/// <summary>The custom LED at the centre (the current one) and its number as shown under it.</summary>
-	static GameObject Centred(AppSession app)
+	static GameObject Centred(AppRun app)
 	{
 		return Engine.Objects().Single(g => g.name == "Custom LED(Clone)" && Mathf.Abs(g.transform.position.x) < 0.01f);
 	}
@@ -133,7 +133,7 @@ public class PatternScreenTests
 		return string.Concat(led.GetComponentsInChildren<TextMesh>().OrderBy(t => t.transform.position.x).Select(t => t.text));
 	}
 
-	static void Scroll(AppSession app, int drags, float by)
+	static void Scroll(AppRun app, int drags, float by)
 	{
 		for (int i = 0; i < drags; i++) {
 			app.Driver.Drag(by / 2, 3.5f, -by / 2, 3.5f, 0.2f);
@@ -145,7 +145,7 @@ public class PatternScreenTests
 	[Fact]
 	public void TheStripBuildsLEDsPastTheFirstNineteenAndRelightsOnesScrolledBack()
 	{
-		using (AppSession app = Home(30)) {
+		using (AppRun app = Home(30)) {
 			Open(app, "Custom LED Entry");
 			Scroll(app, 5, 5);
 			GameObject led = Centred(app);
@@ -171,7 +171,7 @@ public class PatternScreenTests
 	[Fact]
 	public void PatternEditorBuildsAndSendsAPatternInEachMode()
 	{
-		using (AppSession app = Home()) {
+		using (AppRun app = Home()) {
 			string[] modes = { "Custom Pattern Entry", "March Entry", "Streak Entry", "Chase Entry" };
 			for (int k = 0; k < modes.Length; k++) {
 				string mode = modes[k];
@@ -229,7 +229,7 @@ public class PatternScreenTests
 	[Fact]
 	public void RainbowSlidesTheColourControlsAwayAndCyclesFiveHues()
 	{
-		using (AppSession app = Home()) {
+		using (AppRun app = Home()) {
 			Tap(app, "Slide Menu Icon(Clone)");
 			app.Wait(1);
 			int sent = app.Controller.Received.Count;
@@ -250,7 +250,7 @@ public class PatternScreenTests
 	}
 
 	/// <summary>Settings button, then the Advanced Settings banner (a screen that hides the colour wheel).</summary>
-	static void OpenAdvancedSettings(AppSession app)
+	static void OpenAdvancedSettings(AppRun app)
 	{
 		Tap(app, "Settings Button(Clone)");
 		app.Wait(1.5f);
@@ -258,16 +258,16 @@ public class PatternScreenTests
 		app.Wait(2);
 	}
 
-	static float WheelX(AppSession app) { return app.Find("Color Wheel").transform.position.x; }
+	static float WheelX(AppRun app) { return app.Find("Color Wheel").transform.position.x; }
 
 	[Fact]
 	public void LeavingTheColourScreensClearsThemAndTheWheelFollows()
 	{
-		using (AppSession app = Home()) {
+		using (AppRun app = Home()) {
 			// Left by the settings menu: the custom LED screen goes, strip, box and all.
 			Open(app, "Custom LED Entry");
 			OpenAdvancedSettings(app);
-			foreach (string name in new[] { "Custom LED(Clone)", "LED Movement Box(Clone)", "LED Strip Background(Clone)", "Pattern Button(Clone)" }) {
+			foreach (string name in new[] { "Custom LED(Clone)", "LED Movement Box(Clone)", "Selector Square(Clone)", "Pattern Button(Clone)" }) {
 				Assert.False(app.Shows(name), name + " stays");
 			}
 			Assert.Equal(10, WheelX(app), 2);
@@ -304,7 +304,7 @@ public class PatternScreenTests
 	[Fact]
 	public void SlideMenuClosesFromItsIconOrTheSettingsButtonAndLeavesTheScreenFreeAtHome()
 	{
-		using (AppSession app = Home()) {
+		using (AppRun app = Home()) {
 			Tap(app, "Slide Menu Icon(Clone)");
 			app.Wait(1);
 			Tap(app, "Slide Menu Icon(Clone)");
@@ -335,7 +335,7 @@ public class PatternScreenTests
 	[Fact]
 	public void SpeedStaysBetweenOneAndNine()
 	{
-		using (AppSession app = Home()) {
+		using (AppRun app = Home()) {
 			Open(app, "Chase Entry");
 			Tap(app, "Speed Arrows Down(Clone)");
 			app.Wait(1);

@@ -9,7 +9,7 @@ using Xunit;
 public class SavedPatternTests
 {
 	/// <summary>Starts the app on a joined controller with these patterns saved: the home screen, the controller found.</summary>
-	static AppSession Home(params (string name, string type, int speed, int gap, Color[] leds, bool active)[] patterns)
+	static AppRun Home(params (string name, string type, int speed, int gap, Color[] leds, bool active)[] patterns)
 	{
 		List<object> prefs = new List<object> { "Light Number", 50, "savedPatternNumber", patterns.Length };
 		for (int i = 0; i < patterns.Length; i++) {
@@ -21,7 +21,7 @@ public class SavedPatternTests
 				prefs.AddRange(new object[] { key + "LED" + j + "Red", c.r, key + "LED" + j + "Green", c.g, key + "LED" + j + "Blue", c.b });
 			}
 		}
-		AppSession s = new AppSession(new ControllerStandIn(joined: true), prefs.ToArray());
+		AppRun s = new AppRun(new ControllerStandIn(joined: true), prefs.ToArray());
 		Assert.True(s.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == "127.0.0.1"));
 		s.Wait(1.5f);
 		return s;
@@ -32,21 +32,21 @@ public class SavedPatternTests
 		return (name, type, 0, 0, leds, true);
 	}
 
-	static void Tap(AppSession s, string name)
+	static void Tap(AppRun s, string name)
 	{
 		Vector3 p = s.Find(name).transform.position;
 		s.Driver.Tap(p.x, p.y);
 	}
 
 	/// <summary>A tap on the X of the row whose name text is named row (the X is the text's grandchild).</summary>
-	static void TapX(AppSession s, string row)
+	static void TapX(AppRun s, string row)
 	{
 		Vector3 p = s.Find(row).transform.GetChild(0).GetChild(0).position;
 		s.Driver.Tap(p.x, p.y);
 	}
 
 	/// <summary>Save, a tap in the name field, the typed text, then the dialog's Save.</summary>
-	static void Save(AppSession s, string typed)
+	static void Save(AppRun s, string typed)
 	{
 		Tap(s, "Save Button");
 		s.Wait(1.5f);
@@ -55,7 +55,7 @@ public class SavedPatternTests
 		Tap(s, "Save Pattern Button");
 	}
 
-	static void OpenList(AppSession s)
+	static void OpenList(AppRun s)
 	{
 		Tap(s, "Settings Button(Clone)");
 		s.Wait(1.5f);
@@ -63,10 +63,10 @@ public class SavedPatternTests
 		s.Wait(1.5f);
 	}
 
-	static float Y(AppSession s, string name) { return s.Find(name).transform.position.y; }
+	static float Y(AppRun s, string name) { return s.Find(name).transform.position.y; }
 
 	/// <summary>The colours of a row's LED dots, left to right (their alpha follows the scrolling).</summary>
-	static string[] Dots(AppSession s, string row)
+	static string[] Dots(AppRun s, string row)
 	{
 		float y = Y(s, row) - 0.58f;
 		return Engine.Objects().Where(g => g.name == "Saved Pattern LED(Clone)" && Math.Abs(g.transform.position.y - y) < 0.05f)
@@ -80,9 +80,9 @@ public class SavedPatternTests
 	}
 
 	[Fact]
-	public void Job10_SaveFromHomeScreen()
+	public void Job10_SaveFromHomeScreenAndPatternEditor()
 	{
-		using (AppSession s = Home()) {
+		using (AppRun s = Home()) {
 			Color light = s.Find("Point Light").GetComponent<Light>().color;
 			Save(s, " Porch");
 			s.Wait(0.5f);
@@ -98,14 +98,7 @@ public class SavedPatternTests
 			Assert.False(s.Shows("Pattern Saved Banner(Clone)"));
 			Assert.False(s.Shows("Save Pattern Dialog(Clone)"));
 			Assert.False(s.Shows("Shade(Clone)"));
-			NoExceptions();
-		}
-	}
 
-	[Fact]
-	public void Job10_SaveFromPatternEditor()
-	{
-		using (AppSession s = Home()) {
 			// A streak of two LEDs at speed 3 with a gap of 2, from the slide menu's entry.
 			Tap(s, "Slide Menu Icon(Clone)");
 			s.Wait(1);
@@ -121,13 +114,13 @@ public class SavedPatternTests
 			Color one = s.Find("LED 1").GetComponentInChildren<Light>().color, two = s.Find("LED 2").GetComponentInChildren<Light>().color;
 			Save(s, " Comet");
 			s.Wait(4);
-			Assert.Equal("Saved Pattern 1 Comet", PlayerPrefs.GetString("savedPattern0Name"));
-			Assert.Equal("Streak", PlayerPrefs.GetString("savedPattern0Type"));
-			Assert.Equal(3, PlayerPrefs.GetInt("savedPattern0Speed"));
-			Assert.Equal(2, PlayerPrefs.GetInt("savedPattern0Gap"));
-			Assert.Equal(2, PlayerPrefs.GetInt("savedPattern0Length"));
-			Assert.Equal(one, new Color(PlayerPrefs.GetFloat("savedPattern0LED0Red"), PlayerPrefs.GetFloat("savedPattern0LED0Green"), PlayerPrefs.GetFloat("savedPattern0LED0Blue")));
-			Assert.Equal(two, new Color(PlayerPrefs.GetFloat("savedPattern0LED1Red"), PlayerPrefs.GetFloat("savedPattern0LED1Green"), PlayerPrefs.GetFloat("savedPattern0LED1Blue")));
+			Assert.Equal("Saved Pattern 2 Comet", PlayerPrefs.GetString("savedPattern1Name"));
+			Assert.Equal("Streak", PlayerPrefs.GetString("savedPattern1Type"));
+			Assert.Equal(3, PlayerPrefs.GetInt("savedPattern1Speed"));
+			Assert.Equal(2, PlayerPrefs.GetInt("savedPattern1Gap"));
+			Assert.Equal(2, PlayerPrefs.GetInt("savedPattern1Length"));
+			Assert.Equal(one, new Color(PlayerPrefs.GetFloat("savedPattern1LED0Red"), PlayerPrefs.GetFloat("savedPattern1LED0Green"), PlayerPrefs.GetFloat("savedPattern1LED0Blue")));
+			Assert.Equal(two, new Color(PlayerPrefs.GetFloat("savedPattern1LED1Red"), PlayerPrefs.GetFloat("savedPattern1LED1Green"), PlayerPrefs.GetFloat("savedPattern1LED1Blue")));
 			Assert.NotEqual(one, two);
 			Assert.False(s.Shows("Pattern Saved Banner(Clone)"));
 			NoExceptions();
@@ -139,7 +132,7 @@ public class SavedPatternTests
 	{
 		// Deleted "Saved Pattern 1" and active "Saved Pattern 2": one active, so the suggested name
 		// is "Saved Pattern 2".
-		using (AppSession s = Home(("Saved Pattern 1", "Home", 0, 0, new[] { Color.red }, false), Pattern("Saved Pattern 2", "Home", Color.blue))) {
+		using (AppRun s = Home(("Saved Pattern 1", "Home", 0, 0, new[] { Color.red }, false), Pattern("Saved Pattern 2", "Home", Color.blue))) {
 			Save(s, "");
 			s.Wait(0.5f);
 			Assert.True(s.Shows("Pattern Name Exists Dialog(Clone)"));
@@ -178,7 +171,7 @@ public class SavedPatternTests
 			Pattern("Porch", "Home", orange),
 			("Parade", "March", 8, 0, new[] { Color.red, Color.blue }, true),
 		}.Concat(Enumerable.Range(2, 8).Select(i => Pattern("Extra " + i, "Home", Color.green))).ToArray();
-		using (AppSession s = Home(patterns)) {
+		using (AppRun s = Home(patterns)) {
 			OpenList(s);
 			Assert.Equal("Porch", s.Find("0").GetComponent<TextMesh>().text);
 			Assert.Equal(new[] { orange.ToString() }, Dots(s, "0"));
@@ -225,7 +218,7 @@ public class SavedPatternTests
 	[Fact]
 	public void EachPatternTypeSendsItsCommand()
 	{
-		using (AppSession s = Home(
+		using (AppRun s = Home(
 				Pattern("Party", "Custom", Color.red, new Color(0, 0, 1)),
 				("Comet", "Streak", 6, 2, new[] { Color.white }, true),
 				("Chaser", "Chase", 7, 0, new[] { Color.red, Color.green }, true))) {

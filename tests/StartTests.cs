@@ -10,14 +10,14 @@ public class StartTests
 {
 	static readonly string[] Banners = { "Number Of Lights Banner(Clone)", "Timer Banner(Clone)", "Saved Patterns Banner(Clone)", "Lights Off Banner(Clone)", "Advanced Settings Banner(Clone)" };
 
-	static void Tap(AppSession app, string name)
+	static void Tap(AppRun app, string name)
 	{
 		Vector3 p = app.Find(name).transform.position;
 		app.Driver.Tap(p.x, p.y);
 	}
 
 	/// <summary>Drags a number wheel (0 units .. 3 thousands) down by digit places and lets go.</summary>
-	static void Spin(AppSession app, int wheel, int digit)
+	static void Spin(AppRun app, int wheel, int digit)
 	{
 		float x = 0.75f - 0.5f * wheel;
 		app.Driver.Drag(x, 3, x, 3 - 0.6f * digit, 0.2f);
@@ -25,7 +25,7 @@ public class StartTests
 	}
 
 	/// <summary>The last colour the strip got over UDP is r g b (give or take rounding).</summary>
-	static bool LastColor(AppSession app, int r, int g, int b)
+	static bool LastColor(AppRun app, int r, int g, int b)
 	{
 		return app.WaitUntil(() => {
 			string last = app.Controller.ReceivedOn(ControllerStandIn.ColorPort).LastOrDefault() ?? "";
@@ -34,7 +34,7 @@ public class StartTests
 		}, 3);
 	}
 
-	static void AssertLight(AppSession app, string name, float r, float g, float b)
+	static void AssertLight(AppRun app, string name, float r, float g, float b)
 	{
 		Color c = app.Find(name).GetComponent<Light>().color;
 		Assert.True(Math.Abs(c.r - r) < 0.02f && Math.Abs(c.g - g) < 0.02f && Math.Abs(c.b - b) < 0.02f, name + " is " + c);
@@ -45,9 +45,9 @@ public class StartTests
 		Assert.DoesNotContain(Engine.Log.ToList(), line => line.Contains("Exception:"));
 	}
 
-	static AppSession Home()
+	static AppRun Home()
 	{
-		AppSession app = new AppSession(new ControllerStandIn(joined: true), "Light Number", 50);
+		AppRun app = new AppRun(new ControllerStandIn(joined: true), "Light Number", 50);
 		Assert.True(app.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == "127.0.0.1"));
 		app.Wait(1);
 		return app;
@@ -57,7 +57,7 @@ public class StartTests
 	public void FindsTheControllerAtStartAndSendsToItsAddress()
 	{
 		// The controller has moved since the last run: the saved address leads nowhere.
-		using (AppSession app = new AppSession(new ControllerStandIn(joined: true), "IPAddress", "192.0.2.7", "Light Number", 50)) {
+		using (AppRun app = new AppRun(new ControllerStandIn(joined: true), "IPAddress", "192.0.2.7", "Light Number", 50)) {
 			Assert.True(app.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == "127.0.0.1"));
 			Assert.Contains("Bright Harbor Labs", app.Controller.ReceivedOn(ControllerStandIn.DiscoveryPort));
 			app.Wait(3.5f);
@@ -76,7 +76,7 @@ public class StartTests
 	[Fact]
 	public void SetsTheNumberOfLightsOnFirstStartAndFromTheSettingsMenu()
 	{
-		using (AppSession app = new AppSession(new ControllerStandIn(joined: true))) {
+		using (AppRun app = new AppRun(new ControllerStandIn(joined: true))) {
 			app.Wait(3);
 			Assert.False(app.Shows("LED(Clone)"));
 			Spin(app, 2, 1);
@@ -108,7 +108,7 @@ public class StartTests
 	[Fact]
 	public void AllZeroLightsAreSentAsOne()
 	{
-		using (AppSession app = new AppSession(new ControllerStandIn(joined: true))) {
+		using (AppRun app = new AppRun(new ControllerStandIn(joined: true))) {
 			app.Wait(3);
 			Tap(app, "Checkmark(Clone)");
 			Assert.True(app.WaitUntil(() => app.Controller.ReceivedOn(ControllerStandIn.CommandPort).Contains("n&1")));
@@ -119,7 +119,7 @@ public class StartTests
 	[Fact]
 	public void TheWheelAndTheBrightnessSliderSetTheHomeColour()
 	{
-		using (AppSession app = Home()) {
+		using (AppRun app = Home()) {
 			// The wheel's green mark, at full brightness.
 			Vector3 wheel = app.Find("Color Wheel").transform.position;
 			app.Driver.Drag(wheel.x + 0.3f, wheel.y + 0.4f, wheel.x - 1.927f, wheel.y + 0.508f);
@@ -140,7 +140,7 @@ public class StartTests
 	[Fact]
 	public void SettingsButtonSlidesTheBannersInAndOutAndLightsOffTurnsTheStripOff()
 	{
-		using (AppSession app = Home()) {
+		using (AppRun app = Home()) {
 			app.Driver.Drag(0.3f, -0.7f, 1.5f, -1.5f);
 			Assert.True(app.WaitUntil(() => app.Controller.LightsOn));
 

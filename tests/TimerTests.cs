@@ -7,9 +7,9 @@ using Xunit;
 public class TimerTests
 {
 	/// <summary>The app on its home screen (lights set) with two saved patterns: "Evening" (home, one colour) and "Party" (custom, red and blue).</summary>
-	static AppSession Start(params object[] prefs)
+	static AppRun Start(params object[] prefs)
 	{
-		AppSession s = new AppSession(new ControllerStandIn(joined: true), new object[] { "Light Number", 50, "savedPatternNumber", 2 }
+		AppRun s = new AppRun(new ControllerStandIn(joined: true), new object[] { "Light Number", 50, "savedPatternNumber", 2 }
 			.Concat(SavedPattern(0, "Evening", "Home", 1f, 0.5f, 0f)).Concat(SavedPattern(1, "Party", "Custom", 1f, 0f, 0f, 0f, 0f, 1f)).Concat(prefs).ToArray());
 		Assert.True(s.WaitUntil(() => PlayerPrefs.GetString("IPAddress") == "127.0.0.1"));
 		s.Wait(1);
@@ -24,7 +24,7 @@ public class TimerTests
 	}
 
 	/// <summary>Settings, then its Timer banner: the schedules.</summary>
-	static void OpenSchedules(AppSession s)
+	static void OpenSchedules(AppRun s)
 	{
 		s.Driver.Tap(2.53f, 4.6f);
 		s.Wait(1);
@@ -33,7 +33,7 @@ public class TimerTests
 	}
 
 	/// <summary>A tap on a "+" or the choose-pattern button, then on a saved pattern's row: the add-timer screen.</summary>
-	static void ChoosePattern(AppSession s, float x, float y, float rowY)
+	static void ChoosePattern(AppRun s, float x, float y, float rowY)
 	{
 		s.Driver.Tap(x, y);
 		s.Wait(1.5f);
@@ -43,7 +43,7 @@ public class TimerTests
 		Assert.True(s.Shows("Save Button(Clone)"));
 	}
 
-	static void Taps(AppSession s, float x, float y, int times)
+	static void Taps(AppRun s, float x, float y, int times)
 	{
 		for (int i = 0; i < times; i++) {
 			s.Driver.Tap(x, y);
@@ -65,7 +65,7 @@ public class TimerTests
 	[Fact]
 	public void Job12_AddSwitchAndDeleteASchedule()
 	{
-		using (AppSession s = Start()) {
+		using (AppRun s = Start()) {
 			OpenSchedules(s);
 			Assert.True(s.Shows("Scheduler Text(Clone)"));
 			ChoosePattern(s, 0, 0, 2.84f);
@@ -128,7 +128,7 @@ public class TimerTests
 	[Fact]
 	public void ScheduleWithNoDayIsSentOnceAndACancelledOneIsNot()
 	{
-		using (AppSession s = Start()) {
+		using (AppRun s = Start()) {
 			OpenSchedules(s);
 			ChoosePattern(s, 0, 0, 2.84f);
 			s.Driver.Tap(-0.95f, 3.07f);    // start hour 12 up: 01
@@ -157,7 +157,7 @@ public class TimerTests
 	[Fact]
 	public void DurationHourFollowsTheDurationRules()
 	{
-		using (AppSession s = Start()) {
+		using (AppRun s = Start()) {
 			OpenSchedules(s);
 			ChoosePattern(s, 0, 0, 2.84f);
 			Taps(s, -1.6f, 1.29f, 2);       // 01 -> 11 -> 21
@@ -196,7 +196,7 @@ public class TimerTests
 	}
 
 	/// <summary>The slide menu (its icon at the top left), then its Timer entry: the countdown timer, once it shows its button.</summary>
-	static void OpenCountdown(AppSession s, string button = "Set Button(Clone)")
+	static void OpenCountdown(AppRun s, string button = "Set Button(Clone)")
 	{
 		s.Driver.Tap(-2.53f, 4.5f);
 		s.Wait(1);
@@ -205,7 +205,7 @@ public class TimerTests
 		s.Wait(1.5f);
 	}
 
-	static void WaitForWheels(AppSession s)
+	static void WaitForWheels(AppRun s)
 	{
 		s.Wait(1.5f);
 		Assert.Equal(4, Engine.Objects().Count(g => g.name.StartsWith("Number Wheel ") && g.GetComponent<NumberWheel>() != null));
@@ -215,24 +215,29 @@ public class TimerTests
 	[Fact]
 	public void Job13_CountdownTimer()
 	{
-		using (AppSession s = Start()) {
+		using (AppRun s = Start()) {
 			OpenCountdown(s);
 			Assert.True(s.Got("timezone&"));
 			WaitForWheels(s);
 			Assert.True(s.Shows("Hours Text(Clone)") && s.Shows("Min Text(Clone)"));
 
-			// Let go while moving: the wheel glides on past the next digit.
+			// Digits are 0.6 apart, and each wheel wraps round (the minutes' tens after 5); resting
+			// before letting go, the wheel does not glide on. Let go while moving, it glides on past
+			// the next digit. Set reads the digit in the middle of each.
+			s.Driver.Drag(-1.5f, 0.88f, -1.5f, 1.48f, 0.2f);
+			s.Driver.Drag(-0.75f, 0.88f, -0.75f, 0.28f, 0.2f);
+			s.Driver.Drag(0.75f, 0.88f, 0.75f, 1.48f, 0.2f);
 			s.Driver.Drag(1.5f, 0.88f, 1.5f, 0.28f);
 			s.Wait(1.5f);
-			Assert.Equal("2", Wheel(1.5f));
+			Assert.Equal("91:52", Wheel(-1.5f) + Wheel(-0.75f) + ":" + Wheel(0.75f) + Wheel(1.5f));
 			s.Driver.Tap(1.83f, -3.5f);     // Set
 			s.Wait(0.9f);
-			Assert.Equal("00:01:59", Countdown());
+			Assert.Equal("91:51:59", Countdown());
 			s.Wait(1);
-			Assert.Equal("00:01:58", Countdown());
+			Assert.Equal("91:51:58", Countdown());
 			s.Wait(1);
-			Assert.Equal("00:01:57", Countdown());
-			Assert.True(s.Got("set timer&0&2&" + PlayerPrefs.GetString("Timer Started Time")));
+			Assert.Equal("91:51:57", Countdown());
+			Assert.True(s.Got("set timer&91&52&" + PlayerPrefs.GetString("Timer Started Time")));
 
 			// Home and back: the controller still holds the countdown, and the timer's shade went.
 			s.Driver.Tap(-2.53f, 4.5f);
@@ -241,7 +246,7 @@ public class TimerTests
 			s.Wait(1);
 			Assert.False(s.Shows("Timer Shade(Clone)"));
 			OpenCountdown(s, "Cancel Timer Button(Clone)");
-			Assert.StartsWith("00:01:5", Countdown());
+			Assert.StartsWith("91:51:5", Countdown());
 
 			s.Driver.Tap(1.83f, -3.5f);     // Cancel
 			Assert.True(s.Got("cancel timer"));
@@ -270,7 +275,7 @@ public class TimerTests
 	[Fact]
 	public void StaleTimerGoesWhenTheControllerHoldsNone()
 	{
-		using (AppSession s = Start("Timer Set", "true", "Timer Started Time", "" + DateTime.UtcNow.ToBinary(), "minutes", 9)) {
+		using (AppRun s = Start("Timer Set", "true", "Timer Started Time", "" + DateTime.UtcNow.ToBinary(), "minutes", 9)) {
 			OpenCountdown(s);
 			WaitForWheels(s);
 			Assert.False(PlayerPrefs.HasKey("Timer Set"));
@@ -281,26 +286,6 @@ public class TimerTests
 			s.Wait(1.5f);
 			Assert.True(s.Shows("Cancel Timer Button(Clone)"));
 			Assert.DoesNotContain(Engine.Log.ToList(), l => l.Contains("Exception:"));
-		}
-	}
-
-	/// <summary>Each wheel wraps round (the minutes' tens after 5), and Set reads the digit in the middle of each.</summary>
-	[Fact]
-	public void WheelsWrapAndSetReadsTheirMiddleDigits()
-	{
-		using (AppSession s = Start()) {
-			OpenCountdown(s);
-			WaitForWheels(s);
-			// Digits are 0.6 apart; resting before letting go, the wheel does not glide on.
-			s.Driver.Drag(-1.5f, 0.88f, -1.5f, 1.48f, 0.2f);
-			s.Driver.Drag(-0.75f, 0.88f, -0.75f, 0.28f, 0.2f);
-			s.Driver.Drag(0.75f, 0.88f, 0.75f, 1.48f, 0.2f);
-			s.Driver.Drag(1.5f, 0.88f, 1.5f, -0.32f, 0.2f);
-			s.Wait(1.5f);
-			Assert.Equal("91:52", Wheel(-1.5f) + Wheel(-0.75f) + ":" + Wheel(0.75f) + Wheel(1.5f));
-			s.Driver.Tap(1.83f, -3.5f);
-			s.Wait(1.5f);
-			Assert.Equal("91:51:58", Countdown());
 		}
 	}
 }

@@ -4,8 +4,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Sprite : Object { }
-
 	public class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
@@ -17,7 +15,6 @@ namespace UnityEngine
 		public Shader shader;
 
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { color = source.color; shader = source.shader; }
 
 		public void SetColor(string property, Color value) { color = value; }
 	}
@@ -37,7 +34,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		public Color color = Color.white;
-		public Sprite sprite;
 	}
 
 
@@ -49,21 +45,16 @@ namespace UnityEngine
 		public int cullingMask = -1;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
 	public class TextMesh : Component
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public int fontSize;
 	}
 
 	/// <summary>Orthographic, as the app's 2D camera: the view is 2 x orthographicSize high.</summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
-		public int cullingMask = -1;
 
 		public static Camera main
 		{

@@ -98,7 +98,6 @@ namespace UnityEngine
 			pendingScene = null;
 			fixedAccumulator = 0;
 			Time.time = 0;
-			Time.frameCount = 0;
 			pointerPressed = mouseHeld = mouseDown = mouseUp = false;
 			uiPressed = null;
 			focusedGuiField = -1;
@@ -126,7 +125,6 @@ namespace UnityEngine
 			if (field != null) {
 				field.text = field.text + text;
 				field.onValueChanged.Invoke(field.text);
-				field.onEndEdit.Invoke(field.text);
 			}
 			else {
 				pendingTyped = (pendingTyped ?? "") + text;
@@ -162,7 +160,6 @@ namespace UnityEngine
 		public static void Step(float deltaTime)
 		{
 			mainThread = Thread.CurrentThread;
-			Time.frameCount++;
 			Time.time += deltaTime;
 			mouseDown = pointerPressed && !mouseHeld;
 			mouseUp = !pointerPressed && mouseHeld;
@@ -270,7 +267,7 @@ namespace UnityEngine
 			float bestZ = float.MaxValue;
 			foreach (GameObject g in Objects().Where(g => g.activeInHierarchy)) {
 				foreach (Component c in g.components) {
-					if (!(c is UI.Selectable) || !((UI.Selectable)c).interactable || !((Behaviour)c).enabled) {
+					if (!(c is UI.Selectable) || !((Behaviour)c).enabled) {
 						continue;
 					}
 					Collider2D col = g.GetComponent<Collider2D>();

@@ -15,13 +15,9 @@ namespace UnityEngine
 	{
 		internal static bool pressClaimed;
 
-		public static string TextField(Rect position, string text) { return Field(position, text, -1); }
 		public static string TextField(Rect position, string text, GUIStyle style) { return Field(position, text, -1); }
-		public static string TextField(Rect position, string text, int maxLength) { return Field(position, text, maxLength); }
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return Field(position, text, maxLength); }
-		public static string PasswordField(Rect position, string password, char maskChar) { return Field(position, password, -1); }
 		public static string PasswordField(Rect position, string password, char maskChar, GUIStyle style) { return Field(position, password, -1); }
-		public static string PasswordField(Rect position, string password, char maskChar, int maxLength, GUIStyle style) { return Field(position, password, maxLength); }
 
 		static string Field(Rect position, string text, int maxLength)
 		{

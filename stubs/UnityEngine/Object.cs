@@ -45,12 +45,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			T clone = (T)Engine.Clone(original, null, null);
-			Engine.GameObjectOf(clone).transform.SetParent(parent, false);
-			return clone;
-		}
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
 		public static void Destroy(Object obj, float delay) { Engine.Destroy(obj, delay); }
 		public static void DontDestroyOnLoad(Object obj) { Engine.GameObjectOf(obj).transform.root.gameObject.keptOnLoad = true; }
@@ -84,7 +78,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return transform_; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return activeSelf_; } }
 		public bool activeInHierarchy
 		{
 			get { return !destroyed && activeSelf_ && (transform_.parent == null || transform_.parent.gameObject.activeInHierarchy); }
@@ -158,8 +151,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() { return gameObject_.GetComponentInParent<T>(); }
 	}
 
-	public enum Space { World, Self }
-
 	public class Transform : Component
 	{
 		internal Transform parent_;
@@ -205,8 +196,7 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) { return d; }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) { position = position + translation; }
+		public void Translate(Vector3 translation) { position = position + translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 euler) { localRotation.z += euler.z; }
 
@@ -240,11 +230,6 @@ namespace UnityEngine
 		{
 			MethodInfo m = Routine(methodName, 0);
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
-		}
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Routine(methodName, 1);
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, new[] { value }), methodName);
 		}
 		/// <summary>The coroutine method of that name (an overload that is no coroutine is passed over).</summary>
 		MethodInfo Routine(string methodName, int parameters)

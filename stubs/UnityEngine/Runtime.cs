@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Input
@@ -141,14 +140,6 @@ namespace UnityEngine
 			lock (values) {
 				if (!loaded) Load();
 				if (values.Remove(key)) Save();
-			}
-		}
-		public static void DeleteAll()
-		{
-			lock (values) {
-				values.Clear();
-				loaded = true;
-				Save();
 			}
 		}
 

@@ -35,9 +35,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-	public delegate void UnityAction<T>(T arg);
-
 	/// <summary>Listeners set in the Inspector (a target, a public method or property setter, at most one constant argument) are kept as data, so Instantiate points them at the clone.</summary>
 	public abstract class UnityEventBase
 	{
@@ -95,30 +92,12 @@ namespace UnityEngine.Events
 
 	public class UnityEvent : UnityEventBase
 	{
-		readonly List<UnityAction> listeners = new List<UnityAction>();
-
-		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void Invoke()
-		{
-			InvokePersistent(new object[0]);
-			foreach (UnityAction a in listeners.ToList()) {
-				a();
-			}
-		}
+		public void Invoke() { InvokePersistent(new object[0]); }
 	}
 
 	public class UnityEvent<T> : UnityEventBase
 	{
-		readonly List<UnityAction<T>> listeners = new List<UnityAction<T>>();
-
-		public void AddListener(UnityAction<T> call) { listeners.Add(call); }
-		public void Invoke(T arg)
-		{
-			InvokePersistent(new object[] { arg });
-			foreach (UnityAction<T> a in listeners.ToList()) {
-				a(arg);
-			}
-		}
+		public void Invoke(T arg) { InvokePersistent(new object[] { arg }); }
 	}
 }
 
@@ -137,20 +116,14 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public TextAnchor alignment;
 	}
 
 	public class Image : Graphic
 	{
-		public Sprite sprite;
 		public float fillAmount = 1;
 	}
 
-	public class Selectable : Behaviour
-	{
-		public bool interactable = true;
-	}
+	public class Selectable : Behaviour { }
 
 	public class Button : Selectable
 	{
@@ -163,11 +136,9 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		public class OnChangeEvent : UnityEvent<string> { }
-		public class SubmitEvent : UnityEvent<string> { }
 
 		public string text = "";
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
-		public SubmitEvent onEndEdit = new SubmitEvent();
 	}
 
 	public class Dropdown : Selectable

@@ -10,14 +10,14 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public sealed class AppSession : IDisposable
+public sealed class AppRun : IDisposable
 {
 	public readonly ControllerStandIn Controller;
 	public readonly Driver Driver = new Driver(false);
 	readonly string prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 
 	/// <summary>Starts the app; prefs (key, value: string, int or float) are set before it starts; controller null for none at all.</summary>
-	public AppSession(ControllerStandIn controller, params object[] prefs)
+	public AppRun(ControllerStandIn controller, params object[] prefs)
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefsPath);
 		Engine.Reset();
