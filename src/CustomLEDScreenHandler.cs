@@ -87,8 +87,10 @@ public class CustomLEDScreenHandler : MonoBehaviour {
 			return;
 		}
 
-		// The colour wheel picks each light's colour, so it comes back if a screen hid it.
+		// The colour wheel picks each light's colour, so it comes back if a screen hid it; there is
+		// no pattern to save here, so the Save button goes to y = 7.
 		GetComponent<ScreenManager>().BringBackColorWheelAndSlider();
+		GameObject.Find("Save Button").GetComponent<VerticalSlide>().SetTargetY(7f);
 		// Blanks the real strip for about a second so that only lights set on this screen stay
 		// lit.
 		StartCoroutine("DarkenLights");

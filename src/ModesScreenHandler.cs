@@ -104,8 +104,8 @@ public class ModesScreenHandler : MonoBehaviour
         }
         screenInstantiated = false;
         startRainbow = false;
-        // The lights and text slide off to the right and are destroyed on arrival; the colour
-        // controls come back, and ScreenManager's own hidden flag is cleared with them.
+        // The lights and text slide off to the right and are destroyed on arrival; the next screen
+        // brings the colour controls back if it shows them.
         foreach (GameObject background in ledList)
         {
             background.GetComponent<CustomLEDController>().Destroy(10f, 10f);
@@ -113,8 +113,6 @@ public class ModesScreenHandler : MonoBehaviour
         instantiatedRainbowText.GetComponent<CustomLEDController>().Destroy(10f, 10f);
         ledList.Clear();
         lightList.Clear();
-        GetComponent<ScreenManager>().BringBackColorWheelAndSlider();
-        BringBackColorUIElements();
     }
     
     public void BringBackColorUIElements()
@@ -136,12 +134,9 @@ public class ModesScreenHandler : MonoBehaviour
             return;
         }
         screenInstantiated = true;
-        // Sends the colour controls to x = 10, off to the right, while this screen is shown;
-        // BringBackColorUIElements returns them to the positions saved in Start.
-        colorWheel.GetComponent<CustomLEDController>().SetTargetX(10f, 10f);
-        colorSelectorCircle.GetComponent<CustomLEDController>().SetTargetX(10f, 10f);
-        brightnessSlider.GetComponent<CustomLEDController>().SetTargetX(10f, 10f);
-        brightnessSliderDot.GetComponent<CustomLEDController>().SetTargetX(10f, 10f);
+        // Sends the colour controls and the Save button to x = 10, off to the right, while this
+        // screen is shown.
+        GetComponent<ScreenManager>().HideColorWheelAndSlider();
         
         
         // Five lights are built, with starting hues 72 degrees apart (0, 72, 144, 216, 288) so

@@ -331,11 +331,13 @@ public class SavedPatternTouchHandler : MonoBehaviour, ButtonInterface
         // Streak is sent as a march whose length includes the gap, e.g. 3 colours with gap 2 gives
         // length 5 and two trailing "&0&0&0" (off) LEDs.
         String message = "march&" + (patternLength + savedGap) + "&" + savedSpeed;
+        // The tail fades as the pattern editor sends it: 1, 0.75, 0.5, 0.25 for four colours.
+        float decreasingFactor = 1 / (float)patternLength;
         for (int i = 0; i < patternLength; i++)
         {
-            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Red"));
-            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Green"));
-            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Blue"));
+            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Red") * (1 - decreasingFactor * i));
+            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Green") * (1 - decreasingFactor * i));
+            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Blue") * (1 - decreasingFactor * i));
         }
         for (int i = 0; i < savedGap; i++)
         {

@@ -104,6 +104,8 @@ public class PatternScreenTests
 		using (AppRun app = Home(30)) {
 			Open(app, "Custom LED Entry");
 			Assert.Equal(19, Engine.Objects().Count(g => g.name == "Custom LED(Clone)"));
+			// No pattern to save here: the Save button goes.
+			Assert.Equal(7, app.Find("Save Button").transform.position.y, 2);
 			Assert.Contains("0&0&0", Sent(app, ControllerStandIn.ColorPort));
 
 			app.Driver.Tap(1, 0);
@@ -237,6 +239,7 @@ public class PatternScreenTests
 			app.Wait(2);
 			Assert.Equal(10, app.Find("Color Wheel").transform.position.x, 2);
 			Assert.Equal(10, app.Find("Brightness Slider").transform.position.x, 2);
+			Assert.Equal(10, app.Find("Save Button").transform.position.x, 2);
 			Light[] lights = Enumerable.Range(0, 5).Select(i => app.Find("LED " + i).GetComponentInChildren<Light>()).ToArray();
 			Assert.Equal(new float[] { -2, -1, 0, 1, 2 }, lights.Select(l => (float)Math.Round(l.transform.position.x, 2)));
 			Color[] now = lights.Select(l => l.color).ToArray();
@@ -297,6 +300,12 @@ public class PatternScreenTests
 			Assert.False(app.Shows("Rainbow Text(Clone)"));
 			Open(app, "Rainbow Entry");
 			Assert.True(app.Shows("Rainbow Text(Clone)"));
+
+			// From rainbow to the editor: the wheel was hidden, so the first LED is white.
+			Open(app, "March Entry");
+			Assert.Equal(Color.white, LedColor(app, 1));
+			Tap(app, "Set Pattern Button(Clone)");
+			Assert.True(app.Got("march&1&900&255&255&255"));
 			AssertNoException();
 		}
 	}

@@ -112,6 +112,9 @@ public class SavedPatternTests
 			Tap(s, "Gap Up Arrow");
 			s.Wait(1.5f);
 			Color one = s.Find("LED 1").GetComponentInChildren<Light>().color, two = s.Find("LED 2").GetComponentInChildren<Light>().color;
+			Tap(s, "Set Pattern Button(Clone)");
+			Assert.True(s.WaitUntil(() => s.Received.Any(m => m.StartsWith("march&"))));
+			string streak = s.Received.Last(m => m.StartsWith("march&"));
 			Save(s, " Comet");
 			s.Wait(4);
 			Assert.Equal("Saved Pattern 2 Comet", PlayerPrefs.GetString("savedPattern1Name"));
@@ -123,6 +126,11 @@ public class SavedPatternTests
 			Assert.Equal(two, new Color(PlayerPrefs.GetFloat("savedPattern1LED1Red"), PlayerPrefs.GetFloat("savedPattern1LED1Green"), PlayerPrefs.GetFloat("savedPattern1LED1Blue")));
 			Assert.NotEqual(one, two);
 			Assert.False(s.Shows("Pattern Saved Banner(Clone)"));
+
+			// From the list, the saved streak sends what the editor sent, its tail faded.
+			OpenList(s);
+			Tap(s, "1");
+			Assert.True(s.WaitUntil(() => s.Received.Count(m => m == streak) == 2));
 			NoExceptions();
 		}
 	}
