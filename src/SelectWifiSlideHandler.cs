@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Screens shown while the controller moves from the home network to its own. The changing-wifi
@@ -93,5 +94,7 @@ public class SelectWifiSlideHandler : MonoBehaviour {
 			yield return new WaitForSeconds(1f);
 		}
 		countingDown = false;
+		// The controller is on its own network now: the app starts over and looks for it again.
+		SceneManager.LoadScene("Connected Scene");
 	}
 }

@@ -169,6 +169,11 @@ public class AdvancedSettingsTests
 			Assert.False(app.Shows("Canvas(Clone)") || app.Shows("Settings Button(Clone)"));
 			app.Wait(8.5f);
 			Assert.Equal("20", app.Find("Countdown Text(Clone)").GetComponent<TextMesh>().text);
+
+			// At 0 the app starts over; the controller is off the home network, so the first
+			// connection's screen comes.
+			Assert.True(app.WaitUntil(() => app.Shows("Tutorial1 Canvas"), 60));
+			Assert.Equal("Wifi Selection Screen", Application.loadedLevelName);
 			NoExceptions();
 		}
 	}

@@ -155,6 +155,25 @@ public class FirstConnectionTests
 		}
 	}
 
+	/// <summary>OK tapped after the controller's hellos: the port it listens on is free, and no hello comes.</summary>
+	[Fact]
+	public void LateOKShowsWrongWifiSlide()
+	{
+		ControllerStandIn controller = new ControllerStandIn { HelloCount = 1, HelloIntervalMs = 100 };
+		using (AppRun s = new AppRun(controller)) {
+			ToSecondPage(s);
+			Connect(s, "home", "secret");
+			Assert.True(s.WaitUntil(() => s.Shows("Change Wifi Canvas(Clone)")));
+			Assert.True(controller.WaitUntil(() => controller.Joined, 5000));
+			System.Threading.Thread.Sleep(500);
+			s.Wait(1);
+			s.Driver.Tap(0, PageButtonY);
+			s.Wait(62);
+			Assert.Equal(0, X(s, "Wrong Wifi Slide(Clone)"), 2);
+			NoExceptions();
+		}
+	}
+
 	[Fact]
 	public void NoHelloInSixtySecondsShowsWrongWifiSlide()
 	{

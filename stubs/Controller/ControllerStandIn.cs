@@ -2,8 +2,9 @@
 // from what the app sends (UDPSender, TCPSender, ChangeWifiTCP, WifiConnector and their callers) and
 // what the app does with each reply. It listens on all addresses: UDP 41970 (live colours), TCP 41971
 // (one command a connection, one reply; "checkupdate" gets two), UDP 41972 (discovery, held only
-// while on the home network, because the app listens there while it waits for the hello). It keeps
-// the strip's state and prints each message, its reply and the state that follows, one line each.
+// on the home network once the app has said "connected" or from a joined start, because the app
+// listens there while it waits for the hello). It keeps the strip's state and prints each message,
+// its reply and the state that follows, one line each.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -83,6 +84,8 @@ public class ControllerStandIn {
 		this.joined = joined;
 		if(joined) {
 			network = "home";
+			// Joined with the app before: discovery is held from the start.
+			connectedSeen = true;
 		}
 		this.update = update;
 		colors = new string[Math.Max(0, lights)];
@@ -388,6 +391,10 @@ public class ControllerStandIn {
 
 		switch(word) {
 			case "connected":
+				if(!connectedSeen) {
+					int gen = generation;
+					Run(() => DiscoveryLoop(gen));
+				}
 				connectedSeen = true;
 				return Reply("Connection Good");
 			case "pifi":
@@ -542,7 +549,7 @@ public class ControllerStandIn {
 		}
 	}
 
-	/// <summary>After the join delay: on the home network, broadcast the hello, then hold the discovery port.</summary>
+	/// <summary>After the join delay: on the home network, broadcast the hello until "connected".</summary>
 	void Join(int gen, string name, string password) {
 		if(!Pause(JoinDelayMs, gen)) {
 			return;
@@ -586,7 +593,6 @@ public class ControllerStandIn {
 		} finally {
 			hello.Close();
 		}
-		DiscoveryLoop(gen);
 	}
 
 	/// <summary>
