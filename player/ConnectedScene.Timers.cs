@@ -140,7 +140,7 @@ public static partial class Scenes
 	/// <summary>The countdown timer: number wheels, labels, Set, Cancel and Reset, and the counting digits.</summary>
 	static void BuildCountdownTimer(GameObject screens)
 	{
-		GameObject wheel = Prefab("Timer Number Wheel", typeof(NumberWheel));
+		GameObject wheel = Prefab("Timer Number Wheel", typeof(NumberWheel), typeof(CustomLEDController));
 		for (int i = 0; i < 10; i++) {
 			Set(wheel.GetComponent<NumberWheel>(), TimerDigitFields[i], SpritePrefab("Wheel Number " + i, 0.6f, 0.55f, typeof(TimerNumberTouchHandler)));
 		}

@@ -34,22 +34,8 @@ public class NumberWheel : MonoBehaviour {
 	private GameObject[] numbers;
 	private int numberCount;
 
-	private bool touched, centerNumbers, slide, destroy;
-	private float previousYPosition, movementDistance, targetX, speed;
-
-	void FixedUpdate () {
-		// Horizontal slide in and out, eased like CustomLEDController.
-		if (slide) {
-			transform.Translate(new Vector3((targetX - transform.position.x) * Time.deltaTime * speed, 0, 0));
-			if (Mathf.Abs(targetX - transform.position.x) < 0.01f) {
-				transform.position = new Vector3(targetX, transform.position.y, transform.position.z);
-				slide = false;
-				// Destroying the wheel takes its digits with it.
-				if (destroy)
-					Destroy(gameObject);
-			}
-		}
-	}
+	private bool touched, centerNumbers;
+	private float previousYPosition, movementDistance;
 
 	// Update is called once per frame
 	void Update () {
@@ -97,19 +83,16 @@ public class NumberWheel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Slides the wheel off to the right and destroys it there.
+	/// Slides the wheel off to the right and destroys it there, its digits with it.
 	/// </summary>
 	public void GetRidOfWheel() {
 		touched = false;
 		centerNumbers = false;
-		targetX = 10f;
-		speed = 5f;
-		destroy = true;
-		slide = true;
+		GetComponent<CustomLEDController>().Destroy(10f, 5f);
 	}
 
 	public void SetTouched(bool touched) {
-		if (destroy)
+		if (GetComponent<CustomLEDController>().GetDestroyed())
 			return;
 
 		if (touched && !this.touched) {
@@ -137,9 +120,7 @@ public class NumberWheel : MonoBehaviour {
 		}
 		SetAlphas();
 
-		targetX = x;
-		speed = 10f;
-		slide = true;
+		GetComponent<CustomLEDController>().SetTargetX(x, 10f);
 	}
 
 	private GameObject GetNumberPrefab(int i) {
