@@ -335,9 +335,10 @@ public class SavedPatternTouchHandler : MonoBehaviour, ButtonInterface
         float decreasingFactor = 1 / (float)patternLength;
         for (int i = 0; i < patternLength; i++)
         {
-            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Red") * (1 - decreasingFactor * i));
-            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Green") * (1 - decreasingFactor * i));
-            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Blue") * (1 - decreasingFactor * i));
+            float fade = 1 - decreasingFactor * i;
+            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Red") * fade);
+            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Green") * fade);
+            message = message + "&" + (int)(255 * PlayerPrefs.GetFloat("savedPattern" + transform.parent.name + "LED" + i + "Blue") * fade);
         }
         for (int i = 0; i < savedGap; i++)
         {
