@@ -149,6 +149,13 @@ public class TCPSender : MonoBehaviour {
 					Int32.TryParse (responseValues [2], out index);
 					long timestamp;
 					Int64.TryParse (responseValues [3], out timestamp);
+					// The phone keeps the countdown the controller holds, even one it did not set
+					// itself (its data was cleared, say).
+					PlayerPrefs.SetString ("Timer Set", "true");
+					PlayerPrefs.SetString ("Timer Started Time", responseValues [3]);
+					PlayerPrefs.SetInt ("hours", hour);
+					PlayerPrefs.SetInt ("minutes", index - 1);
+					PlayerPrefs.SetInt ("seconds", 59);
 					timerScreenHandler.InstantiateTimerSetScreen (hour, index - 1, timestamp);
 				}
 			}

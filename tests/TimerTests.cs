@@ -246,7 +246,7 @@ public class TimerTests
 			s.Wait(1);
 			Assert.False(s.Shows("Timer Shade(Clone)"));
 			OpenCountdown(s, "Cancel Timer Button(Clone)");
-			Assert.StartsWith("91:51:5", Countdown());
+			Assert.True(s.WaitUntil(() => Countdown().StartsWith("91:51:5")));
 
 			s.Driver.Tap(1.83f, -3.5f);     // Cancel
 			Assert.True(s.Got("cancel timer"));
@@ -271,9 +271,12 @@ public class TimerTests
 		}
 	}
 
-	/// <summary>A countdown the phone still keeps but the controller does not (it restarted): the wheels, and Set starts anew.</summary>
+	/// <summary>
+	/// A countdown the phone still keeps but the controller does not (it restarted): the wheels, and Set starts anew.
+	/// Then one the controller holds but the phone does not (its data was cleared): the countdown, and Cancel.
+	/// </summary>
 	[Fact]
-	public void StaleTimerGoesWhenTheControllerHoldsNone()
+	public void PhoneAndControllerAgreeOnTheCountdown()
 	{
 		using (AppRun s = Start("Timer Set", "true", "Timer Started Time", "" + DateTime.UtcNow.ToBinary(), "minutes", 9)) {
 			OpenCountdown(s);
@@ -285,6 +288,17 @@ public class TimerTests
 			Assert.True(s.Got("set timer&0&1&"));
 			s.Wait(1.5f);
 			Assert.True(s.Shows("Cancel Timer Button(Clone)"));
+
+			PlayerPrefs.DeleteKey("Timer Set");
+			s.Driver.Tap(-2.53f, 4.5f);
+			s.Wait(1);
+			s.Driver.Tap(-1.4f, 3.6f);
+			s.Wait(1);
+			OpenCountdown(s, "Cancel Timer Button(Clone)");
+			Assert.True(s.WaitUntil(() => Countdown().StartsWith("00:00:5")));
+			s.Driver.Tap(1.83f, -3.5f);
+			Assert.True(s.WaitUntil(() => s.Received.Count(m => m == "cancel timer") == 1));
+			WaitForWheels(s);
 			Assert.DoesNotContain(Engine.Log.ToList(), l => l.Contains("Exception:"));
 		}
 	}
