@@ -21,26 +21,10 @@ public class AdvancedSettingsTests
 		return app;
 	}
 
-	static void TapOn(AppRun app, string name)
-	{
-		GameObject g = app.Find(name);
-		Assert.True(g != null, name + " is not on screen");
-		app.Driver.Tap(g.transform.position.x, g.transform.position.y);
-	}
-
-	/// <summary>Settings button, then the Advanced Settings banner.</summary>
-	static void OpenAdvancedSettings(AppRun app)
-	{
-		TapOn(app, "Settings Button(Clone)");
-		app.Wait(1.5f);
-		TapOn(app, "Advanced Settings Banner(Clone)");
-		app.Wait(2);
-	}
-
 	/// <summary>Taps a button and lets the screens slide.</summary>
 	static void Press(AppRun app, string name)
 	{
-		TapOn(app, name);
+		app.Tap(name);
 		app.Wait(2);
 	}
 
@@ -60,15 +44,15 @@ public class AdvancedSettingsTests
 	public void CheckForUpdateThenUpdateTheController()
 	{
 		using (AppRun app = Start(new ControllerStandIn(joined: true, update: "update"))) {
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			Assert.Equal("check for update", UpdateButtonText(app));
-			TapOn(app, "Check Update Button");
+			app.Tap("Check Update Button");
 			Assert.True(app.WaitUntil(() => app.Shows("Happy Smiley(Clone)") && app.Shows("Update Available(Clone)")));
 			app.Wait(1);
 			Press(app, "OK Button");
 			Assert.Equal("update controller now", UpdateButtonText(app));
 
-			TapOn(app, "Check Update Button");
+			app.Tap("Check Update Button");
 			Assert.True(app.WaitUntil(() => app.Received.Contains("update") && app.Controller.Update == "noupdate"));
 			Assert.True(app.WaitUntil(() => app.Find("Foreground").GetComponent<Image>().fillAmount > 0));
 			app.Wait(62);
@@ -86,8 +70,8 @@ public class AdvancedSettingsTests
 	public void CheckForUpdateFindsNoneOrNoInternet(string update, string shown, string label)
 	{
 		using (AppRun app = Start(new ControllerStandIn(joined: true, update: update))) {
-			OpenAdvancedSettings(app);
-			TapOn(app, "Check Update Button");
+			app.OpenAdvancedSettings();
+			app.Tap("Check Update Button");
 			Assert.True(app.WaitUntil(() => app.Shows(shown) && (label == null || app.Shows(label))));
 			Assert.False(app.Shows("Happy Smiley(Clone)"));
 			app.Wait(1);
@@ -102,16 +86,16 @@ public class AdvancedSettingsTests
 	public void ColourOrderIsSentAndShownWhenTheScreenReopens()
 	{
 		using (AppRun app = Start(new ControllerStandIn(joined: true))) {
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			Assert.Equal("select one", app.Find("Color Order Dropdown").GetComponent<Dropdown>().captionText.text);
-			TapOn(app, "Color Order Dropdown");
+			app.Tap("Color Order Dropdown");
 			Assert.True(app.Driver.Choose(2));
 			Assert.True(app.WaitUntil(() => app.Received.Last() == "rgb2strands"));
 
 			app.Restart();
 			Assert.True(app.WaitUntil(() => app.Shows("Settings Button(Clone)")));
 			app.Wait(1);
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			Assert.Equal("RGB, two strands", app.Find("Color Order Dropdown").GetComponent<Dropdown>().captionText.text);
 			NoExceptions();
 		}
@@ -126,7 +110,7 @@ public class AdvancedSettingsTests
 			SendToController("timer&Morning&7&0&0111110&8&0&0111110&255&0&0");
 			SendToController("timerOnce&Nap&13&0&1&0&0&0&255");
 
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			Press(app, "Delete Schedules Button");
 			Press(app, "Yes Button");
 			Assert.True(app.Got("timerDeleteAll"));
@@ -158,8 +142,8 @@ public class AdvancedSettingsTests
 	{
 		using (AppRun app = Start(new ControllerStandIn(joined: true))) {
 			Assert.NotEqual(Own, PlayerPrefs.GetString("IPAddress"));
-			OpenAdvancedSettings(app);
-			TapOn(app, "Controller Wifi Button");
+			app.OpenAdvancedSettings();
+			app.Tap("Controller Wifi Button");
 			Assert.True(app.Shows("ChangeWifiTCP") && app.Shows("Slide Handler"));
 			Assert.True(app.Got("pifi"));
 			Assert.True(app.WaitUntil(() => app.Shows("Countdown Text(Clone)")));
@@ -182,8 +166,8 @@ public class AdvancedSettingsTests
 	public void ChangeToControllerWifiWithNoAnswerShowsTheInstructions()
 	{
 		using (AppRun app = Start(null, Home)) {
-			OpenAdvancedSettings(app);
-			TapOn(app, "Controller Wifi Button");
+			app.OpenAdvancedSettings();
+			app.Tap("Controller Wifi Button");
 			Assert.True(app.WaitUntil(() => app.Shows("Change Wifi Instructions(Clone)")));
 			app.Wait(2);
 			Assert.False(app.Shows("Changing Wifi Text(Clone)") || app.Shows("Countdown Text(Clone)"));
@@ -196,7 +180,7 @@ public class AdvancedSettingsTests
 	public void ChangeToControllerWifiOnItsOwnNetworkShowsTheControllerCanvas()
 	{
 		using (AppRun app = Start(new ControllerStandIn(joined: false), Own)) {
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			Press(app, "Controller Wifi Button");
 			Assert.True(app.Shows("Controller Canvas(Clone)"));
 			Assert.False(app.Shows("ChangeWifiTCP"));
@@ -211,17 +195,17 @@ public class AdvancedSettingsTests
 	public void ChangeToHouseWifiLoadsTheBluetoothSceneOnlyOnTheControllersNetwork()
 	{
 		using (AppRun app = Start(new ControllerStandIn(joined: true))) {
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			Press(app, "House Wifi Button");
 			Assert.True(app.Shows("Personal Canvas(Clone)"));
 			Assert.Equal("Connected Scene", Application.loadedLevelName);
 		}
 		using (AppRun app = Start(null, Own)) {
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			Press(app, "House Wifi Button");
 			Assert.Equal("Bluetooth Scene", Application.loadedLevelName);
 			Assert.True(app.Shows("ChangeWifiTCP") && app.Shows("Slide Handler") && app.Shows("Scan Button(Clone)"));
-			TapOn(app, "Scan Button(Clone)");
+			app.Tap("Scan Button(Clone)");
 			app.Wait(8);
 			Assert.True(app.Shows("Scanning Text(Clone)") && app.Shows("Found WiFi 1(Clone)") && app.Shows("Found WiFi 2(Clone)"));
 			NoExceptions();

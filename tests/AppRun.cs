@@ -69,6 +69,23 @@ public sealed class AppRun : IDisposable
 
 	public bool Shows(string name) { return GameObject.Find(name) != null; }
 
+	/// <summary>A tap on the named object where it stands.</summary>
+	public void Tap(string name)
+	{
+		GameObject g = Find(name);
+		Assert.True(g != null, name + " is not on screen");
+		Driver.Tap(g.transform.position.x, g.transform.position.y);
+	}
+
+	/// <summary>Settings button, then the Advanced Settings banner (a screen that hides the colour wheel).</summary>
+	public void OpenAdvancedSettings()
+	{
+		Tap("Settings Button(Clone)");
+		Wait(1.5f);
+		Tap("Advanced Settings Banner(Clone)");
+		Wait(2);
+	}
+
 	/// <summary>Messages the controller got, oldest first.</summary>
 	public List<string> Received { get { return Controller.Received; } }
 

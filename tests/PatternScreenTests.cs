@@ -19,20 +19,14 @@ public class PatternScreenTests
 		return app;
 	}
 
-	static void Tap(AppRun app, string name)
-	{
-		Vector3 p = app.Find(name).transform.position;
-		app.Driver.Tap(p.x, p.y);
-	}
-
 	static float MenuX(AppRun app) { return app.Find("Slide Menu").transform.position.x; }
 
 	/// <summary>Opens the menu by its icon and taps an entry; the screens have time to slide.</summary>
 	static void Open(AppRun app, string entry)
 	{
-		Tap(app, "Slide Menu Icon(Clone)");
+		app.Tap("Slide Menu Icon(Clone)");
 		app.Wait(1);
-		Tap(app, entry);
+		app.Tap(entry);
 		app.Wait(2);
 	}
 
@@ -58,7 +52,7 @@ public class PatternScreenTests
 	public void SlideMenuOpensByIconOrDragAndEachEntryOpensItsScreen()
 	{
 		using (AppRun app = Home()) {
-			Tap(app, "Slide Menu Icon(Clone)");
+			app.Tap("Slide Menu Icon(Clone)");
 			app.Wait(1);
 			Assert.Equal(MenuOpenX, MenuX(app), 2);
 			Assert.Equal(-1.4f, app.Find("Home Entry").transform.position.x, 1);
@@ -181,9 +175,9 @@ public class PatternScreenTests
 				Assert.Equal(0, app.Find("LED 1").transform.position.x, 2);
 				Assert.Equal(1, app.Find("Plus Sign Button").transform.position.x, 2);
 
-				Tap(app, "Plus Sign Button");
+				app.Tap("Plus Sign Button");
 				app.Wait(1.5f);
-				Tap(app, "Plus Sign Button");
+				app.Tap("Plus Sign Button");
 				app.Wait(1.5f);
 				Assert.Equal(0, app.Find("LED 3").transform.position.x, 2);
 				app.Driver.Tap(1, 0);
@@ -202,15 +196,15 @@ public class PatternScreenTests
 				}
 				else {
 					// Speed 1 to 3; streak: a gap of 2.
-					Tap(app, "Speed Arrows Up(Clone)");
-					Tap(app, "Speed Arrows Up(Clone)");
+					app.Tap("Speed Arrows Up(Clone)");
+					app.Tap("Speed Arrows Up(Clone)");
 					app.Wait(1.5f);
 					Assert.Equal("3", app.Find("Speed Numbers 3(Clone)").GetComponent<TextMesh>().text);
 					if (mode == "March Entry") {
 						expected = "march&3&700&" + Rgb(one) + "&" + Rgb(two) + "&" + Rgb(three);
 					}
 					else if (mode == "Streak Entry") {
-						Tap(app, "Gap Up Arrow");
+						app.Tap("Gap Up Arrow");
 						app.Wait(1.5f);
 						Assert.Equal(-1.18f, app.Find("Speed Numbers 2(Clone)").transform.position.x, 2);
 						// The LEDs fade along the streak: 1, 2/3, 1/3.
@@ -221,7 +215,7 @@ public class PatternScreenTests
 						expected = "chase&175&3&" + Rgb(one) + "&" + Rgb(two) + "&" + Rgb(three);
 					}
 				}
-				Tap(app, "Set Pattern Button(Clone)");
+				app.Tap("Set Pattern Button(Clone)");
 				Assert.True(app.WaitUntil(() => app.Controller.Pattern == expected), mode + ": " + app.Controller.Pattern + " is not " + expected);
 			}
 			AssertNoException();
@@ -232,10 +226,10 @@ public class PatternScreenTests
 	public void RainbowSlidesTheColourControlsAwayAndCyclesFiveHues()
 	{
 		using (AppRun app = Home()) {
-			Tap(app, "Slide Menu Icon(Clone)");
+			app.Tap("Slide Menu Icon(Clone)");
 			app.Wait(1);
 			int sent = app.Controller.Received.Count;
-			Tap(app, "Rainbow Entry");
+			app.Tap("Rainbow Entry");
 			app.Wait(2);
 			Assert.Equal(10, app.Find("Color Wheel").transform.position.x, 2);
 			Assert.Equal(10, app.Find("Brightness Slider").transform.position.x, 2);
@@ -252,15 +246,6 @@ public class PatternScreenTests
 		}
 	}
 
-	/// <summary>Settings button, then the Advanced Settings banner (a screen that hides the colour wheel).</summary>
-	static void OpenAdvancedSettings(AppRun app)
-	{
-		Tap(app, "Settings Button(Clone)");
-		app.Wait(1.5f);
-		Tap(app, "Advanced Settings Banner(Clone)");
-		app.Wait(2);
-	}
-
 	static float WheelX(AppRun app) { return app.Find("Color Wheel").transform.position.x; }
 
 	[Fact]
@@ -269,7 +254,7 @@ public class PatternScreenTests
 		using (AppRun app = Home()) {
 			// Left by the settings menu: the custom LED screen goes, strip, box and all.
 			Open(app, "Custom LED Entry");
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			foreach (string name in new[] { "Custom LED(Clone)", "LED Movement Box(Clone)", "Selector Square(Clone)", "Pattern Button(Clone)" }) {
 				Assert.False(app.Shows(name), name + " stays");
 			}
@@ -277,7 +262,7 @@ public class PatternScreenTests
 
 			// Rainbow over a hidden wheel, then back to a screen that hides it: it stays hidden.
 			Open(app, "Rainbow Entry");
-			OpenAdvancedSettings(app);
+			app.OpenAdvancedSettings();
 			Assert.False(app.Shows("Rainbow Text(Clone)"));
 			Assert.False(app.Shows("LED 0"));
 			Assert.Equal(10, WheelX(app), 2);
@@ -304,7 +289,7 @@ public class PatternScreenTests
 			// From rainbow to the editor: the wheel was hidden, so the first LED is white.
 			Open(app, "March Entry");
 			Assert.Equal(Color.white, LedColor(app, 1));
-			Tap(app, "Set Pattern Button(Clone)");
+			app.Tap("Set Pattern Button(Clone)");
 			Assert.True(app.Got("march&1&900&255&255&255"));
 			AssertNoException();
 		}
@@ -314,9 +299,9 @@ public class PatternScreenTests
 	public void SlideMenuClosesFromItsIconOrTheSettingsButtonAndLeavesTheScreenFreeAtHome()
 	{
 		using (AppRun app = Home()) {
-			Tap(app, "Slide Menu Icon(Clone)");
+			app.Tap("Slide Menu Icon(Clone)");
 			app.Wait(1);
-			Tap(app, "Slide Menu Icon(Clone)");
+			app.Tap("Slide Menu Icon(Clone)");
 			app.Wait(1);
 			Assert.Equal(MenuHomeX, MenuX(app), 2);
 
@@ -326,11 +311,11 @@ public class PatternScreenTests
 			app.Driver.Tap(-1.4f, 4.2f);
 			app.Wait(1);
 			Assert.Equal(MenuOpenX, MenuX(app), 2);
-			Tap(app, "Settings Button(Clone)");
+			app.Tap("Settings Button(Clone)");
 			app.Wait(1);
 			Assert.Equal(MenuHomeX, MenuX(app), 2);
 			Assert.True(app.Shows("Timer Banner(Clone)"));
-			Tap(app, "Settings Button(Clone)");
+			app.Tap("Settings Button(Clone)");
 			app.Wait(1.5f);
 
 			// Held, the menu's collider widened; at home again the wheel's left edge takes a touch.
@@ -346,17 +331,17 @@ public class PatternScreenTests
 	{
 		using (AppRun app = Home()) {
 			Open(app, "Chase Entry");
-			Tap(app, "Speed Arrows Down(Clone)");
+			app.Tap("Speed Arrows Down(Clone)");
 			app.Wait(1);
 			Assert.True(app.Shows("Speed Numbers 1(Clone)"));
-			Tap(app, "Set Pattern Button(Clone)");
+			app.Tap("Set Pattern Button(Clone)");
 			Assert.True(app.WaitUntil(() => app.Controller.Pattern == "chase&225&1&255&255&255"), app.Controller.Pattern);
 			for (int i = 0; i < 10; i++) {
-				Tap(app, "Speed Arrows Up(Clone)");
+				app.Tap("Speed Arrows Up(Clone)");
 			}
 			app.Wait(1.5f);
 			Assert.Equal(new[] { "Speed Numbers 9(Clone)" }, Engine.Objects().Where(g => g.name.StartsWith("Speed Numbers")).Select(g => g.name));
-			Tap(app, "Set Pattern Button(Clone)");
+			app.Tap("Set Pattern Button(Clone)");
 			Assert.True(app.WaitUntil(() => app.Controller.Pattern == "chase&25&1&255&255&255"), app.Controller.Pattern);
 		}
 	}

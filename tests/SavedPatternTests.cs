@@ -32,12 +32,6 @@ public class SavedPatternTests
 		return (name, type, 0, 0, leds, true);
 	}
 
-	static void Tap(AppRun s, string name)
-	{
-		Vector3 p = s.Find(name).transform.position;
-		s.Driver.Tap(p.x, p.y);
-	}
-
 	/// <summary>A tap on the X of the row whose name text is named row (the X is the text's grandchild).</summary>
 	static void TapX(AppRun s, string row)
 	{
@@ -48,18 +42,18 @@ public class SavedPatternTests
 	/// <summary>Save, a tap in the name field, the typed text, then the dialog's Save.</summary>
 	static void Save(AppRun s, string typed)
 	{
-		Tap(s, "Save Button");
+		s.Tap("Save Button");
 		s.Wait(1.5f);
 		s.Driver.Tap(0, 1.25f);
 		s.Driver.Type(typed);
-		Tap(s, "Save Pattern Button");
+		s.Tap("Save Pattern Button");
 	}
 
 	static void OpenList(AppRun s)
 	{
-		Tap(s, "Settings Button(Clone)");
+		s.Tap("Settings Button(Clone)");
 		s.Wait(1.5f);
-		Tap(s, "Saved Patterns Banner(Clone)");
+		s.Tap("Saved Patterns Banner(Clone)");
 		s.Wait(1.5f);
 	}
 
@@ -100,19 +94,19 @@ public class SavedPatternTests
 			Assert.False(s.Shows("Shade(Clone)"));
 
 			// A streak of two LEDs at speed 3 with a gap of 2, from the slide menu's entry.
-			Tap(s, "Slide Menu Icon(Clone)");
+			s.Tap("Slide Menu Icon(Clone)");
 			s.Wait(1);
-			Tap(s, "Streak Entry");
+			s.Tap("Streak Entry");
 			s.Wait(2);
-			Tap(s, "Plus Sign Button");
+			s.Tap("Plus Sign Button");
 			s.Wait(1.5f);
 			s.Driver.Tap(-1, 0.1f);
-			Tap(s, "Speed Arrows Up(Clone)");
-			Tap(s, "Speed Arrows Up(Clone)");
-			Tap(s, "Gap Up Arrow");
+			s.Tap("Speed Arrows Up(Clone)");
+			s.Tap("Speed Arrows Up(Clone)");
+			s.Tap("Gap Up Arrow");
 			s.Wait(1.5f);
 			Color one = s.Find("LED 1").GetComponentInChildren<Light>().color, two = s.Find("LED 2").GetComponentInChildren<Light>().color;
-			Tap(s, "Set Pattern Button(Clone)");
+			s.Tap("Set Pattern Button(Clone)");
 			Assert.True(s.WaitUntil(() => s.Received.Any(m => m.StartsWith("march&"))));
 			string streak = s.Received.Last(m => m.StartsWith("march&"));
 			Save(s, " Comet");
@@ -129,7 +123,7 @@ public class SavedPatternTests
 
 			// From the list, the saved streak sends what the editor sent, its tail faded.
 			OpenList(s);
-			Tap(s, "1");
+			s.Tap("1");
 			Assert.True(s.WaitUntil(() => s.Received.Count(m => m == streak) == 2));
 			NoExceptions();
 		}
@@ -148,7 +142,7 @@ public class SavedPatternTests
 			Assert.Equal(2, PlayerPrefs.GetInt("savedPatternNumber"));
 			s.Wait(4);
 			Assert.False(s.Shows("Pattern Name Exists Dialog(Clone)"));
-			Tap(s, "Cancel Pattern Button");
+			s.Tap("Cancel Pattern Button");
 			s.Wait(2);
 			Assert.False(s.Shows("Save Pattern Dialog(Clone)"));
 			Assert.False(s.Shows("Shade(Clone)"));
@@ -189,9 +183,9 @@ public class SavedPatternTests
 
 			// A tap on a home pattern sends its colour over UDP, on a march pattern the TCP command;
 			// the tapped row is at full strength again as the finger lifts.
-			Tap(s, "0");
+			s.Tap("0");
 			Assert.True(s.WaitUntil(() => s.Controller.ReceivedOn(ControllerStandIn.ColorPort).Contains("255&127&0")));
-			Tap(s, "1");
+			s.Tap("1");
 			Assert.Equal(1f, s.Find("1").GetComponent<TextMesh>().color.a);
 			Assert.Equal(1f, s.Find("1").transform.GetChild(0).GetComponent<SpriteRenderer>().color.a);
 			Assert.True(s.WaitUntil(() => s.Controller.Pattern == "march&2&200&255&0&0&0&0&255"));
@@ -233,7 +227,7 @@ public class SavedPatternTests
 			OpenList(s);
 			string[] commands = { "custom&2&255&0&0&0&0&255", "march&3&100&255&255&255&0&0&0&0&0&0", "chase&75&2&255&0&0&0&255&0" };
 			for (int i = 0; i < commands.Length; i++) {
-				Tap(s, "" + i);
+				s.Tap("" + i);
 				Assert.True(s.WaitUntil(() => s.Controller.Pattern == commands[i]), commands[i]);
 			}
 			NoExceptions();

@@ -10,12 +10,6 @@ public class StartTests
 {
 	static readonly string[] Banners = { "Number Of Lights Banner(Clone)", "Timer Banner(Clone)", "Saved Patterns Banner(Clone)", "Lights Off Banner(Clone)", "Advanced Settings Banner(Clone)" };
 
-	static void Tap(AppRun app, string name)
-	{
-		Vector3 p = app.Find(name).transform.position;
-		app.Driver.Tap(p.x, p.y);
-	}
-
 	/// <summary>Drags a number wheel (0 units .. 3 thousands) down by digit places and lets go.</summary>
 	static void Spin(AppRun app, int wheel, int digit)
 	{
@@ -65,9 +59,9 @@ public class StartTests
 
 			app.Driver.Drag(0.3f, -0.7f, 1.5f, -1.5f);
 			Assert.True(app.WaitUntil(() => app.Controller.ReceivedOn(ControllerStandIn.ColorPort).Count > 0));
-			Tap(app, "Settings Button(Clone)");
+			app.Tap("Settings Button(Clone)");
 			app.Wait(1.5f);
-			Tap(app, "Lights Off Banner(Clone)");
+			app.Tap("Lights Off Banner(Clone)");
 			Assert.True(app.WaitUntil(() => app.Controller.ReceivedOn(ControllerStandIn.CommandPort).Contains("lightsOff")));
 			AssertNoException();
 		}
@@ -82,7 +76,7 @@ public class StartTests
 			Spin(app, 2, 1);
 			Spin(app, 1, 2);
 			Spin(app, 0, 5);
-			Tap(app, "Checkmark(Clone)");
+			app.Tap("Checkmark(Clone)");
 			Assert.True(app.WaitUntil(() => app.Controller.NumberOfLights == 125));
 			Assert.Contains("n&125", app.Controller.ReceivedOn(ControllerStandIn.CommandPort));
 			Assert.Equal(125, PlayerPrefs.GetInt("Light Number"));
@@ -90,13 +84,13 @@ public class StartTests
 			Assert.False(app.Shows("Checkmark(Clone)"));
 			Assert.Equal(new Vector3(0, 3.5f, 0), app.Find("LED(Clone)").transform.position);
 
-			Tap(app, "Settings Button(Clone)");
+			app.Tap("Settings Button(Clone)");
 			app.Wait(1.5f);
-			Tap(app, "Number Of Lights Banner(Clone)");
+			app.Tap("Number Of Lights Banner(Clone)");
 			app.Wait(2.5f);
 			Assert.False(app.Shows("LED(Clone)"));
 			Spin(app, 1, 3);
-			Tap(app, "Checkmark(Clone)");
+			app.Tap("Checkmark(Clone)");
 			Assert.True(app.WaitUntil(() => app.Controller.NumberOfLights == 30));
 			Assert.Equal(30, PlayerPrefs.GetInt("Light Number"));
 			app.Wait(2);
@@ -110,7 +104,7 @@ public class StartTests
 	{
 		using (AppRun app = new AppRun(new ControllerStandIn(joined: true))) {
 			app.Wait(3);
-			Tap(app, "Checkmark(Clone)");
+			app.Tap("Checkmark(Clone)");
 			Assert.True(app.WaitUntil(() => app.Controller.ReceivedOn(ControllerStandIn.CommandPort).Contains("n&1")));
 			Assert.Equal(1, PlayerPrefs.GetInt("Light Number"));
 		}
@@ -144,24 +138,24 @@ public class StartTests
 			app.Driver.Drag(0.3f, -0.7f, 1.5f, -1.5f);
 			Assert.True(app.WaitUntil(() => app.Controller.LightsOn));
 
-			Tap(app, "Settings Button(Clone)");
+			app.Tap("Settings Button(Clone)");
 			app.Wait(1.5f);
 			float x = Camera.main.ViewportToWorldPoint(new Vector3(0.85f, 0, 0)).x;
 			Assert.All(Banners, b => Assert.Equal(x, app.Find(b).transform.position.x, 2));
-			Tap(app, "Settings Button(Clone)");
+			app.Tap("Settings Button(Clone)");
 			app.Wait(2);
 			Assert.DoesNotContain(Banners, app.Shows);
 
-			Tap(app, "Settings Button(Clone)");
+			app.Tap("Settings Button(Clone)");
 			app.Wait(1.5f);
-			Tap(app, "Lights Off Banner(Clone)");
+			app.Tap("Lights Off Banner(Clone)");
 			Assert.True(app.WaitUntil(() => !app.Controller.LightsOn));
 			Assert.Contains("lightsOff", app.Controller.ReceivedOn(ControllerStandIn.CommandPort));
 			app.Wait(2);
 			Assert.DoesNotContain(Banners, app.Shows);
 
 			// The banners left on their own: one tap brings them back.
-			Tap(app, "Settings Button(Clone)");
+			app.Tap("Settings Button(Clone)");
 			app.Wait(1.5f);
 			Assert.All(Banners, b => Assert.True(app.Shows(b)));
 			AssertNoException();

@@ -205,6 +205,15 @@ public class TimerTests
 		s.Wait(1.5f);
 	}
 
+	/// <summary>The slide menu's Home entry.</summary>
+	static void GoHome(AppRun s)
+	{
+		s.Driver.Tap(-2.53f, 4.5f);
+		s.Wait(1);
+		s.Driver.Tap(-1.4f, 3.6f);
+		s.Wait(1);
+	}
+
 	static void WaitForWheels(AppRun s)
 	{
 		s.Wait(1.5f);
@@ -240,10 +249,7 @@ public class TimerTests
 			Assert.True(s.Got("set timer&91&52&" + PlayerPrefs.GetString("Timer Started Time")));
 
 			// Home and back: the controller still holds the countdown, and the timer's shade went.
-			s.Driver.Tap(-2.53f, 4.5f);
-			s.Wait(1);
-			s.Driver.Tap(-1.4f, 3.6f);
-			s.Wait(1);
+			GoHome(s);
 			Assert.False(s.Shows("Timer Shade(Clone)"));
 			OpenCountdown(s, "Cancel Timer Button(Clone)");
 			Assert.True(s.WaitUntil(() => Countdown().StartsWith("91:51:5")));
@@ -290,10 +296,7 @@ public class TimerTests
 			Assert.True(s.Shows("Cancel Timer Button(Clone)"));
 
 			PlayerPrefs.DeleteKey("Timer Set");
-			s.Driver.Tap(-2.53f, 4.5f);
-			s.Wait(1);
-			s.Driver.Tap(-1.4f, 3.6f);
-			s.Wait(1);
+			GoHome(s);
 			OpenCountdown(s, "Cancel Timer Button(Clone)");
 			Assert.True(s.WaitUntil(() => Countdown().StartsWith("00:00:5")));
 			s.Driver.Tap(1.83f, -3.5f);
