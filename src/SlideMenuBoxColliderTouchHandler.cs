@@ -13,6 +13,7 @@ public class SlideMenuBoxColliderTouchHandler : MonoBehaviour
     private bool touchedHalfwayOrMore;
     private GameObject slideMenu;
     private float previousX;
+    private float pressX;
     private float furthestX;
     private float midpointX;
     private float distanceFingerMoved;
@@ -62,6 +63,7 @@ public class SlideMenuBoxColliderTouchHandler : MonoBehaviour
         if (hit1 != null && hit1.gameObject == gameObject)
         {
             previousX = wp.x;
+            pressX = wp.x;
             slideMenu.GetComponent<SlideMenuSlideController>().StopSlide();
 
             // Widens the collider to 15 units while the menu is held, so the drag area covers the
@@ -86,9 +88,9 @@ public class SlideMenuBoxColliderTouchHandler : MonoBehaviour
         {
             if (touchedHalfwayOrMore)
             {
-                // Records total travel from the press point for tap detection. It stays 0 unless
+                // Records how far the finger is from the press point for tap detection. It stays 0 unless
                 // touchedHalfwayOrMore is set.
-                distanceFingerMoved = Mathf.Abs(wp.x - previousX);
+                distanceFingerMoved = Mathf.Abs(wp.x - pressX);
             }
             // if you are not moving to the right
             if (slideMenu.transform.position.x + (wp.x - previousX) < furthestX)

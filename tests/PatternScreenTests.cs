@@ -345,4 +345,17 @@ public class PatternScreenTests
 			Assert.True(app.WaitUntil(() => app.Controller.Pattern == "chase&25&1&255&255&255"), app.Controller.Pattern);
 		}
 	}
+
+	[Fact]
+	public void ASlowShortDragOnTheOpenMenuIsNoTapAndSnapsBackOpen()
+	{
+		using (AppRun app = Home()) {
+			app.Tap("Slide Menu Icon(Clone)");
+			app.Wait(1);
+			// From its right part (where a tap sends it home) a unit left, a little each frame.
+			app.Driver.Drag(1, -3, 0, -3, 0.3f);
+			app.Wait(1);
+			Assert.Equal(MenuOpenX, MenuX(app), 2);
+		}
+	}
 }
