@@ -20,14 +20,15 @@ public class AspectForcer : MonoBehaviour {
 		float ry = 0;
 		// hr is the needed height share, e.g. 1080x1920 gives 1920/1920 = 1, no bars.
 		hr = targetRatioWidth / height;
-		// Above 1 the screen is too short, so the width is narrowed and centred instead; e.g.
-		// 1080x1080 gives width 0.5625, x 0.219.
+		// Above 1 the screen is too short, so the width is narrowed and centred instead, at full
+		// height; e.g. 1080x1080 gives width 0.5625, x 0.219.
 		if (hr > 1f)
 		{
 			float targetRatioHeight = height * (targetAspectWidth / targetAspectHeight);
 			wr = targetRatioHeight / width;
 			rx = (1f - wr) / 2f;
 		    x = rx;
+			hr = 1f;
 		}
 		else
 		{
