@@ -3,8 +3,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Slides a UI element sideways once SetTargetX is called and snaps it to local x 0 when it comes
-/// within 1 unit.
+/// Slides a UI element sideways once SetTargetX is called and snaps it to the target local x when it
+/// comes within 1 unit.
 /// </summary>
 public class TextMovementController : MonoBehaviour
 {
@@ -24,13 +24,11 @@ public class TextMovementController : MonoBehaviour
     {
         if (slide)
         {
-            rectTransform.Translate(new Vector3(targetX - rectTransform.localPosition.x * Time.deltaTime * speed, 0, 0));
-            // The stop test checks against 0, not targetX, so a nonzero target only stops if the
-            // element happens to pass near 0.
-            if (Mathf.Abs(rectTransform.localPosition.x) < 1)
+            rectTransform.Translate(new Vector3((targetX - rectTransform.localPosition.x) * Time.deltaTime * speed, 0, 0));
+            if (Mathf.Abs(targetX - rectTransform.localPosition.x) < 1)
             {
                 Debug.Log("Turning Off Slide");
-                rectTransform.localPosition = new Vector3(0, rectTransform.localPosition.y, rectTransform.localPosition.z);
+                rectTransform.localPosition = new Vector3(targetX, rectTransform.localPosition.y, rectTransform.localPosition.z);
                 slide = false;
             }
         }
