@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Drives a slide-in to targetX, then a two-step exit: a short nudge left, then a slide right off
 /// screen before destroying itself. What follows each step depends on the instance name, which must
-/// match the prefab clone name exactly.
+/// match the prefab clone name exactly, and on the next object given to Destroy, if any.
 /// </summary>
 public class SlideAndDestroy : MonoBehaviour {
 
@@ -79,8 +79,6 @@ public class SlideAndDestroy : MonoBehaviour {
 
 	//destroy the game object, but with a custom next game object and target
 	public void Destroy(GameObject nextGameObject, float nextTargetX) {
-		// These fields are stored but InstantiateNextGameObject never reads them; the next object
-		// comes only from the name switch.
 		this.nextGameObject = nextGameObject;
 		this.nextTargetX = nextTargetX;
 		targetX = transform.position.x - 0.5f;
@@ -94,6 +92,10 @@ public class SlideAndDestroy : MonoBehaviour {
 
 	//instantiate the next GameObject
 	private void InstantiateNextGameObject() {
+		if (nextGameObject != null) {
+			GameObject next = (GameObject)Instantiate (nextGameObject, new Vector3 (-10, 0, 0), Quaternion.identity);
+			next.GetComponent<SlideAndDestroy> ().SetTargetX (nextTargetX);
+		}
 		switch (name) {
 		case "Tutorial 1 Slide(Clone)":
 			GameObject temp1 = (GameObject)Instantiate (publicGameObjectHolder.GetTutorialSlide2 (), new Vector3 (-10, 0, 0), Quaternion.identity);

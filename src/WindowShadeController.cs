@@ -26,7 +26,7 @@ public class WindowShadeController : MonoBehaviour {
             oldColor = spriteRenderer.color;
 
         // stop darkening after we have the transparency
-        } else if(oldColor.a > 0.6f && darken) {
+        } else if(oldColor.a >= 0.6f && darken) {
             darken = false;
 
             // begin transparency phase
