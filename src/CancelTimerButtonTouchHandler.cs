@@ -60,9 +60,8 @@ public class CancelTimerButtonTouchHandler : MonoBehaviour {
 	private void CheckTouch3(Vector3 pos) {
 		Vector3 wp = Camera.main.ScreenToWorldPoint(pos);
 		hit3 = Physics2D.OverlapPoint((new Vector2(wp.x, wp.y)));
-		// Only checks that the release lands on the button, not that the press began there;
-		// touched is never read.
-		if (hit3 != null && hit3.gameObject == gameObject) {
+		// Acts only when the press began on the button and the release lands on it.
+		if (hit3 != null && hit3.gameObject == gameObject && touched) {
 			touched = false;
 			spriteRenderer.color = new Color (oldColor.r, oldColor.g, oldColor.b, 1);
 			string tcpMessage = "cancel timer" ;

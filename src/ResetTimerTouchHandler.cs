@@ -69,10 +69,8 @@ public class ResetTimerTouchHandler : MonoBehaviour
         Vector3 wp = Camera.main.ScreenToWorldPoint(pos);
         hit3 = Physics2D.OverlapPoint(new Vector2(wp.x, wp.y));
         // if touch has been lifted after being initially pressed
-        if (hit3 != null && hit3.gameObject == gameObject)
+        if (hit3 != null && hit3.gameObject == gameObject && touched)
         {
-            // Unlike the other handlers, the release acts without checking touched, so a press
-            // that started elsewhere and ended here still resets the timer.
             touched = false;
             spriteRenderer.color = new Color(oldColor.r, oldColor.g, oldColor.b, 1.0f);
 

@@ -254,6 +254,8 @@ public class TimerTests
 			OpenCountdown(s, "Cancel Timer Button(Clone)");
 			Assert.True(s.WaitUntil(() => Countdown().StartsWith("91:51:5")));
 
+			s.Driver.Drag(0, -4.6f, 1.83f, -3.5f);     // a swipe that ends on Cancel is no tap
+			Assert.True(PlayerPrefs.HasKey("Timer Set"));
 			s.Driver.Tap(1.83f, -3.5f);     // Cancel
 			Assert.True(s.Got("cancel timer"));
 			Assert.False(PlayerPrefs.HasKey("Timer Set"));
@@ -269,6 +271,8 @@ public class TimerTests
 			Assert.True(s.Shows("Reset Button(Clone)"));
 			Assert.False(s.Shows("Cancel Timer Button(Clone)"));
 
+			s.Driver.Drag(0, -4.6f, 1.83f, -3.5f);     // nor one that ends on Reset
+			Assert.True(PlayerPrefs.HasKey("Timer Set"));
 			s.Driver.Tap(1.83f, -3.5f);     // Reset
 			Assert.True(s.WaitUntil(() => s.Received.Count(m => m == "cancel timer") == 2));
 			WaitForWheels(s);
@@ -305,4 +309,5 @@ public class TimerTests
 			Assert.DoesNotContain(Engine.Log.ToList(), l => l.Contains("Exception:"));
 		}
 	}
+
 }
