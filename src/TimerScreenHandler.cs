@@ -141,7 +141,7 @@ public class TimerScreenHandler : MonoBehaviour {
 
     void OnApplicationFocus(bool focused)
     {
-        if(screenInstantiated && focused)
+        if(screenInstantiated && timerInstantiated && focused)
         {
 			// Reads back the UTC start time written by ShowCurrentTimer as the string form of
 			// DateTime.ToBinary; Convert.ToInt64 throws if the key is missing or not numeric.
@@ -183,9 +183,8 @@ public class TimerScreenHandler : MonoBehaviour {
                 minutes = 60 + minutes;
             }
 
-            // Only the Hours component of the span is used, so whole days elapsed are not
-            // subtracted here.
-            hours -= elapsedSpan.Hours;
+            // Whole days elapsed count as hours too.
+            hours -= (int)elapsedSpan.TotalHours;
             // Once hours go negative the timer has run out; all fields are clamped to zero so the
             // digit lookups below get indexes 0 to 9.
             if (hours < 0)
@@ -388,7 +387,7 @@ public class TimerScreenHandler : MonoBehaviour {
             minutes = 60 + minutes;
         }
 
-        hours -= elapsedSpan.Hours;
+        hours -= (int)elapsedSpan.TotalHours;
         if (hours < 0)
         {
             hours = 0;
