@@ -28,8 +28,8 @@ public class SaveTimerButtonHandler : MonoBehaviour {
 		spriteRenderer = this.GetComponent<SpriteRenderer> () as SpriteRenderer;
 		oldColor = spriteRenderer.color;
 		tcpSender = GameObject.Find ("HTTP Request Handler").GetComponent<TCPSender> ();
-		// Set here and raised by GetEndTimeFromDuration, but never reset, so once one entry
-		// crosses midnight, every later save on this instance also shifts its end days.
+		// Set here; GetEndTimeFromDuration clears it and raises it again for each entry that
+		// crosses midnight.
 		nextDayEndTime = false;
 	}
 	
@@ -177,7 +177,7 @@ public class SaveTimerButtonHandler : MonoBehaviour {
 	/// 2380, which becomes 2420 and then 0020 on the next day.
 	/// </summary>
 	private int GetEndTimeFromDuration(int startTime) {
-		
+		nextDayEndTime = false;
 		startTime += GetIntFromName (PlayerPrefs.GetString ("EndTime1")) * 1000;
 		startTime += GetIntFromName (PlayerPrefs.GetString ("EndTime2")) * 100;
 		startTime += GetIntFromName (PlayerPrefs.GetString ("EndTime3")) * 10;

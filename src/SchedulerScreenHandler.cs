@@ -197,7 +197,15 @@ public class SchedulerScreenHandler : MonoBehaviour {
 		if(!screenInstantiated) {
 			return;
 		} else {
-			instantiatedPlusSign.GetComponent<CustomLEDController>().Destroy(10f, 5f);
+			if (instantiatedPlusSign != null) {
+				instantiatedPlusSign.GetComponent<CustomLEDController>().Destroy(10f, 5f);
+			}
+			foreach (GameObject timer in timerList) {
+				if(timer != null) {
+					timer.GetComponent<CustomLEDController>().Destroy(10f, 5f);
+				}
+			}
+			timerList.Clear();
 
 			screenInstantiated = false;
 		}
