@@ -607,8 +607,9 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
     public void MoveLEDs()
     {
         // Adding is blocked while the selected LED is still sliding in, so an LED is not added on
-        // top of one that is still moving.
-        if (ledList[currentLEDNumber].GetComponent<VerticalLEDSlider>() != null && ledList[currentLEDNumber].GetComponent<VerticalLEDSlider>().Sliding())
+        // top of one that is still moving, and while the row still coasts, when InstantiateNewLED
+        // would add none.
+        if (slowDownLights || ledList[currentLEDNumber].GetComponent<VerticalLEDSlider>() != null && ledList[currentLEDNumber].GetComponent<VerticalLEDSlider>().Sliding())
         {
             return;
         }
@@ -706,9 +707,9 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
             centerLights = true;
         }
 
-        // Once the momentum is small, the distance of the selected LED from x = 0 is recorded so
-        // that CenterLights can close that gap.
-        if (transformX < 0.1f)
+        // Once the momentum is small either way, the distance of the selected LED from x = 0 is
+        // recorded so that CenterLights can close that gap.
+        if (Mathf.Abs(transformX) < 0.1f)
         {
             slowDownLights = false;
             currentDistanceFromCenter = ledList[currentLEDNumber].transform.position.x;

@@ -345,4 +345,36 @@ public class PatternScreenTests
 			Assert.True(app.WaitUntil(() => app.Controller.Pattern == "chase&25&1&255&255&255"), app.Controller.Pattern);
 		}
 	}
+
+	[Fact]
+	public void PatternEditorRowCoastsBothWaysAndThePlusWaitsForItToStop()
+	{
+		using (AppRun app = Home()) {
+			Open(app, "Custom Pattern Entry");
+			for (int i = 0; i < 4; i++) {
+				app.Tap("Plus Sign Button");
+				app.Wait(1.5f);
+			}
+			// A fling two LEDs long coasts on to the third, to the right and to the left.
+			app.Driver.Drag(-1, 3.5f, 1, 3.5f);
+			app.Wait(2);
+			Assert.Equal(0, app.Find("LED 2").transform.position.x, 2);
+			app.Driver.Drag(1, 3.5f, -1, 3.5f);
+			app.Wait(2);
+			Assert.Equal(0, app.Find("LED 5").transform.position.x, 2);
+
+			// A tap on the plus so quick (down one frame, up the next) that the row still coasts as
+			// it lifts: no LED is added and no gap is left before the plus.
+			app.Driver.Drag(-1, 3.5f, 1, 3.5f);
+			Vector3 plus = Camera.main.WorldToScreenPoint(app.Find("Plus Sign Button").transform.position + new Vector3(0.2f, 0, 0));
+			Engine.SetPointer(plus, true);
+			app.Driver.Frame();
+			Engine.SetPointer(plus, false);
+			app.Driver.Frame();
+			app.Wait(2);
+			Assert.False(app.Shows("LED 6"));
+			Assert.Equal(1, app.Find("Plus Sign Button").transform.position.x - app.Find("LED 5").transform.position.x, 2);
+			AssertNoException();
+		}
+	}
 }
