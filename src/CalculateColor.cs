@@ -160,7 +160,7 @@ public class CalculateColor : MonoBehaviour {
         }
         else if (angle < angleListNum2)
         {
-            red = angle / angleListNum2;
+            red = 1f - (angle - angleListNum) / angleListNum;
             blue = 1f;
             green = 0;
         }
@@ -168,18 +168,18 @@ public class CalculateColor : MonoBehaviour {
         {
             red = 0;
             blue = 1f;
-            green = angle / angleListNum3;
+            green = (angle - angleListNum2) / angleListNum;
         }
 
         else if (angle < angleListNum4)
         {
             red = 0;
-            blue = angle / angleListNum4;
+            blue = 1f - (angle - angleListNum3) / angleListNum;
             green = 1f;
         }
         else if (angle < angleListNum5)
         {
-            red = angle / angleListNum5;
+            red = (angle - angleListNum4) / angleListNum;
             blue = 0;
             green = 1f;
         }
@@ -187,7 +187,7 @@ public class CalculateColor : MonoBehaviour {
         {
             red = 1f;
             blue = 0;
-            green = angle / 360f;
+            green = 1f - (angle - angleListNum5) / angleListNum;
         }
 
         return new Color(red, blue, green);

@@ -377,4 +377,23 @@ public class PatternScreenTests
 			AssertNoException();
 		}
 	}
+
+	[Fact]
+	public void RainbowHuesFadeWithoutJumps()
+	{
+		using (AppRun app = Home()) {
+			Open(app, "Rainbow Entry");
+			Light light = app.Find("LED 0").GetComponentInChildren<Light>();
+			Color last = light.color;
+			float jump = 0;
+			// One degree a frame: more than once round the wheel.
+			for (int i = 0; i < 400; i++) {
+				app.Driver.Frame();
+				Color c = light.color;
+				jump = Mathf.Max(jump, Mathf.Max(Mathf.Abs(c.r - last.r), Mathf.Max(Mathf.Abs(c.g - last.g), Mathf.Abs(c.b - last.b))));
+				last = c;
+			}
+			Assert.True(jump < 0.05f, "a hue jumps by " + jump);
+		}
+	}
 }
