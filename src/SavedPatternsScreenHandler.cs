@@ -487,9 +487,8 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 
 	//Destroy a list with an ease out anim, and move the rest of the lists up
 	public void DeleteSavedPattern(int index) {
-		movementStarted = false;
-		// Counts other rows, but FinishedMovingCheckIn is expected per sliding object.
-		checkInTotal = patternList.Count - 1;
+		// Counts the objects set sliding below, as each calls FinishedMovingCheckIn once.
+		checkInTotal = 0;
 		// The deleted row must still be in the list. Its objects are not null-checked, so deleting
 		// the same index twice throws.
 		foreach(GameObject go in patternList[index]) {
@@ -502,9 +501,14 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 					// Each later row slides up exactly one row spacing (1.2).
 					go.GetComponent<TotalDistanceVerticalSlider>().SetTotalDistance(1.2f, 5f);
 					totalMoveNumber += 1;
+					checkInTotal += 1;
 				}
 			}
 		}
+		// Scrolling waits for the sliding rows; with none (the bottom row deleted) it goes on.
+		movementStarted = checkInTotal == 0;
+		// The bottom row now rests one row spacing higher with the list at the top.
+		lastElementPosition += 1.2f;
 		patternCount -= 1;
 		// Shows the empty message once the last visible row is gone.
 		if(patternCount == 0) {
@@ -520,7 +524,8 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 	/// <summary>
 	/// Returns true while it is pulling the list back inside its bounds, which makes Update skip
 	/// the momentum step for that frame. The top row may not drop below 4.054084. The bottom row
-	/// may not rise above its build-time y when that was above -3.5, or above -3.5 otherwise.
+	/// may not rise above its y with the list at the top when that is above -3.5, or above -3.5
+	/// otherwise.
 	/// </summary>
 	public bool CorrectListObjectPosition(GameObject topElement) {
 		if(topElement != null) {

@@ -233,4 +233,33 @@ public class SavedPatternTests
 			NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void DeletingARowKeepsTheListInItsBounds()
+	{
+		// Nine rows scrolled to the end: without the bottom row, the row above it comes down to the end.
+		using (AppRun s = Home(Enumerable.Range(0, 9).Select(i => Pattern("Row " + i, "Home", Color.green)).ToArray())) {
+			OpenList(s);
+			s.Driver.Drag(0, -2, 0, 0);
+			s.Wait(3);
+			Assert.Equal(-3.5f, Y(s, "8"), 1);
+			TapX(s, "8");
+			s.Wait(2);
+			Assert.Equal(-3.5f, Y(s, "7"), 1);
+			NoExceptions();
+		}
+		// Three rows: without the middle one, the top row stays at the top while the last moves up.
+		using (AppRun s = Home(Pattern("A", "Home", Color.red), Pattern("B", "Home", Color.green), Pattern("C", "Home", Color.blue))) {
+			OpenList(s);
+			float top = Y(s, "0"), lowest = top;
+			TapX(s, "1");
+			for (int i = 0; i < 120; i++) {
+				s.Driver.Frame();
+				lowest = Math.Min(lowest, Y(s, "0"));
+			}
+			Assert.Equal(top, lowest, 2);
+			Assert.Equal(top - 1.2f, Y(s, "2"), 2);
+			NoExceptions();
+		}
+	}
 }
