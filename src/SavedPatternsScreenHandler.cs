@@ -160,9 +160,9 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 	}
 
 	public void DeactivatePattern(string name) {
-		// name must parse as an integer list index, such as the text object's name set from the
-		// saved slot number. A non-numeric name throws FormatException.
-		foreach(GameObject go in patternList[Convert.ToInt32(name)]) {
+		// name is the saved slot number that names a row's text. Inactive slots have no row, so the
+		// row is found by that name rather than taken as a list index.
+		foreach(GameObject go in patternList.Find(list => list[0] != null && list[0].name == name)) {
 			if(go != null) {
 				go.tag = "Deactive";
 				if(go.transform.childCount > 0) {
@@ -414,9 +414,7 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 						if(tm != null) {
 							distanceFromOut = Mathf.Abs(go.transform.position.y) - 4.054084f;
 							tempColor = tm.color;
-							// The name text is kept fully opaque here even past the edge, unlike
-							// in SendMoveCommands and MoveUpAndDown.
-							tm.color = new Color(tempColor.r, tempColor.g, tempColor.b, 1f);
+							tm.color = new Color(tempColor.r, tempColor.g, tempColor.b, 1f - distanceFromOut);
 						} else {
 							distanceFromOut = Mathf.Abs(go.transform.position.y) - 4.054084f;
 							SpriteRenderer sp = go.GetComponent<SpriteRenderer>();
