@@ -180,23 +180,26 @@ public class LightNumberController : MonoBehaviour
         }
         finalY = wheel[1].transform.position.y;
 
-        // When the top digit fades to nothing the digits shift up one slot and a new digit is made
-        // below the last one, so a wheel always holds three.
-        if (wheel[0].GetComponent<SpriteRenderer>().color.a <= 0)
+        // When the top digit fades to nothing on the way up the digits shift up one slot and a new
+        // digit is made below the last one, so a wheel always holds three; the same on the way
+        // down. The new digit is itself past the fade, so only the end moved toward is checked.
+        if (movementDistance > 0 && wheel[0].GetComponent<SpriteRenderer>().color.a <= 0)
         {
             GameObject temp = wheel[0];
             wheel[0] = wheel[1];
             wheel[1] = wheel[2];
             // The new bottom digit is one less than the one above it, with 0 wrapping to 9.
             wheel[2] = GetDecreasingNumber(wheel[1]);
+            wheel[2].GetComponent<LEDNumberPickerTouchHandler>().SetWheelNumber(wheelNumber);
             Destroy(temp);
-        } else if (wheel[2].GetComponent<SpriteRenderer>().color.a <= 0)
+        } else if (movementDistance < 0 && wheel[2].GetComponent<SpriteRenderer>().color.a <= 0)
         {
             GameObject temp = wheel[2];
             wheel[2] = wheel[1];
             wheel[1] = wheel[0];
             // The new top digit is one more than the one below it, with 9 wrapping to 0.
             wheel[0] = GetIncreasingNumber(wheel[1]);
+            wheel[0].GetComponent<LEDNumberPickerTouchHandler>().SetWheelNumber(wheelNumber);
             Destroy(temp);
         }
     }
@@ -222,20 +225,22 @@ public class LightNumberController : MonoBehaviour
         }
         finalY = wheel[1].transform.position.y;
 
-        if (wheel[0].GetComponent<SpriteRenderer>().color.a <= 0)
+        if (movementDistance > 0 && wheel[0].GetComponent<SpriteRenderer>().color.a <= 0)
         {
             GameObject temp = wheel[0];
             wheel[0] = wheel[1];
             wheel[1] = wheel[2];
             wheel[2] = GetDecreasingNumber(wheel[1]);
+            wheel[2].GetComponent<LEDNumberPickerTouchHandler>().SetWheelNumber(wheelNumber);
             Destroy(temp);
         }
-        else if (wheel[2].GetComponent<SpriteRenderer>().color.a <= 0)
+        else if (movementDistance < 0 && wheel[2].GetComponent<SpriteRenderer>().color.a <= 0)
         {
             GameObject temp = wheel[2];
             wheel[2] = wheel[1];
             wheel[1] = wheel[0];
             wheel[0] = GetIncreasingNumber(wheel[1]);
+            wheel[0].GetComponent<LEDNumberPickerTouchHandler>().SetWheelNumber(wheelNumber);
             Destroy(temp);
         }
     }

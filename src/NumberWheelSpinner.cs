@@ -136,7 +136,8 @@ public class NumberWheelSpinner : MonoBehaviour {
                 // speeds up as the target gets farther from zero.
                 numberWheel[count].transform.Translate(new Vector3(destroyTarget, 0, 0) * Time.deltaTime * speed);
 
-                if (Mathf.Abs(numberWheel[count].transform.position.x - destroyTarget) < 1f)
+                // Within 1 of the target or past it, as a long step may jump over that window.
+                if (Mathf.Abs(numberWheel[count].transform.position.x - destroyTarget) < 1f || (numberWheel[count].transform.position.x - destroyTarget) * destroyTarget > 0)
                 {
                     destructionCount++;
                     Destroy(numberWheel[count]);
@@ -247,7 +248,9 @@ public class NumberWheelSpinner : MonoBehaviour {
         finalY = numberWheel[1].transform.position.y;
 
         /* if the number has too low of an alpha (being too close to the sides), replace it with a new number on the other side */
-        if (numberWheel[0].GetComponent<SpriteRenderer>().color.a <= 0f)
+        // Only the end the wheel moves toward is checked: the new number on the other side is
+        // itself past the fade and must not be swapped straight back.
+        if (movementDistance > 0f && numberWheel[0].GetComponent<SpriteRenderer>().color.a <= 0f)
         {
             GameObject temp = numberWheel[0];
             numberWheel[0] = numberWheel[1];
@@ -258,7 +261,7 @@ public class NumberWheelSpinner : MonoBehaviour {
 
             Destroy(temp);
         }
-        else if (numberWheel[2].GetComponent<SpriteRenderer>().color.a <= 0f)
+        else if (movementDistance < 0f && numberWheel[2].GetComponent<SpriteRenderer>().color.a <= 0f)
         {
             GameObject temp = numberWheel[2];
             numberWheel[2] = numberWheel[1];
@@ -292,7 +295,7 @@ public class NumberWheelSpinner : MonoBehaviour {
         finalY = numberWheel[1].transform.position.y;
 
         /* if the number has too low of an alpha (being too close to the sides), replace it with a new number on the other side */
-        if (numberWheel[0].GetComponent<SpriteRenderer>().color.a <= 0f)
+        if (movementDistance > 0f && numberWheel[0].GetComponent<SpriteRenderer>().color.a <= 0f)
         {
             GameObject temp = numberWheel[0];
             numberWheel[0] = numberWheel[1];
@@ -301,7 +304,7 @@ public class NumberWheelSpinner : MonoBehaviour {
 
             Destroy(temp);
         }
-        else if (numberWheel[2].GetComponent<SpriteRenderer>().color.a <= 0f)
+        else if (movementDistance < 0f && numberWheel[2].GetComponent<SpriteRenderer>().color.a <= 0f)
         {
             GameObject temp = numberWheel[2];
             numberWheel[2] = numberWheel[1];

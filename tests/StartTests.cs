@@ -161,4 +161,40 @@ public class StartTests
 			AssertNoException();
 		}
 	}
+
+	/// <summary>The number wheel's digits in the column at x (its three, while it stands still).</summary>
+	static GameObject[] Digits(float x)
+	{
+		return Engine.Objects().Where(g => g.name.StartsWith("Number of Lights ") && g.name.EndsWith("(Clone)") && Math.Abs(g.transform.position.x - x) < 0.01f).OrderBy(g => g.transform.position.y).ToArray();
+	}
+
+	static void Press(float x, float y, bool down)
+	{
+		Engine.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)), down);
+	}
+
+	[Fact]
+	public void AWheelHeldPastADigitKeepsItsDigits()
+	{
+		using (AppRun app = new AppRun(new ControllerStandIn(joined: true))) {
+			app.Wait(3);
+			// Wheel 1 held a third of a digit down: its digits stay the same objects while held.
+			Press(0.25f, 3, true);
+			app.Driver.Frame();
+			for (int i = 1; i <= 6; i++) {
+				Press(0.25f, 3 - 0.04f * i, true);
+				app.Driver.Frame();
+			}
+			GameObject[] held = Digits(0.25f);
+			app.Driver.Frame();
+			app.Driver.Frame();
+			Assert.Equal(held, Digits(0.25f));
+			Press(0.25f, 2.76f, false);
+			app.Driver.Frame();
+			app.Wait(1);
+			app.Tap("Checkmark(Clone)");
+			Assert.True(app.WaitUntil(() => app.Controller.NumberOfLights == 10));
+			AssertNoException();
+		}
+	}
 }
