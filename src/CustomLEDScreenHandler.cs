@@ -167,7 +167,7 @@ public class CustomLEDScreenHandler : MonoBehaviour {
 			blueprintArray[i] = patternArray[i % (largestPatternNumber + 1)];
 			// Only lights inside the current window exist as objects, so only those get a visible
 			// light. The others are lit when MoveAllLEDs scrolls them in.
-			if (i <= last) {
+			if (i >= first && i <= last) {
 				InstantiatePatternPointLight(i, new Color(patternArray[i % (largestPatternNumber + 1)].GetRed(), 
                                                   patternArray[i % (largestPatternNumber + 1)].GetGreen(), 
                                                   patternArray[i % (largestPatternNumber + 1)].GetBlue()));
@@ -374,11 +374,10 @@ public class CustomLEDScreenHandler : MonoBehaviour {
 	}
 
 	public void MoveAllLEDsToFinalSpot(float targetX) {
-		// Translate adds to the current position, so each light moves by its own x plus targetX,
-		// not to targetX.
+		// Translate adds to the current position, so each light moves by targetX.
 		for (int i = 0; i < lightNumber; i++) {
 			if (ledArray[i] != null) {
-				ledArray[i].transform.Translate(new Vector3(ledArray[i].transform.position.x + targetX, 0f, 0f));
+				ledArray[i].transform.Translate(new Vector3(targetX, 0f, 0f));
 			}
 		}
 	}

@@ -125,11 +125,11 @@ public class LEDPatternScreenHandler : MonoBehaviour
             // Instantiate the LEDs, starting at an x value of 10f and incrementing by 5f.
             for (int i = 0; i < count; i++)
             {
-                // The loop only places indices 0 to 18, so at most 19 LEDs appear even when count
-                // is 20; ledArray[19] stays null in that case.
-                if (i < 19)
+                // The loop places indices 0 to 19 at most, so up to 20 LEDs appear; with more
+                // lights the slots past them stay null.
+                if (i < 20)
                 {
-                    // LEDs start at x = 10 + 5i, so the 19th sits at x = 100; every one slides in
+                    // LEDs start at x = 10 + 5i, so the 20th sits at x = 105; every one slides in
                     // from the right.
                     instantiatedLED = Instantiate(led,
                         new Vector3(10f + (i * 5), 3.5f, 0f),
