@@ -159,6 +159,9 @@ public class NumberOfLightsScreenHandler : MonoBehaviour
         gameObjectArray[7] = Instantiate(checkMark,
             new Vector3(10f, 1.19f, 0), Quaternion.identity);
 
+        // The screen counts as shown from now, so ChangeNumberOfLightsScreen and InstantiateScreen
+        // build no second set during the delay.
+        screenInstantiated = true;
         // Started by method name as a string, so renaming DelayedTargeting without changing this
         // string silently stops it from running.
         StartCoroutine("DelayedTargeting");
@@ -167,9 +170,6 @@ public class NumberOfLightsScreenHandler : MonoBehaviour
     private IEnumerator DelayedTargeting()
     {
         yield return new WaitForSeconds(1f);
-        // The screen counts as shown only after the delay, so ChangeNumberOfLightsScreen and
-        // InstantiateScreen can still build a second set during that second.
-        screenInstantiated = true;
         gameObjectArray[4].GetComponent<LEDNumberPickerController>().
             SetTargetX(0f);
         gameObjectArray[5].GetComponent<LEDNumberPickerController>().

@@ -43,16 +43,15 @@ public class SavePatternDialogHandler : MonoBehaviour {
                     numberOfPatternsSaved++;
                 }
             }
-            // The suggested default name is one past the count of active patterns, e.g. 2 active
-            // gives "Saved Pattern 3".
-            numberOfPatternsSaved++;
-            
         }
         else
         {
             PlayerPrefs.SetInt("savedPatternNumber", 1);
             savedPatternNumber = 1;
         }
+        // The suggested default name is one past the count of active patterns, e.g. 2 active
+        // gives "Saved Pattern 3".
+        numberOfPatternsSaved++;
         stringToEdit = "Saved Pattern " + numberOfPatternsSaved;
 
         style = new GUIStyle();
