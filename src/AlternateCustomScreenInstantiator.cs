@@ -587,9 +587,13 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
         foreach (GameObject led in ledList)
         {
             // Each LED light sees only its own layer. For example, LED 7 gets 256 << 2 = 1024,
-            // which is layer 10. This resets any extra bit added earlier.
-            led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
-                << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
+            // which is layer 10. This resets any extra bit added earlier. An LED still sliding in
+            // has no light yet; VerticalLEDSlider sets its mask when it lands.
+            if (led.GetComponentInChildren<Light>() != null)
+            {
+                led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
+                    << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
+            }
         }
         if (IsStreakingScreen())
         {
@@ -790,8 +794,12 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
         GameObject.Find("Reflective Background").layer = (currentLEDNumber % 5) + 8;
         foreach (GameObject led in ledList)
         {
-            led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
-                << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
+            // As in ChangeCustomTextLayer, an LED still sliding in has no light yet.
+            if (led.GetComponentInChildren<Light>() != null)
+            {
+                led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
+                    << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
+            }
         }
 
         ledList[currentLEDNumber].GetComponentInChildren<Light>().cullingMask++; // Also include the reflective background

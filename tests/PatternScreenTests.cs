@@ -374,6 +374,15 @@ public class PatternScreenTests
 			app.Wait(2);
 			Assert.False(app.Shows("LED 6"));
 			Assert.Equal(1, app.Find("Plus Sign Button").transform.position.x - app.Find("LED 5").transform.position.x, 2);
+
+			// With LED 2 centred, two quick taps on the plus add LEDs 6 and 7 by the plus while the
+			// row moves on to LED 4.
+			app.Tap("Plus Sign Button");
+			app.Wait(0.1f);
+			app.Tap("Plus Sign Button");
+			app.Wait(2);
+			Assert.Equal(0, app.Find("LED 4").transform.position.x, 2);
+			Assert.Equal(-1, app.Find("LED 7").transform.position.x - app.Find("Plus Sign Button").transform.position.x, 2);
 			AssertNoException();
 		}
 	}
