@@ -587,9 +587,13 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
         foreach (GameObject led in ledList)
         {
             // Each LED light sees only its own layer. For example, LED 7 gets 256 << 2 = 1024,
-            // which is layer 10. This resets any extra bit added earlier.
-            led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
-                << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
+            // which is layer 10. This resets any extra bit added earlier. An LED still sliding in
+            // has no light yet; VerticalLEDSlider sets its mask when it lands.
+            if (led.GetComponentInChildren<Light>() != null)
+            {
+                led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
+                    << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
+            }
         }
         if (IsStreakingScreen())
         {
@@ -607,8 +611,9 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
     public void MoveLEDs()
     {
         // Adding is blocked while the selected LED is still sliding in, so an LED is not added on
-        // top of one that is still moving.
-        if (ledList[currentLEDNumber].GetComponent<VerticalLEDSlider>() != null && ledList[currentLEDNumber].GetComponent<VerticalLEDSlider>().Sliding())
+        // top of one that is still moving, and while the row still coasts, when InstantiateNewLED
+        // would add none.
+        if (slowDownLights || ledList[currentLEDNumber].GetComponent<VerticalLEDSlider>() != null && ledList[currentLEDNumber].GetComponent<VerticalLEDSlider>().Sliding())
         {
             return;
         }
@@ -706,9 +711,9 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
             centerLights = true;
         }
 
-        // Once the momentum is small, the distance of the selected LED from x = 0 is recorded so
-        // that CenterLights can close that gap.
-        if (transformX < 0.1f)
+        // Once the momentum is small either way, the distance of the selected LED from x = 0 is
+        // recorded so that CenterLights can close that gap.
+        if (Mathf.Abs(transformX) < 0.1f)
         {
             slowDownLights = false;
             currentDistanceFromCenter = ledList[currentLEDNumber].transform.position.x;
@@ -789,8 +794,12 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
         GameObject.Find("Reflective Background").layer = (currentLEDNumber % 5) + 8;
         foreach (GameObject led in ledList)
         {
-            led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
-                << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
+            // As in ChangeCustomTextLayer, an LED still sliding in has no light yet.
+            if (led.GetComponentInChildren<Light>() != null)
+            {
+                led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
+                    << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
+            }
         }
 
         ledList[currentLEDNumber].GetComponentInChildren<Light>().cullingMask++; // Also include the reflective background

@@ -160,9 +160,9 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 	}
 
 	public void DeactivatePattern(string name) {
-		// name must parse as an integer list index, such as the text object's name set from the
-		// saved slot number. A non-numeric name throws FormatException.
-		foreach(GameObject go in patternList[Convert.ToInt32(name)]) {
+		// name is the saved slot number that names a row's text. Inactive slots have no row, so the
+		// row is found by that name rather than taken as a list index.
+		foreach(GameObject go in patternList.Find(list => list[0] != null && list[0].name == name)) {
 			if(go != null) {
 				go.tag = "Deactive";
 				if(go.transform.childCount > 0) {
@@ -414,9 +414,7 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 						if(tm != null) {
 							distanceFromOut = Mathf.Abs(go.transform.position.y) - 4.054084f;
 							tempColor = tm.color;
-							// The name text is kept fully opaque here even past the edge, unlike
-							// in SendMoveCommands and MoveUpAndDown.
-							tm.color = new Color(tempColor.r, tempColor.g, tempColor.b, 1f);
+							tm.color = new Color(tempColor.r, tempColor.g, tempColor.b, 1f - distanceFromOut);
 						} else {
 							distanceFromOut = Mathf.Abs(go.transform.position.y) - 4.054084f;
 							SpriteRenderer sp = go.GetComponent<SpriteRenderer>();
@@ -487,9 +485,8 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 
 	//Destroy a list with an ease out anim, and move the rest of the lists up
 	public void DeleteSavedPattern(int index) {
-		movementStarted = false;
-		// Counts other rows, but FinishedMovingCheckIn is expected per sliding object.
-		checkInTotal = patternList.Count - 1;
+		// Counts the objects set sliding below, as each calls FinishedMovingCheckIn once.
+		checkInTotal = 0;
 		// The deleted row must still be in the list. Its objects are not null-checked, so deleting
 		// the same index twice throws.
 		foreach(GameObject go in patternList[index]) {
@@ -502,9 +499,14 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 					// Each later row slides up exactly one row spacing (1.2).
 					go.GetComponent<TotalDistanceVerticalSlider>().SetTotalDistance(1.2f, 5f);
 					totalMoveNumber += 1;
+					checkInTotal += 1;
 				}
 			}
 		}
+		// Scrolling waits for the sliding rows; with none (the bottom row deleted) it goes on.
+		movementStarted = checkInTotal == 0;
+		// The bottom row now rests one row spacing higher with the list at the top.
+		lastElementPosition += 1.2f;
 		patternCount -= 1;
 		// Shows the empty message once the last visible row is gone.
 		if(patternCount == 0) {
@@ -520,7 +522,8 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 	/// <summary>
 	/// Returns true while it is pulling the list back inside its bounds, which makes Update skip
 	/// the momentum step for that frame. The top row may not drop below 4.054084. The bottom row
-	/// may not rise above its build-time y when that was above -3.5, or above -3.5 otherwise.
+	/// may not rise above its y with the list at the top when that is above -3.5, or above -3.5
+	/// otherwise.
 	/// </summary>
 	public bool CorrectListObjectPosition(GameObject topElement) {
 		if(topElement != null) {

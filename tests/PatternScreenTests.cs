@@ -358,4 +358,64 @@ public class PatternScreenTests
 			Assert.Equal(MenuOpenX, MenuX(app), 2);
 		}
 	}
+
+	[Fact]
+	public void PatternEditorRowCoastsBothWaysAndThePlusWaitsForItToStop()
+	{
+		using (AppRun app = Home()) {
+			Open(app, "Custom Pattern Entry");
+			for (int i = 0; i < 4; i++) {
+				app.Tap("Plus Sign Button");
+				app.Wait(1.5f);
+			}
+			// A fling two LEDs long coasts on to the third, to the right and to the left.
+			app.Driver.Drag(-1, 3.5f, 1, 3.5f);
+			app.Wait(2);
+			Assert.Equal(0, app.Find("LED 2").transform.position.x, 2);
+			app.Driver.Drag(1, 3.5f, -1, 3.5f);
+			app.Wait(2);
+			Assert.Equal(0, app.Find("LED 5").transform.position.x, 2);
+
+			// A tap on the plus so quick (down one frame, up the next) that the row still coasts as
+			// it lifts: no LED is added and no gap is left before the plus.
+			app.Driver.Drag(-1, 3.5f, 1, 3.5f);
+			Vector3 plus = Camera.main.WorldToScreenPoint(app.Find("Plus Sign Button").transform.position + new Vector3(0.2f, 0, 0));
+			Engine.SetPointer(plus, true);
+			app.Driver.Frame();
+			Engine.SetPointer(plus, false);
+			app.Driver.Frame();
+			app.Wait(2);
+			Assert.False(app.Shows("LED 6"));
+			Assert.Equal(1, app.Find("Plus Sign Button").transform.position.x - app.Find("LED 5").transform.position.x, 2);
+
+			// With LED 2 centred, two quick taps on the plus add LEDs 6 and 7 by the plus while the
+			// row moves on to LED 4.
+			app.Tap("Plus Sign Button");
+			app.Wait(0.1f);
+			app.Tap("Plus Sign Button");
+			app.Wait(2);
+			Assert.Equal(0, app.Find("LED 4").transform.position.x, 2);
+			Assert.Equal(-1, app.Find("LED 7").transform.position.x - app.Find("Plus Sign Button").transform.position.x, 2);
+			AssertNoException();
+		}
+	}
+
+	[Fact]
+	public void RainbowHuesFadeWithoutJumps()
+	{
+		using (AppRun app = Home()) {
+			Open(app, "Rainbow Entry");
+			Light light = app.Find("LED 0").GetComponentInChildren<Light>();
+			Color last = light.color;
+			float jump = 0;
+			// One degree a frame: more than once round the wheel.
+			for (int i = 0; i < 400; i++) {
+				app.Driver.Frame();
+				Color c = light.color;
+				jump = Mathf.Max(jump, Mathf.Max(Mathf.Abs(c.r - last.r), Mathf.Max(Mathf.Abs(c.g - last.g), Mathf.Abs(c.b - last.b))));
+				last = c;
+			}
+			Assert.True(jump < 0.05f, "a hue jumps by " + jump);
+		}
+	}
 }
