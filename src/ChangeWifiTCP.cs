@@ -186,11 +186,12 @@ public class ChangeWifiTCP : MonoBehaviour {
 	/// Actuals the connect.
 	/// </summary>
 	private void ActualConnect() {
+		TcpClient client = null;
 		try { 
 			Debug.Log("Starting Connection");
 			int port = 41971;
 			Debug.Log("ip address = " + ipAddress + " port = " + port);
-			TcpClient client = new TcpClient(ipAddress, port);
+			client = new TcpClient(ipAddress, port);
 			// ipAddress and message are read on the worker thread without locking.
 			Byte[] data = System.Text.Encoding.ASCII.GetBytes(message);
 			Debug.Log("here");
@@ -210,9 +211,17 @@ public class ChangeWifiTCP : MonoBehaviour {
 			Debug.Log("ArgumentNullException: " + e);
 		} catch (SocketException e) {
 			Debug.Log("SocketException: " + e);
-			// Only socket errors trigger the retry path in Update; an ArgumentNullException is
-			// just logged.
+			// Socket errors and a connection dropped during the write or read trigger the retry
+			// path in Update; an ArgumentNullException is just logged.
 			threadFailed = true;
+		} catch (System.IO.IOException e) {
+			Debug.Log("IOException: " + e);
+			threadFailed = true;
+		} finally {
+			// Closing the client closes its stream too.
+			if(client != null) {
+				client.Close();
+			}
 		}
 	}
 

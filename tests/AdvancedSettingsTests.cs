@@ -211,4 +211,17 @@ public class AdvancedSettingsTests
 			NoExceptions();
 		}
 	}
+
+	[Fact]
+	public void ChangeToControllerWifiWithTheConnectionDroppedTriesAgainThenShowsTheInstructions()
+	{
+		using (AppRun app = Start(new ControllerStandIn(joined: true))) {
+			app.OpenAdvancedSettings();
+			app.Controller.DropCommands = 2;
+			app.Tap("Controller Wifi Button");
+			Assert.True(app.WaitUntil(() => app.Shows("Change Wifi Instructions(Clone)")));
+			Assert.Equal(2, app.Received.Count(m => m == "pifi"));
+			NoExceptions();
+		}
+	}
 }

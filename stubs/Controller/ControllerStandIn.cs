@@ -43,6 +43,10 @@ public class ControllerStandIn {
 	/// <summary>The home network that exists; null: any name and password given can be joined.</summary>
 	public string HomeNetwork;
 	public string HomePassword;
+	/// <summary>The next this many command connections are reset unanswered, the command not applied.</summary>
+	public int DropCommands;
+	/// <summary>The next "getTimeStamp" is answered "Already Updated", as by a controller that updated itself.</summary>
+	public bool AlreadyUpdated;
 	/// <summary>Where the lines go (null: nowhere); they are also kept in Lines.</summary>
 	public TextWriter Output = Console.Out;
 
@@ -320,6 +324,15 @@ public class ControllerStandIn {
 			}
 			message = text.ToString().TrimEnd('\r', '\n');
 
+			lock(gate) {
+				if(DropCommands > 0) {
+					DropCommands--;
+					Record(message, CommandPort);
+					Print("tcp " + CommandPort + " <- " + message + " -> (connection reset, not applied)");
+					client.Client.Close(0);
+					return;
+				}
+			}
 			string[] replies;
 			lock(gate) {
 				Record(message, CommandPort);
@@ -486,8 +499,11 @@ public class ControllerStandIn {
 				return Reply("Command Received");
 			case "getTimeStamp":
 				// The controller's clock (UTC DateTime.ToBinary). The app darkens its shade on any reply
-				// but "Already Updated" (which it answers with "updateFlag" and "timezone" at once,
-				// two commands racing for one reply), then sends "timezone".
+				// but "Already Updated" (which it answers with "updateFlag"), then sends "timezone".
+				if(AlreadyUpdated) {
+					AlreadyUpdated = false;
+					return Reply("Already Updated");
+				}
 				return Reply("" + DateTime.UtcNow.ToBinary());
 			case "timezone":
 				// timezone&zone&local time: the countdown held ("timestamp&hours&minutes&start"), or
