@@ -220,7 +220,7 @@ public class TCPSender : MonoBehaviour {
 				threadFailed = false;
 				failedAttempts++;
 				Thread t = new Thread(ActualConnect);
-				t.Start();
+				t.Start(message);
 			
 			}
 		}
@@ -243,7 +243,7 @@ public class TCPSender : MonoBehaviour {
 			this.message = message;
 			connectionProgram = true;
 			t = new Thread(ActualConnect);
-			t.Start();
+			t.Start(message);
 			// Only the plain "update" message gets the 60-second progress timeout.
 			if (message == "update") {
 				StartCoroutine (waitWhileUpdatingBox ());
@@ -259,7 +259,7 @@ public class TCPSender : MonoBehaviour {
 			returnToDeleteTimer = true;
 			this.message = message;
 			t = new Thread(ActualConnect);
-			t.Start();
+			t.Start(message);
 		}
 	}
 
@@ -269,7 +269,7 @@ public class TCPSender : MonoBehaviour {
 			saveTimerConnect = true;
 			this.message = message;
 			t = new Thread(ActualConnect);
-			t.Start();
+			t.Start(message);
 		}
 	}
 
@@ -277,7 +277,7 @@ public class TCPSender : MonoBehaviour {
 		if (!GameObject.Find ("Debug Checker").GetComponent<DebugChecker> ().DebugMode) {
 			chaseProgram = true;
 			responseReceived = false;
-			new Thread(ActualConnect).Start();
+			new Thread(ActualConnect).Start(message);
 		}
 	}
 
@@ -288,7 +288,7 @@ public class TCPSender : MonoBehaviour {
 			chaseProgram = true;
 			responseReceived = false;
 			this.message = message;
-			new Thread(ActualConnect).Start();
+			new Thread(ActualConnect).Start(message);
 		}
 	}
 
@@ -301,19 +301,22 @@ public class TCPSender : MonoBehaviour {
 			Debug.Log ("Chase connect message = " + message);
 			chaseProgram = true;
 			responseReceived = false;
-			new Thread(ActualConnect).Start();
+			new Thread(ActualConnect).Start(message);
 		}
 	}
 
-	private void ActualConnect() {
+	// Each thread is given its own message: two commands can be out at once (a timestamp answered
+	// "Already Updated" sends "updateFlag" and "timezone").
+	private void ActualConnect(object message) {
+		TcpClient client = null;
 		try {
 			Debug.Log ("Starting Connection");
 			// Fixed controller port; connect, write and read all block, which is why this runs off
 			// the main thread.
 			Int32 port = 41971;
-			TcpClient client = new TcpClient (ipAddress, port);
+			client = new TcpClient (ipAddress, port);
 			//translate passed string data into ASCII and store it as a Byte array
-			Byte[] data = Encoding.ASCII.GetBytes(message);
+			Byte[] data = Encoding.ASCII.GetBytes((string)message);
 			//get the stream object for reading and writing
 			NetworkStream stream = client.GetStream ();
 			stream.Write(data, 0, data.Length);
@@ -323,8 +326,13 @@ public class TCPSender : MonoBehaviour {
 			Debug.Log ("Starting Read");
 			//read the first batch of data from the stream
 			Int32 bytes = stream.Read (data, 0, data.Length);
-			//store the response
-			responseData = System.Text.Encoding.ASCII.GetString (data, 0, bytes);
+			//store the response once Update has taken the one before (it waits a second at most)
+			lock (this) {
+				for (int i = 0; i < 100 && responseData != null; i++) {
+					Thread.Sleep (10);
+				}
+				responseData = System.Text.Encoding.ASCII.GetString (data, 0, bytes);
+			}
 			Debug.Log ("Read Finished");
 			// Set by ConnectUpdate: the controller sends a second reply, which replaces the first.
 			if (update) {
@@ -342,9 +350,19 @@ public class TCPSender : MonoBehaviour {
 		}
 		catch (SocketException e) {
 			Debug.Log ("SocketException: " + e);
-			// Only socket errors trigger the retry path in Update; other exceptions escape this
-			// method.
+			// Socket errors and a connection dropped during the write or read trigger the retry
+			// path in Update.
 			threadFailed = true;
+		}
+		catch (System.IO.IOException e) {
+			Debug.Log ("IOException: " + e);
+			threadFailed = true;
+		}
+		finally {
+			//closing the client closes its stream too
+			if (client != null) {
+				client.Close ();
+			}
 		}
 	}
 
@@ -363,7 +381,7 @@ public class TCPSender : MonoBehaviour {
 			this.message = message;
 			connectionProgram = true;
 			t = new Thread(ActualConnect);
-			t.Start();
+			t.Start(message);
 		}
 	}
 

@@ -224,4 +224,23 @@ public class AdvancedSettingsTests
 			NoExceptions();
 		}
 	}
+
+	/// <summary>
+	/// The countdown timer's "getTimeStamp" answered "Already Updated": "updateFlag" and "timezone" go
+	/// out at once, their replies come within one frame, and each is taken (the update starts, the wheels show).
+	/// </summary>
+	[Fact]
+	public void AlreadyUpdatedSendsUpdateFlagAndTimezoneAndTakesBothReplies()
+	{
+		using (AppRun app = Start(new ControllerStandIn(joined: true, update: "update") { AlreadyUpdated = true })) {
+			app.Driver.Tap(-2.53f, 4.5f);
+			app.Wait(1);
+			app.Driver.Tap(-1.4f, -2.35f);
+			Assert.True(app.WaitUntil(() => app.Received.SkipWhile(m => m != "getTimeStamp").Skip(1).Any()));
+			System.Threading.Thread.Sleep(500);
+			Assert.True(app.WaitUntil(() => app.Received.Contains("update") && app.Shows("Set Button(Clone)")));
+			Assert.Contains("updateFlag", app.Received);
+			NoExceptions();
+		}
+	}
 }
