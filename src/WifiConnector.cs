@@ -75,8 +75,8 @@ public class WifiConnector : MonoBehaviour {
 				Application.LoadLevel("Connected Scene");
 			} 
 		} else if(threadFailed) {
-			// threadFailed is never cleared, so this counts up every frame after a failure,
-			// allowing at most two retries.
+			// Each failure counts once; Connect allows at most two retries.
+			threadFailed = false;
 			failureNumber++;
 			if(failureNumber < 3) {
 				if(!lockConnect) {
@@ -135,10 +135,11 @@ public class WifiConnector : MonoBehaviour {
 	/// Actuals the connect.
 	/// </summary>
 	private void ActualConnect() {
+		TcpClient client = null;
 		try { 
 			Debug.Log("Starting Connection");
 			int port = 41971;
-			TcpClient client = new TcpClient(ipAddress, port);
+			client = new TcpClient(ipAddress, port);
 			Byte[] data = System.Text.Encoding.ASCII.GetBytes(message);
 			NetworkStream stream = client.GetStream();
 			stream.Write(data, 0, data.Length);
@@ -155,6 +156,15 @@ public class WifiConnector : MonoBehaviour {
 		} catch (SocketException e) {
 			Debug.Log("SocketException: " + e);
 			threadFailed = true;
+		} catch (System.IO.IOException e) {
+			// The controller dropped the connection during the write or read.
+			Debug.Log("IOException: " + e);
+			threadFailed = true;
+		} finally {
+			// Closing the client closes its stream too.
+			if(client != null) {
+				client.Close();
+			}
 		}
 	}
 
@@ -175,9 +185,7 @@ public class WifiConnector : MonoBehaviour {
 			// Locking stops later retries once the timeout screen is shown.
 			lockConnect = true;
 			instantiatedIncorrectInfo = Instantiate(connectionFailedSlide, new Vector3(-10,0), Quaternion.identity) as GameObject;
-			// Uses the slide stored by ConnectionFailedMessage, not the one instantiated just
-			// above; it is null if that slide was never made.
-			instantiatedConnectionFailedSlide.GetComponent<CustomLEDController>().SetTargetX(0f,10f);
+			instantiatedIncorrectInfo.GetComponent<CustomLEDController>().SetTargetX(0f,10f);
 		}
 	}
 
@@ -207,9 +215,11 @@ public class WifiConnector : MonoBehaviour {
 
 	private void ListenToBroadcastHelper() {
 		done = false;
-		UdpClient listener = new UdpClient(broadcastPort);
+		UdpClient listener = null;
 		IPEndPoint groupEP = new IPEndPoint(IPAddress.Any, broadcastPort);
 		try {
+			// Binding fails while another listener holds the port; that is caught below.
+			listener = new UdpClient(broadcastPort);
 			while(!done) {
 				Debug.Log("Waiting for broadcast");
 				byte[] bytes = listener.Receive(ref groupEP);
@@ -234,7 +244,9 @@ public class WifiConnector : MonoBehaviour {
 		} catch (System.Exception e) {
 			Debug.Log (e.ToString ());
 		} finally {
-			listener.Close ();
+			if(listener != null) {
+				listener.Close ();
+			}
 		}
 	}
 
@@ -254,7 +266,9 @@ public class WifiConnector : MonoBehaviour {
 				}
 			} catch(System.Exception e) {
 				Debug.Log(e.ToString());
-			} 
+			} finally {
+				client.Close();
+			}
 			// Expects objects named "Connecting Text 1" to "Connecting Text 13"; any missing one
 			// throws on the null lookup.
 			for(int i = 1; i < 14; i++) {

@@ -199,4 +199,17 @@ public class FirstConnectionTests
 			Assert.False(s.Shows("Wrong Wifi Slide(Clone)"));
 		}
 	}
+
+	/// <summary>The controller drops the first connection: it is tried again, and the hello still gives the address.</summary>
+	[Fact]
+	public void DroppedConnectionIsTriedAgainAndTheHelloGivesTheAddress()
+	{
+		using (AppRun s = new AppRun(new ControllerStandIn { DropCommands = 1 })) {
+			ConnectAndTapOK(s, "home", "secret");
+			Assert.True(s.WaitUntil(() => s.Shows("Initialization Title(Clone)")));
+			Assert.Equal("127.0.0.1", PlayerPrefs.GetString("IPAddress"));
+			Assert.Single(s.Received, "connected");
+			NoExceptions();
+		}
+	}
 }
