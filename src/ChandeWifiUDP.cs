@@ -85,6 +85,8 @@ public class ChandeWifiUDP : MonoBehaviour {
 			}
 		} catch(System.Exception e) {
 			Debug.Log(e.ToString());
+		} finally {
+			client.Close();
 		}
 	}
 
@@ -105,7 +107,7 @@ public class ChandeWifiUDP : MonoBehaviour {
 		if(setIPAddress == true) {
 			setIPAddress = false;
 			IP = ipAddress;
-			StopCoroutine("UDPIimeout");
+			StopCoroutine("UDPTimeout");
 			Debug.Log("Setting new IPAddress = " + ipAddress);
 			remoteEndPoint = new IPEndPoint(IPAddress.Parse(IP), port);
 			tcpSender.SetIPAddress(ipAddress);
@@ -140,10 +142,11 @@ public class ChandeWifiUDP : MonoBehaviour {
 	/// </summary>
 	private void ListenForBroadcast() {
 		// Binds the listen port; a second listener on the same port while this one is open fails
-		// to bind.
-		UdpClient listener = new UdpClient(listenPort);
+		// to bind, which is caught below.
+		UdpClient listener = null;
 		IPEndPoint groupEP = new IPEndPoint(IPAddress.Any, listenPort);
 		try {
+			listener = new UdpClient(listenPort);
 			while(!done) {
 				Debug.Log("Waiting for broadcast");
 				byte[] bytes = listener.Receive(ref groupEP);
@@ -167,7 +170,9 @@ public class ChandeWifiUDP : MonoBehaviour {
 		} catch (System.Exception e) {
 			Debug.Log (e.ToString ());
 		} finally {
-			listener.Close ();
+			if(listener != null) {
+				listener.Close ();
+			}
 		}
 	}
 
@@ -175,20 +180,22 @@ public class ChandeWifiUDP : MonoBehaviour {
 		// Local done shadows the field, so UDPTimeout and broadcasts cannot stop this loop; only
 		// the hello message ends it.
 		bool done = false;
-		UdpClient listener = new UdpClient(listenPort);
+		UdpClient listener = null;
 		IPEndPoint groupEP = new IPEndPoint(IPAddress.Any, listenPort);
 		try {
+			listener = new UdpClient(listenPort);
 			while(!done) {
 				Debug.Log("Waiting for broadcast");
 
 				byte[] bytes = listener.Receive(ref groupEP);
 				Debug.Log("Received broadcast from " + groupEP.ToString() + ":\n " + Encoding.ASCII.GetString(bytes,0,bytes.Length));
-				ipAddress = groupEP.Address.ToString();
-				setIPAddress = true;
-				// Called from the worker thread, unlike the flag-based update in Update.
-				tcpSender.SetIPAddress(ipAddress);
 				string stringData = Encoding.ASCII.GetString(bytes,0,bytes.Length);
+				// Only the hello gives the address.
 				if(stringData == "Sample Controller Hello") {
+					ipAddress = groupEP.Address.ToString();
+					setIPAddress = true;
+					// Called from the worker thread, unlike the flag-based update in Update.
+					tcpSender.SetIPAddress(ipAddress);
 					tcpSender.ResetFailedAttempts();
 					tcpSender.Connect("connected");
 					done = true;
@@ -197,7 +204,9 @@ public class ChandeWifiUDP : MonoBehaviour {
 		} catch (System.Exception e) {
 			Debug.Log (e.ToString ());
 		} finally {
-			listener.Close ();
+			if(listener != null) {
+				listener.Close ();
+			}
 		}
 
 	}
@@ -218,7 +227,9 @@ public class ChandeWifiUDP : MonoBehaviour {
 				}
 			} catch(System.Exception e) {
 				Debug.Log(e.ToString());
-			} 
+			} finally {
+				client.Close();
+			}
 		}
 	}
 

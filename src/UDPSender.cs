@@ -136,6 +136,8 @@ public class UDPSender : MonoBehaviour {
             }
         } catch(Exception e) {
             Debug.Log(e.ToString());
+        } finally {
+            connectClient.Close();
         }
     }
 
@@ -200,12 +202,14 @@ public class UDPSender : MonoBehaviour {
     void ListenForBroadcast() {
 
         // create UDPClient for listening
-        UdpClient client = new UdpClient(listenPort);
+        UdpClient client = null;
 
         // create Ip end point for UDPClient to listen at
         IPEndPoint ip = new IPEndPoint(IPAddress.Any, listenPort); // listen for any ip address messages
 
         try {
+            // binding fails while the other listener holds the port; that is caught below
+            client = new UdpClient(listenPort);
             // keep listening until the controller answers or the timeout tells us to stop
             while(!done) {
                 // Listeners should block
@@ -245,7 +249,9 @@ public class UDPSender : MonoBehaviour {
         } catch(Exception e) {
             Debug.Log(e.ToString());
         } finally {
-            client.Close();
+            if(client != null) {
+                client.Close();
+            }
         }
     }
 
@@ -262,12 +268,13 @@ public class UDPSender : MonoBehaviour {
         bool removeRedundantThreadFlag = false;
 
         // create UDPClient for listening
-        UdpClient client = new UdpClient(listenPort);
+        UdpClient client = null;
 
         // create Ip end point for UDPClient to listen at
         IPEndPoint ip = new IPEndPoint(IPAddress.Any, listenPort); // listen for any ip address messages
 
         try {
+            client = new UdpClient(listenPort);
             // keep listening until the controller sends its handshake
             while(!removeRedundantThreadFlag) {
                 // Listeners should block
@@ -277,18 +284,18 @@ public class UDPSender : MonoBehaviour {
                 // blocks thread until it actually receives a message
                 byte[] bytes = client.Receive(ref ip); // reference is passed in so value of ip can be modified with the remote endpoint
                 Debug.Log("Received broadcast from " + ip.ToString() + ":\n " + Encoding.ASCII.GetString(bytes, 0, bytes.Length));
-                ipAddress = ip.Address.ToString();
-                setIPAddress = true;
-                // This runs on the worker thread, unlike the Update path, which applies the
-                // address on the main thread.
-                tcpSender.SetIPAddress(ipAddress);
 
                 string strMessage = Encoding.ASCII.GetString(bytes, 0, bytes.Length);
 
 
-                // The first packet carrying this text starts the TCP connect and ends the thread.
-                // Any other packet still updates the address and the loop keeps waiting.
+                // The first packet carrying this text gives the address, starts the TCP connect and
+                // ends the thread. Any other packet is passed over and the loop keeps waiting.
                 if(strMessage == "Bright Harbor Labs") {
+                    ipAddress = ip.Address.ToString();
+                    setIPAddress = true;
+                    // This runs on the worker thread, unlike the Update path, which applies the
+                    // address on the main thread.
+                    tcpSender.SetIPAddress(ipAddress);
                     tcpSender.ResetFailedAttempts();
                     tcpSender.Connect("connected");
 
@@ -298,7 +305,9 @@ public class UDPSender : MonoBehaviour {
         } catch(Exception e) {
             Debug.Log(e.ToString());
         } finally {
-            client.Close();
+            if(client != null) {
+                client.Close();
+            }
         }
     }
 
@@ -324,6 +333,8 @@ public class UDPSender : MonoBehaviour {
                 }
             } catch(Exception e) {
                 Debug.Log(e.ToString());
+            } finally {
+                connectClient.Close();
             }
         }
 
@@ -378,7 +389,10 @@ public class UDPSender : MonoBehaviour {
     // is not lost, so just create a new socket
     void OnApplicationFocus(bool hasFocus) {
         if(hasFocus) {
-            // The old client is replaced without being closed.
+            // The old client is closed and replaced.
+            if(client != null) {
+                client.Close();
+            }
             client = new System.Net.Sockets.UdpClient();
         }
     }
