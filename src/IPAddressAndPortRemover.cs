@@ -14,7 +14,7 @@ public class IPAddressAndPortRemover : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Starts lifted so a release with no matching press on this object still clears the state.
+		// Starts lifted: only a press that starts on this object lets a release close the selector.
 		fingerLifted = true;
 	}
 		
@@ -56,8 +56,8 @@ public class IPAddressAndPortRemover : MonoBehaviour {
 		Vector3 wp2 = Camera.main.ScreenToWorldPoint(pos);
 		Vector2 touchPos = new Vector2(wp2.x, wp2.y);
 		hit2 = Physics2D.OverlapPoint(touchPos);
-		// Dragging off the collider marks the finger lifted, so moving away cancels nothing but
-		// the press flag.
+		// Dragging off the collider marks the finger lifted, so the release does not close the
+		// selector.
 		if(hit2 == null || (hit2 != null && hit2.gameObject != gameObject)) {
 			if(!fingerLifted) {
 				fingerLifted = true;
@@ -76,7 +76,7 @@ public class IPAddressAndPortRemover : MonoBehaviour {
 		Vector2 touchPos = new Vector2(wp3.x, wp3.y);
 		hit3 = Physics2D.OverlapPoint(touchPos);
 		if(hit3 != null) {
-			if(hit3.gameObject == gameObject) {
+			if(hit3.gameObject == gameObject && !fingerLifted) {
 				// Both lookups use the "(Clone)" name Unity gives instantiated objects; a
 				// non-instantiated selector would not be found.
 				GameObject.Find("IP and Port Selector(Clone)").GetComponent<IPAndPortFieldCreator>().TurnOffFields();

@@ -48,10 +48,11 @@ public class IPAndPortFieldCreator : MonoBehaviour {
 	/// Sends the new IPand port numbers.
 	/// </summary>
 	public void SendNewIPandPortNumbers () {
-		// Both fields must be non-empty; int.Parse still throws on a non-numeric port.
-		if(ipAddress != string.Empty && port != string.Empty) {
+		// The address must be non-empty and the port a number, else neither is changed.
+		int portNumber;
+		if(ipAddress != string.Empty && int.TryParse(port, out portNumber)) {
 			GameObject.Find("HTTP Request Handler").GetComponent<UDPSender>().SetIPAddress(ipAddress);
-			GameObject.Find("HTTP Request Handler").GetComponent<UDPSender>().SetPortNumber(int.Parse(port));
+			GameObject.Find("HTTP Request Handler").GetComponent<UDPSender>().SetPortNumber(portNumber);
 		} 
 	}
 

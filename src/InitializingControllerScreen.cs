@@ -39,9 +39,8 @@ public class InitializingControllerScreen : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(timerStarted && timerStarted) {
-      // Seconds is the seconds part of the TimeSpan (0 to 59), not the total, so this fires once
-      // the elapsed time reaches 56 seconds within a minute.
-      if(DateTime.Now.Subtract(startTime).Seconds > 55) {
+      // Fires once 56 seconds have passed, however late the first frame after that comes.
+      if(DateTime.Now.Subtract(startTime).TotalSeconds >= 56) {
         timerStarted = false;
 
         // Deleting the key first keeps the sequence from repeating on the next launch.

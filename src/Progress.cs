@@ -16,9 +16,8 @@ public class Progress : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        // Fills the bar over 55 seconds. Only .Seconds, which wraps at 60, is used and not
-        // TotalSeconds, so after one minute the fill restarts from 0, e.g. at 61 s the fill is
-        // about 0.018.
-        GameObject.Find("Foreground").GetComponent<Image>().fillAmount = (float) ((System.DateTime.Now.Subtract(startTime).Seconds * 1000) + (System.DateTime.Now.Subtract(startTime).Milliseconds)) / 55000f;
+        // Fills the bar over 55 seconds; after that it stays full, as Image keeps the fill amount
+        // at most 1.
+        GameObject.Find("Foreground").GetComponent<Image>().fillAmount = (float) System.DateTime.Now.Subtract(startTime).TotalMilliseconds / 55000f;
     }
 }

@@ -2,13 +2,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Starts touched so the first release after arrival can dismiss without a matching press.
+/// Dismisses the message when a press both starts and ends on it.
 /// </summary>
 public class WifiErrorTouchHandler : MonoBehaviour
 {
     private Collider2D hit1;
     private Collider2D hit2;
-    private bool touched = true;
+    private bool touched = false;
 
     // Use this for initialization
     void Start()
@@ -53,7 +53,7 @@ public class WifiErrorTouchHandler : MonoBehaviour
         // We need to actually hit an object 
         Vector3 wp = Camera.main.ScreenToWorldPoint(pos);
         hit2 = Physics2D.OverlapPoint(new Vector2(wp.x, wp.y));
-        if (hit2 != null && hit2.gameObject == gameObject)
+        if (touched && hit2 != null && hit2.gameObject == gameObject)
         {
             touched = false;
             // Both objects are found by their instantiated "(Clone)" names; a second copy or a
