@@ -1,8 +1,6 @@
 // Jobs 15 and 16: the advanced settings (update check and update, colour order, delete all
 // schedules) and moving the controller between the home network and its own.
 using System.Linq;
-using System.Net.Sockets;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -107,8 +105,8 @@ public class AdvancedSettingsTests
 		// Three schedules saved, the second already deleted; the controller holds the other two.
 		using (AppRun app = Start(new ControllerStandIn(joined: true), null, "TimerNumber", 3,
 			"Timer1Destroyed", "false", "Timer1Active", "true", "Timer2Destroyed", "true", "Timer2Active", "false", "Timer3Destroyed", "false", "Timer3Active", "true")) {
-			SendToController("timer&Morning&7&0&0111110&8&0&0111110&255&0&0");
-			SendToController("timerOnce&Nap&13&0&1&0&0&0&255");
+			AppRun.SendToController("timer&Morning&7&0&0111110&8&0&0111110&255&0&0");
+			AppRun.SendToController("timerOnce&Nap&13&0&1&0&0&0&255");
 
 			app.OpenAdvancedSettings();
 			Press(app, "Delete Schedules Button");
@@ -123,17 +121,6 @@ public class AdvancedSettingsTests
 			Press(app, "OK Button");
 			Assert.True(app.Shows("Canvas(Clone)"));
 			NoExceptions();
-		}
-	}
-
-	/// <summary>Seeds the stand-in as the app's own schedule command would.</summary>
-	static void SendToController(string message)
-	{
-		using (TcpClient client = new TcpClient(Home, ControllerStandIn.CommandPort)) {
-			byte[] data = Encoding.ASCII.GetBytes(message);
-			client.GetStream().Write(data, 0, data.Length);
-			// Its reply: the schedule is held.
-			client.GetStream().Read(new byte[64], 0, 64);
 		}
 	}
 

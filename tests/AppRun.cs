@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -88,6 +90,16 @@ public sealed class AppRun : IDisposable
 
 	/// <summary>Messages the controller got, oldest first.</summary>
 	public List<string> Received { get { return Controller.Received; } }
+
+	/// <summary>Sends the controller stand-in one command as another phone on the home network would, and takes its reply.</summary>
+	public static void SendToController(string message)
+	{
+		using (TcpClient client = new TcpClient("127.0.0.1", ControllerStandIn.CommandPort)) {
+			byte[] data = Encoding.ASCII.GetBytes(message);
+			client.GetStream().Write(data, 0, data.Length);
+			client.GetStream().Read(new byte[64], 0, 64);
+		}
+	}
 
 	public bool Got(string message, float timeoutSeconds = 5)
 	{

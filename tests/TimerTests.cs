@@ -310,16 +310,6 @@ public class TimerTests
 		}
 	}
 
-	/// <summary>Gives the controller a countdown ("set timer") as another phone would.</summary>
-	static void SetCountdownOnController(int hours, int minutes, DateTime start)
-	{
-		using (System.Net.Sockets.TcpClient c = new System.Net.Sockets.TcpClient("127.0.0.1", ControllerStandIn.CommandPort)) {
-			byte[] m = System.Text.Encoding.ASCII.GetBytes("set timer&" + hours + "&" + minutes + "&" + start.ToBinary());
-			c.GetStream().Write(m, 0, m.Length);
-			c.GetStream().Read(new byte[64], 0, 64);
-		}
-	}
-
 	/// <summary>
 	/// A countdown of 30 h 10 min set a day and an hour ago: 5 h 9 min left, on opening and when the app
 	/// comes back to the front. Back to the front after Cancel: the wheels, nothing read from the cleared keys.
@@ -328,7 +318,7 @@ public class TimerTests
 	public void CountdownSetOverADayAgoAndTheAppBackInFront()
 	{
 		using (AppRun s = Start()) {
-			SetCountdownOnController(30, 10, DateTime.UtcNow.AddHours(-25));
+			AppRun.SendToController("set timer&30&10&" + DateTime.UtcNow.AddHours(-25).ToBinary());     // as another phone would
 			OpenCountdown(s, "Cancel Timer Button(Clone)");
 			Assert.True(s.WaitUntil(() => Countdown().StartsWith("05:09:")));
 			Engine.Focus(false);
