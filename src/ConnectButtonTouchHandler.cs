@@ -25,6 +25,8 @@ public class ConnectButtonTouchHandler : MonoBehaviour
 
 		GameObject.Find("Tutorial2 Canvas(Clone)").GetComponent<CustomLEDController>().Destroy(10, 5);
 
+        // The fields are joined with "&" as they are, so a name that holds an "&" cannot be told from
+        // the password at the controller.
         GameObject.Find("Wifi Connector").GetComponent<WifiConnector>().Connect("wifi&" + name + "&" + pw);
     }
 }

@@ -273,8 +273,8 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
             switch (currentNumber.name)
             {
                 case "Speed Numbers 0(Clone)":
-                    // Start time: wrapping from 10 to 19 is kept in range by changing the tens
-                    // digit.
+                    // Start time: wrapping from 10 to 19 is kept in range by stepping the tens
+                    // digit down too, so 10 becomes 09.
                     if(hourNumber.name == "Speed Numbers 1(Clone)")
                     {
                         hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().ChangeToOne();
