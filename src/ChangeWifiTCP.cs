@@ -33,6 +33,9 @@ public class ChangeWifiTCP : MonoBehaviour {
 	/// Awake this instance.
 	/// </summary>
 	void Awake() {
+		// Null means no reply pending; the worker thread sets it and Update consumes it. Set here,
+		// not in Start, as Connect can come in the frame that creates this object.
+		responseData = null;
 		if(!GameObject.Find("Debug Checker").GetComponent<DebugChecker>().DebugMode) {
 			Debug.Log("Saved IP Address = " + PlayerPrefs.GetString("IPAddress"));
 			if(PlayerPrefs.GetString("IPAddress") == "") {
@@ -52,9 +55,6 @@ public class ChangeWifiTCP : MonoBehaviour {
 		if(GameObject.Find("Debug Checker").GetComponent<DebugChecker>().DebugMode) {
 			ipAddress = "172.24.1.1";
 		}
-
-		// Null means no reply pending; the worker thread sets it and Update consumes it.
-		responseData = null;
 	}
 
 	/// <summary>

@@ -296,6 +296,9 @@ public class ControllerStandIn {
 					client.Close();
 					return;
 				}
+				// set before Stop can close it
+				client.NoDelay = true;
+				client.ReceiveTimeout = 5000;
 				clients.Add(client);
 			}
 			Run(() => Serve(client));
@@ -306,8 +309,6 @@ public class ControllerStandIn {
 	void Serve(TcpClient client) {
 		string message = null;
 		try {
-			client.NoDelay = true;
-			client.ReceiveTimeout = 5000;
 			NetworkStream stream = client.GetStream();
 			byte[] buffer = new byte[65536];
 			int count = stream.Read(buffer, 0, buffer.Length);
