@@ -1,5 +1,5 @@
-// Jobs 15 and 16: the advanced settings (update check and update, colour order, delete all
-// schedules) and moving the controller between the home network and its own.
+// The advanced settings (update check and update, colour order, delete all schedules) and moving
+// the controller between the home network and its own.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

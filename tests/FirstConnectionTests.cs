@@ -1,4 +1,4 @@
-// Jobs 1 to 3: no controller answers at start, the first connection through "Wifi Selection Screen"
+// No controller answers at start, the first connection through "Wifi Selection Screen"
 // (tutorial pages, name and password, change-wifi canvas, the controller's hello, the reset
 // sequence), its failure slides, and the hidden debug mode behind the logo.
 using System.Linq;

@@ -1,5 +1,5 @@
-// The slide menu and the colour screens, through the real Connected Scene: the menu (job 6), the
-// custom LED screen (job 7), the pattern editor in its four modes (job 8) and rainbow (job 9).
+// The slide menu and the colour screens, through the real Connected Scene: the menu, the custom
+// LED screen, the pattern editor in its four modes and rainbow.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
-// Jobs 10 (save the pattern on screen) and 11 (the saved-pattern list), through the real Connected
-// Scene: the Save button, its dialog and the list opened from the settings menu.
+// Saving the pattern on screen and the saved-pattern list, through the real Connected Scene: the
+// Save button, its dialog and the list opened from the settings menu.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,7 +74,7 @@ public class SavedPatternTests
 	}
 
 	[Fact]
-	public void Job10_SaveFromHomeScreenAndPatternEditor()
+	public void SaveFromHomeScreenAndPatternEditor()
 	{
 		using (AppRun s = Home()) {
 			Color light = s.Find("Point Light").GetComponent<Light>().color;
@@ -166,7 +166,7 @@ public class SavedPatternTests
 	}
 
 	[Fact]
-	public void Job11_SavedPatternList()
+	public void SavedPatternList()
 	{
 		Color orange = new Color(1, 0.5f, 0);
 		var patterns = new[] {

@@ -1,5 +1,5 @@
-// The start, through the real Connected Scene: finding the controller (job 1), the number of lights
-// (job 4), the home colour (job 5) and the settings menu (job 14).
+// The start, through the real Connected Scene: finding the controller, the number of lights, the
+// home colour and the settings menu.
 using System;
 using System.Linq;
 using UnityEngine;

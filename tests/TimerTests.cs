@@ -1,4 +1,4 @@
-// Jobs 12 (schedules) and 13 (countdown timer), through the Connected Scene as the player builds it.
+// Schedules and the countdown timer, through the Connected Scene as the player builds it.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -63,7 +63,7 @@ public class TimerTests
 	}
 
 	[Fact]
-	public void Job12_AddSwitchAndDeleteASchedule()
+	public void AddSwitchAndDeleteASchedule()
 	{
 		using (AppRun s = Start()) {
 			OpenSchedules(s);
@@ -222,7 +222,7 @@ public class TimerTests
 	}
 
 	[Fact]
-	public void Job13_CountdownTimer()
+	public void CountdownTimer()
 	{
 		using (AppRun s = Start()) {
 			OpenCountdown(s);
