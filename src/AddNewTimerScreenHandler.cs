@@ -139,32 +139,32 @@ public class AddNewTimerScreenHandler : MonoBehaviour {
 
 			// Start x values of -10, -20, -30, -40, -50 and -60 give each element a longer path to
 			// x target, so they arrive one after another.
-			instantiatedSetTimeObject = Instantiate (setTimeTimer, new Vector3 (-10, 2.52f, 0f), Quaternion.identity) as GameObject;
+			instantiatedSetTimeObject = Instantiate (setTimeTimer, new Vector3 (-10, 2.52f, 0f), Quaternion.identity);
 			instantiatedSetTimeObject.GetComponent<CustomLEDController> ().SetTargetX (1.11f, 10);
 
-			instantiatedEndTimeObject = Instantiate (endTimeTimer, new Vector3 (-20, .74f, 0f), Quaternion.identity) as GameObject;
+			instantiatedEndTimeObject = Instantiate (endTimeTimer, new Vector3 (-20, .74f, 0f), Quaternion.identity);
 			instantiatedEndTimeObject.GetComponent<CustomLEDController> ().SetTargetX (.905f, 10);
 
-			instantiatedDaysOfTheWeek = Instantiate (daysOfTheWeek, new Vector3 (-30, 0.88f, -26.49023f), Quaternion.identity) as GameObject;
+			instantiatedDaysOfTheWeek = Instantiate (daysOfTheWeek, new Vector3 (-30, 0.88f, -26.49023f), Quaternion.identity);
 			instantiatedDaysOfTheWeek.GetComponent<CustomLEDController> ().SetTargetX (-1.308436f, 10);
 
 			// if there is no pattern, we want the default "choose pattern" button spot
 			if (patternString == null) {
 
-				instantiatedChoosePatternButton = Instantiate (choosePatternButton, new Vector3 (-40, -3.12f, 0f), Quaternion.identity) as GameObject;
+				instantiatedChoosePatternButton = Instantiate (choosePatternButton, new Vector3 (-40, -3.12f, 0f), Quaternion.identity);
 				instantiatedChoosePatternButton.GetComponent<CustomLEDController> ().SetTargetX (0, 10);
 
 			} else { // if there is a pattern chosen, we want to level up the "choose pattern" button and add save & cancel buttons
 
 				// With a pattern chosen, the choose button sits at -2.62 instead of -3.12 to leave
 				// room for save and cancel below it.
-				instantiatedChoosePatternButton = Instantiate (choosePatternButton, new Vector3 (-40, -2.62f, 0f), Quaternion.identity) as GameObject;
+				instantiatedChoosePatternButton = Instantiate (choosePatternButton, new Vector3 (-40, -2.62f, 0f), Quaternion.identity);
 				instantiatedChoosePatternButton.GetComponent<CustomLEDController> ().SetTargetX (0, 10);
 
-				instantiatedSaveTimerButton = Instantiate (saveTimerButton, new Vector3 (-50, -3.394f, 0f), Quaternion.identity) as GameObject;
+				instantiatedSaveTimerButton = Instantiate (saveTimerButton, new Vector3 (-50, -3.394f, 0f), Quaternion.identity);
 				instantiatedSaveTimerButton.GetComponent<CustomLEDController> ().SetTargetX (0, 10);
 
-				instantiatedCancelTimerButton = Instantiate (cancelTimerButton, new Vector3 (-60, -4.157f, 0f), Quaternion.identity) as GameObject;
+				instantiatedCancelTimerButton = Instantiate (cancelTimerButton, new Vector3 (-60, -4.157f, 0f), Quaternion.identity);
 				instantiatedCancelTimerButton.GetComponent<CustomLEDController> ().SetTargetX (0, 10);
 
 			}
@@ -195,7 +195,7 @@ public class AddNewTimerScreenHandler : MonoBehaviour {
 				// if the save timer button has been removed, instantiate it
 				if (instantiatedSaveTimerButton == null) {
 
-					instantiatedSaveTimerButton = Instantiate (saveTimerButton, new Vector3 (-50, -3.394f, 0f), Quaternion.identity) as GameObject;
+					instantiatedSaveTimerButton = Instantiate (saveTimerButton, new Vector3 (-50, -3.394f, 0f), Quaternion.identity);
 
 				}
 
@@ -206,7 +206,7 @@ public class AddNewTimerScreenHandler : MonoBehaviour {
 				// if the cancel timer button has been removed, instantiate it
 				if (instantiatedCancelTimerButton == null) {
 
-					instantiatedCancelTimerButton = Instantiate (cancelTimerButton, new Vector3 (-60, -4.157f, 0f), Quaternion.identity) as GameObject;
+					instantiatedCancelTimerButton = Instantiate (cancelTimerButton, new Vector3 (-60, -4.157f, 0f), Quaternion.identity);
 
 				}
 

@@ -68,7 +68,7 @@ public class AdvancedSettingsScreenHandler : MonoBehaviour {
 		if (GameObject.Find ("Canvas(Clone)") == null) {
 
 			// instantiate the canvas
-			tempCanvas = Instantiate (canvas, new Vector2 (-10, 0), Quaternion.identity) as GameObject;
+			tempCanvas = Instantiate (canvas, new Vector2 (-10, 0), Quaternion.identity);
 
 			// Switching to world space lets the canvas be slid along x like the other screen
 			// elements.
@@ -103,7 +103,7 @@ public class AdvancedSettingsScreenHandler : MonoBehaviour {
 
 			// Viewport y 0.95 is just below the top edge, so the icon lines up whatever the screen
 			// height; the settings button uses 0.96.
-			tempGO = Instantiate (slideMenuIcon, new Vector3 (-10, Camera.main.ViewportToWorldPoint (new Vector3 (0, 0.95f, 0)).y, -14), Quaternion.identity) as GameObject;
+			tempGO = Instantiate (slideMenuIcon, new Vector3 (-10, Camera.main.ViewportToWorldPoint (new Vector3 (0, 0.95f, 0)).y, -14), Quaternion.identity);
 
 		} else {
 
@@ -117,7 +117,7 @@ public class AdvancedSettingsScreenHandler : MonoBehaviour {
 		// same for settings menu button
 		if (GameObject.Find ("Settings Button(Clone)") == null) {
 
-			tempGO = Instantiate (settingsMenuButton, new Vector3 (10, Camera.main.ViewportToWorldPoint (new Vector3 (0, 0.96f, 0)).y, -14), Quaternion.identity) as GameObject;
+			tempGO = Instantiate (settingsMenuButton, new Vector3 (10, Camera.main.ViewportToWorldPoint (new Vector3 (0, 0.96f, 0)).y, -14), Quaternion.identity);
 
 		} else {
 

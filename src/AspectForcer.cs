@@ -9,8 +9,8 @@ public class AspectForcer : MonoBehaviour {
   private float targetAspectHeight = 16f;
 
   void Awake() {
-    float width = (float)Screen.width;
-		float height = (float)Screen.height;
+    float width = Screen.width;
+		float height = Screen.height;
 		float targetRatioWidth = width * (targetAspectHeight / targetAspectWidth);
 		float wr = 1f;
 		float hr = 1f;

@@ -77,7 +77,7 @@ public class ChangeWifiTCP : MonoBehaviour {
 			connectionProgram = false;
 			if(responseData == "OK") {
 				responseData = null;
-				instantiatedChangeWifiSlide = Instantiate(changeWifiSlide,new Vector3(-10f, 0f, -5f), Quaternion.identity) as GameObject;
+				instantiatedChangeWifiSlide = Instantiate(changeWifiSlide,new Vector3(-10f, 0f, -5f), Quaternion.identity);
 				Instantiate(windowShade,new Vector3(0,0,-1),Quaternion.identity);
 				instantiatedChangeWifiSlide.GetComponent<SlideAndDestroy>().SetTargetX(0f);
 			} else if(responseData == "Connection Good") {

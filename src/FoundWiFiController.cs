@@ -21,14 +21,14 @@ public class FoundWiFiController : MonoBehaviour {
     public void InstantiateFoundWiFiOne()
     {
         // Different z depths keep the two entries from overlapping when drawn.
-        instantiatedFoundWiFi1 = Instantiate(foundWiFi1, new Vector3(0, 6, 2), Quaternion.identity) as GameObject;
+        instantiatedFoundWiFi1 = Instantiate(foundWiFi1, new Vector3(0, 6, 2), Quaternion.identity);
         instantiatedFoundWiFi1.GetComponent<VerticalSlide>().SetTargetY(4.36f);
         instantiatedFoundWiFi1.GetComponent<VerticalSlide>().Slide();
     }
 
     public void InstantiateFoundWiFiTwo()
     {
-        instantiatedFoundWiFi2 = Instantiate(foundWiFi2, new Vector3(0, 6, 4), Quaternion.identity) as GameObject;
+        instantiatedFoundWiFi2 = Instantiate(foundWiFi2, new Vector3(0, 6, 4), Quaternion.identity);
         instantiatedFoundWiFi2.GetComponent<VerticalSlide>().SetTargetY(3.24f);
         instantiatedFoundWiFi2.GetComponent<VerticalSlide>().Slide();
     }

@@ -38,7 +38,7 @@ public class InitializingControllerScreen : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(timerStarted && timerStarted) {
+		if(timerStarted) {
       // Fires once 56 seconds have passed, however late the first frame after that comes.
       if(DateTime.Now.Subtract(startTime).TotalSeconds >= 56) {
         timerStarted = false;

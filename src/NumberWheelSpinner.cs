@@ -53,7 +53,7 @@ public class NumberWheelSpinner : MonoBehaviour {
         {
             // Slots start at y 3.60, 3.00 and 2.40, so the middle one sits on the y = 3 line the
             // alpha formula fades around.
-            numberWheel[count] = (GameObject)Instantiate(GetCorrectStartingNumber(count), new Vector3(-10, 3.60f - count*0.60f, 0f), Quaternion.identity);
+            numberWheel[count] = Instantiate(GetCorrectStartingNumber(count), new Vector3(-10, 3.60f - count*0.60f, 0f), Quaternion.identity);
             Color tempColor = numberWheel[count].GetComponent<SpriteRenderer>().color;
             // Alpha is 1 at y = 3 and falls to 0 at 0.75 away; e.g. y 3.60 gives 1 - 0.6/0.75 =
             // 0.2.
@@ -359,7 +359,7 @@ public class NumberWheelSpinner : MonoBehaviour {
                 break;
         }
 
-        temp = (GameObject)Instantiate(temp, new Vector3(previousNumber.transform.position.x, previousNumber.transform.position.y + 0.60f, 
+        temp = Instantiate(temp, new Vector3(previousNumber.transform.position.x, previousNumber.transform.position.y + 0.60f, 
             previousNumber.transform.position.z), Quaternion.identity);
         Color tempColor = temp.GetComponent<SpriteRenderer>().color;
         temp.GetComponent<SpriteRenderer>().color = new Color(tempColor.r, tempColor.g, tempColor.b, 1f - (Mathf.Abs(3f - temp.transform.position.y) / 0.75f));
@@ -410,7 +410,7 @@ public class NumberWheelSpinner : MonoBehaviour {
                 break;
         }
 
-        temp = (GameObject)Instantiate(temp, new Vector3(previousNumber.transform.position.x, previousNumber.transform.position.y - 0.60f,
+        temp = Instantiate(temp, new Vector3(previousNumber.transform.position.x, previousNumber.transform.position.y - 0.60f,
             previousNumber.transform.position.z), Quaternion.identity);
         Color tempColor = temp.GetComponent<SpriteRenderer>().color;
         temp.GetComponent<SpriteRenderer>().color = new Color(tempColor.r, tempColor.g, tempColor.b, 1f - (Mathf.Abs(3f - temp.transform.position.y) / 0.75f));

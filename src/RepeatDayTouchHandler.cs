@@ -17,10 +17,6 @@ public class RepeatDayTouchHandler : MonoBehaviour, ButtonInterface
     private SpriteRenderer spriteRenderer;
     private Color oldColor;
 
-    static Dictionary<string, int> bb;
-
-    static Dictionary<string, int> bc;
-
     // Start is called before the first frame update
     void Start()
     {

@@ -16,16 +16,12 @@ public class SaveTimerButtonHandler : MonoBehaviour {
 	private bool touched;
 	private bool nextDayEndTime;
 	private TCPSender tcpSender;
-	/// <summary>
-	/// Not read or written anywhere in this class.
-	/// </summary>
-	private static Dictionary<string, int> bd;
 
 
 
 	// Use this for initialization
 	void Start () {
-		spriteRenderer = this.GetComponent<SpriteRenderer> () as SpriteRenderer;
+		spriteRenderer = this.GetComponent<SpriteRenderer> ();
 		oldColor = spriteRenderer.color;
 		tcpSender = GameObject.Find ("HTTP Request Handler").GetComponent<TCPSender> ();
 		// Set here; GetEndTimeFromDuration clears it and raises it again for each entry that

@@ -74,7 +74,7 @@ public class SavedPatternTouchHandler : MonoBehaviour, ButtonInterface
         if (hit1 != null && hit1.gameObject == this.gameObject)
         {
             touched = true;
-            savedPatternsScreenHandler.GetComponent<SavedPatternsScreenHandler>().DarkenListObjects(GetIndexFromName("" + listIndex));
+            savedPatternsScreenHandler.DarkenListObjects(GetIndexFromName("" + listIndex));
         }
     }
 

@@ -230,7 +230,7 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 				List<GameObject> cList = new List<GameObject>(), subCList = new List<GameObject>();
 				// Rows are 1.2 world units apart, starting at the top edge. They spawn at x = -10
 				// and slide in to their target x.
-				instantiatedPatternText = (GameObject)Instantiate(textMesh, new Vector3(-10f, 4.054084f - 1.2f * patternCount, 0), Quaternion.identity);
+				instantiatedPatternText = Instantiate(textMesh, new Vector3(-10f, 4.054084f - 1.2f * patternCount, 0), Quaternion.identity);
 				instantiatedPatternText.name = string.Empty + i;
 				instantiatedPatternText.tag = "Active";
 				//If saved name is returning null or empty, it's a premade pattern, and the pattern name is equal to the type
@@ -242,7 +242,7 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 
 				// The background sits slightly lower and behind the text (z + 0.01) so the text
 				// draws over it.
-				instantiatedTextBackground = (GameObject)Instantiate(textBackground, new Vector3(instantiatedPatternText.transform.position.x, instantiatedPatternText.transform.position.y - 0.01f, instantiatedPatternText.transform.position.z + 0.01f), Quaternion.identity);
+				instantiatedTextBackground = Instantiate(textBackground, new Vector3(instantiatedPatternText.transform.position.x, instantiatedPatternText.transform.position.y - 0.01f, instantiatedPatternText.transform.position.z + 0.01f), Quaternion.identity);
 				instantiatedTextBackground.transform.parent = instantiatedPatternText.transform;
 				instantiatedTextBackground.tag = "Active";
 				instantiatedTextBackground.GetComponent<SavedPatternTouchHandler>().ListIndex = patternCount;
@@ -250,7 +250,7 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 				// The delete cross is placed at 95% of screen width from the background's x, and
 				// at z - 1 so it is in front.
 				Vector3 deleteXPos = new Vector3((instantiatedTextBackground.transform.position.x + Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.95f, 0, 0)).x), instantiatedTextBackground.transform.position.y, instantiatedTextBackground.transform.position.z - 1);
-				instantiatedDeleteX = (GameObject)Instantiate(deleteX, deleteXPos, Quaternion.identity);
+				instantiatedDeleteX = Instantiate(deleteX, deleteXPos, Quaternion.identity);
 				instantiatedDeleteX.transform.parent = instantiatedTextBackground.transform;
 				instantiatedDeleteX.GetComponent<DeleteXTouchHandler>().ListIndex = patternCount;
 				// Only the first active row sends the transform message.
@@ -268,7 +268,7 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 					float tempGreen = PlayerPrefs.GetFloat("savedPattern" + i + "LED" + j + "Green");
 					float tempBlue = PlayerPrefs.GetFloat("savedPattern" + i + "LED" + j + "Blue");
 					// LED dots sit 0.58 below their name text.
-					subCList.Add((GameObject)Instantiate(led, new Vector3(-10f, 3.474083f - 1.2f * patternCount, 0), Quaternion.identity));
+					subCList.Add(Instantiate(led, new Vector3(-10f, 3.474083f - 1.2f * patternCount, 0), Quaternion.identity));
 					subCList[j].GetComponent<SpriteRenderer>().color = new Color(tempRed, tempGreen, tempBlue);
 					subCList[j].transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(tempRed, tempGreen, tempBlue);
 					subCList[j].tag = "Active";
@@ -310,7 +310,7 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 		}
 
 		if(!activePatternInList) {
-			instantiatedNoSavedPatternsText = (GameObject)Instantiate(noSavedPatternsText, new Vector3(-10f, 0, 0), Quaternion.identity);
+			instantiatedNoSavedPatternsText = Instantiate(noSavedPatternsText, new Vector3(-10f, 0, 0), Quaternion.identity);
 			instantiatedNoSavedPatternsText.GetComponent<CustomLEDController>().SetTargetX(0f, 10f);
 		}
 		screenInstantiated = true;
@@ -510,7 +510,7 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 		patternCount -= 1;
 		// Shows the empty message once the last visible row is gone.
 		if(patternCount == 0) {
-			instantiatedNoSavedPatternsText = (GameObject)Instantiate(noSavedPatternsText, new Vector3(-10f, 0, 0), Quaternion.identity);
+			instantiatedNoSavedPatternsText = Instantiate(noSavedPatternsText, new Vector3(-10f, 0, 0), Quaternion.identity);
 			instantiatedNoSavedPatternsText.GetComponent<CustomLEDController>().SetTargetX(0f, 10f);
 		}
 		// firstInList and lastElementInList must skip the "Deactive" row before bounds checks run

@@ -50,7 +50,7 @@ public class ScanButtonTouchHandler : MonoBehaviour {
 		if (hit1 != null && hit1.gameObject == gameObject && instantiatedPressedScanButton == null){
 			
 			// Placed 0.1 units nearer on z so the pressed image draws in front of the idle button.
-			instantiatedPressedScanButton = Instantiate(pressedScanButton, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity) as GameObject;
+			instantiatedPressedScanButton = Instantiate(pressedScanButton, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity);
 			
 		}
 		

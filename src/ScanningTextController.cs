@@ -43,9 +43,9 @@ public class ScanningTextController : MonoBehaviour {
 	{
 		// The three dots share x and y and are stacked 0.1 apart on z so their draw order stays
 		// fixed while they slide.
-		instantiatedRedEllipsis = Instantiate (redEllipsis, new Vector3 (0.78f, -0.08f, 1f), Quaternion.identity) as GameObject;
-		instantiatedGreenEllipsis = Instantiate (greenEllipsis, new Vector3 (.78f, -0.08f, 1.1f), Quaternion.identity) as GameObject;
-		instantiatedBlueEllipsis = Instantiate (blueEllipsis, new Vector3 (.78f, -0.08f, 1.2f), Quaternion.identity) as GameObject;
+		instantiatedRedEllipsis = Instantiate (redEllipsis, new Vector3 (0.78f, -0.08f, 1f), Quaternion.identity);
+		instantiatedGreenEllipsis = Instantiate (greenEllipsis, new Vector3 (.78f, -0.08f, 1.1f), Quaternion.identity);
+		instantiatedBlueEllipsis = Instantiate (blueEllipsis, new Vector3 (.78f, -0.08f, 1.2f), Quaternion.identity);
 
 		// set the target x locations
 		instantiatedRedEllipsis.GetComponent<EllipsisDotController> ().SetTargetFadeAndSlide (0.9f, -0.08f);

@@ -268,14 +268,14 @@ public class SchedulerScreenHandler : MonoBehaviour {
 		}
 
 		//If the start time has more than three digits, display the hour
-		if ((int)(timeOfStartTime / 1000) != 0) {
-			startTime += (int)(timeOfStartTime / 1000);
+		if ((timeOfStartTime / 1000) != 0) {
+			startTime += (timeOfStartTime / 1000);
 		}
 		// The minute digits are always printed separately, keeping a leading zero, e.g. 1205 shows
 		// as 12:05.
-		startTime += (int)(timeOfStartTime % 1000 / 100) + ":";
-		startTime += (int)((timeOfStartTime % 100 )/ 10);
-		startTime += (int)(timeOfStartTime % 10) + amOrpm;
+		startTime += (timeOfStartTime % 1000 / 100) + ":";
+		startTime += ((timeOfStartTime % 100 )/ 10);
+		startTime += (timeOfStartTime % 10) + amOrpm;
 
 		//***************************************************************************************************************************
 		//END TIME
@@ -293,12 +293,12 @@ public class SchedulerScreenHandler : MonoBehaviour {
 		}
 
 		//If the end time has more than three digits, display the hour
-		if ((int)(timeOfEndTime / 1000) != 0) {
-			endTime += (int)(timeOfEndTime / 1000);
+		if ((timeOfEndTime / 1000) != 0) {
+			endTime += (timeOfEndTime / 1000);
 		}
-		endTime += (int)(timeOfEndTime % 1000 / 100) + ":";
-		endTime += (int)((timeOfEndTime % 100 )/ 10);
-		endTime += (int)(timeOfEndTime % 10) + amOrpm;
+		endTime += (timeOfEndTime % 1000 / 100) + ":";
+		endTime += ((timeOfEndTime % 100 )/ 10);
+		endTime += (timeOfEndTime % 10) + amOrpm;
 
 		return startTime + " - " + endTime;
 	}

@@ -90,7 +90,7 @@ public class SettingsButtonTouchHandler : MonoBehaviour {
 			// Banners are found by their clone names and reused when present, so repeated taps
 			// never stack duplicates.
 			if (GameObject.Find ("Number Of Lights Banner(Clone)") == null) {
-				numberOfLights = Instantiate (numberOfLightsBanner, new Vector3(10, Camera.main.ViewportToWorldPoint (new Vector3 (0, .9f, 0)).y, -20), Quaternion.identity) as GameObject;
+				numberOfLights = Instantiate (numberOfLightsBanner, new Vector3(10, Camera.main.ViewportToWorldPoint (new Vector3 (0, .9f, 0)).y, -20), Quaternion.identity);
 				// No banners showing (they also leave on a banner tap or a tap elsewhere), so this
 				// tap brings them in.
 				moveIn = true;
@@ -99,25 +99,25 @@ public class SettingsButtonTouchHandler : MonoBehaviour {
 			}
 			GameObject timer;
 			if (GameObject.Find ("Timer Banner(Clone)") == null) {
-				timer = Instantiate (timerBanner, new Vector3(15, Camera.main.ViewportToWorldPoint (new Vector3 (0, .845f, 0)).y, -20), Quaternion.identity) as GameObject;
+				timer = Instantiate (timerBanner, new Vector3(15, Camera.main.ViewportToWorldPoint (new Vector3 (0, .845f, 0)).y, -20), Quaternion.identity);
 			} else {
 				timer = GameObject.Find ("Timer Banner(Clone)");
 			}
 			GameObject savedPatterns;
 			if (GameObject.Find ("Saved Patterns Banner(Clone)") == null) {
-				savedPatterns = Instantiate (savedPatternsBanner, new Vector3(20, Camera.main.ViewportToWorldPoint (new Vector3 (0, .79f, 0)).y, -20), Quaternion.identity) as GameObject;
+				savedPatterns = Instantiate (savedPatternsBanner, new Vector3(20, Camera.main.ViewportToWorldPoint (new Vector3 (0, .79f, 0)).y, -20), Quaternion.identity);
 			} else {
 				savedPatterns = GameObject.Find ("Saved Patterns Banner(Clone)");
 			}
 			GameObject lightsOff;
 			if (GameObject.Find ("Lights Off Banner(Clone)") == null) {
-				lightsOff = Instantiate (lightsOffBanner, new Vector3(25, Camera.main.ViewportToWorldPoint (new Vector3 (0, .735f, 0)).y, -20), Quaternion.identity) as GameObject;
+				lightsOff = Instantiate (lightsOffBanner, new Vector3(25, Camera.main.ViewportToWorldPoint (new Vector3 (0, .735f, 0)).y, -20), Quaternion.identity);
 			} else {
 				lightsOff = GameObject.Find ("Lights Off Banner(Clone)");
 			}
 			GameObject advancedBannerInstantiation;
 			if (GameObject.Find ("Advanced Settings Banner(Clone)") == null) {
-				advancedBannerInstantiation = Instantiate (advancedBanner, new Vector3(30, Camera.main.ViewportToWorldPoint (new Vector3 (0, .68f, 0)).y, -20), Quaternion.identity) as GameObject;
+				advancedBannerInstantiation = Instantiate (advancedBanner, new Vector3(30, Camera.main.ViewportToWorldPoint (new Vector3 (0, .68f, 0)).y, -20), Quaternion.identity);
 			} else {
 				advancedBannerInstantiation = GameObject.Find ("Advanced Settings Banner(Clone)");
 			}

@@ -93,12 +93,12 @@ public class SlideAndDestroy : MonoBehaviour {
 	//instantiate the next GameObject
 	private void InstantiateNextGameObject() {
 		if (nextGameObject != null) {
-			GameObject next = (GameObject)Instantiate (nextGameObject, new Vector3 (-10, 0, 0), Quaternion.identity);
+			GameObject next = Instantiate (nextGameObject, new Vector3 (-10, 0, 0), Quaternion.identity);
 			next.GetComponent<SlideAndDestroy> ().SetTargetX (nextTargetX);
 		}
 		switch (name) {
 		case "Tutorial 1 Slide(Clone)":
-			GameObject temp1 = (GameObject)Instantiate (publicGameObjectHolder.GetTutorialSlide2 (), new Vector3 (-10, 0, 0), Quaternion.identity);
+			GameObject temp1 = Instantiate (publicGameObjectHolder.GetTutorialSlide2 (), new Vector3 (-10, 0, 0), Quaternion.identity);
 			temp1.GetComponent<SlideAndDestroy> ().SetTargetX (0f);
 			break;
 		case "Tutorial Slide Two(Clone)":
@@ -106,7 +106,7 @@ public class SlideAndDestroy : MonoBehaviour {
 			// nothing follows it.
 			if (backButtonHit) {
 				backButtonHit = false;
-				temp1 = (GameObject)Instantiate (publicGameObjectHolder.GetTutorialSlide1 (), new Vector3 (-10, 0, 0), Quaternion.identity);
+				temp1 = Instantiate (publicGameObjectHolder.GetTutorialSlide1 (), new Vector3 (-10, 0, 0), Quaternion.identity);
 				temp1.GetComponent<SlideAndDestroy> ().SetTargetX (0f);
 			}
 			break;
@@ -118,7 +118,7 @@ public class SlideAndDestroy : MonoBehaviour {
 			GameObject.Find("Window Shade(Clone)").GetComponent<WindowShadeController> ().Lighten ();
 			break;
 		case "Retry Wifi Name and Password Slide(Clone)":
-			temp1 = (GameObject)Instantiate (wifiAndPasswordSlide,
+			temp1 = Instantiate (wifiAndPasswordSlide,
 				new Vector3 (-10f, 0f, -1f), Quaternion.identity);
 				temp1.GetComponent<SlideAndDestroy> ().SetTargetX (0);
 			break;

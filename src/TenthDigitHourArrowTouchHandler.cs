@@ -124,13 +124,11 @@ public class TenthDigitHourArrowTouchHandler : MonoBehaviour
 			{
 				// A null result from the next-number lookup makes Instantiate throw, which happens
 				// when the current digit matches no case.
-				newNumber = Instantiate (GetNextIncreasingNumber (), currentNumber.transform.position, Quaternion.identity)
-					as GameObject;
+				newNumber = Instantiate (GetNextIncreasingNumber (), currentNumber.transform.position, Quaternion.identity);
 			} 
 			else 
 			{
-				newNumber = Instantiate (GetNextDecreasingNumber (), currentNumber.transform.position, Quaternion.identity)
-					as GameObject;
+				newNumber = Instantiate (GetNextDecreasingNumber (), currentNumber.transform.position, Quaternion.identity);
 			}
 			newNumber.layer = currentNumber.layer;
 			newNumber.transform.parent = currentNumber.transform.parent;
@@ -248,8 +246,7 @@ public class TenthDigitHourArrowTouchHandler : MonoBehaviour
 	/// </summary>
 	public void ChangeToOne()
 	{
-		GameObject newNumber = Instantiate (GetNextDecreasingNumber (), currentNumber.transform.position, Quaternion.identity)
-			as GameObject;
+		GameObject newNumber = Instantiate (GetNextDecreasingNumber (), currentNumber.transform.position, Quaternion.identity);
 		newNumber.layer = currentNumber.layer;
 		newNumber.transform.parent = currentNumber.transform.parent;
 		currentNumber.GetComponent<NumberFloater> ().FloatAway (); 

@@ -110,15 +110,13 @@ public class TenthSecondArrowTouchHandler : MonoBehaviour
 			GameObject newNumber;
 			if (name == "Speed Arrows Up") 
 			{
-				newNumber = Instantiate (GetNextIncreasingNumber (), currentNumber.transform.position, Quaternion.identity)
-					as GameObject;
+				newNumber = Instantiate (GetNextIncreasingNumber (), currentNumber.transform.position, Quaternion.identity);
 			} 
 			else 
 			{
 				// A digit outside 0 to 5 makes the lookup return null, and Instantiate then
 				// throws.
-				newNumber = Instantiate (GetNextDecreasingNumber (), currentNumber.transform.position, Quaternion.identity)
-					as GameObject;
+				newNumber = Instantiate (GetNextDecreasingNumber (), currentNumber.transform.position, Quaternion.identity);
 			}
 			newNumber.layer = currentNumber.layer;
 			newNumber.transform.parent = currentNumber.transform.parent;

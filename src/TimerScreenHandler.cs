@@ -145,7 +145,7 @@ public class TimerScreenHandler : MonoBehaviour {
         {
 			// Reads back the UTC start time written by ShowCurrentTimer as the string form of
 			// DateTime.ToBinary; Convert.ToInt64 throws if the key is missing or not numeric.
-			tempDate = global::System.Convert.ToInt64(PlayerPrefs.GetString("Timer Started Time"));
+			tempDate = System.Convert.ToInt64(PlayerPrefs.GetString("Timer Started Time"));
 			timerStartedTime = System.DateTime.FromBinary(tempDate);
 
 
@@ -355,7 +355,7 @@ public class TimerScreenHandler : MonoBehaviour {
     {
         timerInstantiated = true;
 
-        tempDate = System.Convert.ToInt64(storedTimestamp);
+        tempDate = storedTimestamp;
 		timerStartedTime = System.DateTime.FromBinary(tempDate);
 
 

@@ -36,7 +36,7 @@ public class VerticalLEDSlider : MonoBehaviour {
                 // Moves the screen instantiator, not this object, to this LED's x and the target
                 // y.
                 alternateCustomScreenInstantiator.transform.position = new Vector3(transform.position.x, targetY, transform.position.z);
-                instantiatedPointLight = Instantiate(pointLight, new Vector3(transform.position.x, transform.position.y, -0.1f), Quaternion.identity) as GameObject;
+                instantiatedPointLight = Instantiate(pointLight, new Vector3(transform.position.x, transform.position.y, -0.1f), Quaternion.identity);
                 instantiatedPointLight.transform.parent = transform;
                 instantiatedPointLight.GetComponent<Light>().color = new Color(calculateColor.GetRedColorValue(), calculateColor.GetGreenColorValue(), calculateColor.GetBlueColorValue());
                 // Culling mask covers this LED's layer plus bit 0 (Default) from the increment,

@@ -184,7 +184,7 @@ public class WifiConnector : MonoBehaviour {
 		if(connectionSucceeded == false && failedScreenInstantiated == false) {
 			// Locking stops later retries once the timeout screen is shown.
 			lockConnect = true;
-			instantiatedIncorrectInfo = Instantiate(connectionFailedSlide, new Vector3(-10,0), Quaternion.identity) as GameObject;
+			instantiatedIncorrectInfo = Instantiate(connectionFailedSlide, new Vector3(-10,0), Quaternion.identity);
 			instantiatedIncorrectInfo.GetComponent<CustomLEDController>().SetTargetX(0f,10f);
 		}
 	}
@@ -199,7 +199,7 @@ public class WifiConnector : MonoBehaviour {
 		if(connectionSucceeded == false && failedScreenInstantiated == false) {
 			failedScreenInstantiated = true;
 			lockConnect = true;
-			instantiatedConnectionFailedSlide = Instantiate(connectionFailedSlide, new Vector3(-10,1), Quaternion.identity) as GameObject;
+			instantiatedConnectionFailedSlide = Instantiate(connectionFailedSlide, new Vector3(-10,1), Quaternion.identity);
 			instantiatedConnectionFailedSlide.GetComponent<CustomLEDController>().SetTargetX(0f,10f);
 		}
 	}
