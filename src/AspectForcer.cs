@@ -16,8 +16,6 @@ public class AspectForcer : MonoBehaviour {
 		float hr = 1f;
 		float x = 0;
 		float y = 0;
-		float rx = 0;
-		float ry = 0;
 		// hr is the needed height share, e.g. 1080x1920 gives 1920/1920 = 1, no bars.
 		hr = targetRatioWidth / height;
 		// Above 1 the screen is too short, so the width is narrowed and centred instead, at full
@@ -26,15 +24,13 @@ public class AspectForcer : MonoBehaviour {
 		{
 			float targetRatioHeight = height * (targetAspectWidth / targetAspectHeight);
 			wr = targetRatioHeight / width;
-			rx = (1f - wr) / 2f;
-		    x = rx;
+			x = (1f - wr) / 2f;
 			hr = 1f;
 		}
 		else
 		{
 			// Otherwise bars go top and bottom, centred; e.g. 1080x2400 gives height 0.8, y 0.1.
-			ry = (1f - hr) / 2f;
-			y = ry;
+			y = (1f - hr) / 2f;
 		}
 		Rect newCameraRect = new Rect();
 		newCameraRect.x = x;

@@ -54,9 +54,9 @@ public class BrightnessSliderTouchHandler : MonoBehaviour {
 
       // Both branches add 2.5, shifting -2.5..2.5 to 0..5; e.g. x = 1 gives 3.5, so 0.7.
       if(newDotXPosition >= 0) {
-        newDotXPosition = newDotXPosition + 2.5f;
+        newDotXPosition = newDotXPosition + maxX;
       } else {
-        newDotXPosition = 2.5f + newDotXPosition;
+        newDotXPosition = maxX + newDotXPosition;
       }
       sliderPercentage = (newDotXPosition / 5f);
 

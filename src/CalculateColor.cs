@@ -139,58 +139,57 @@ public class CalculateColor : MonoBehaviour {
 
     /// <summary>
     /// Maps an angle in degrees to a colour in fixed 60-degree bands. Any angle of 360 or more, and
-    /// any negative angle below 0, matches no band and returns black. Note that the Color
-    /// constructor takes (r, g, b), so the local "blue" fills the green channel.
+    /// any negative angle below 0, matches no band and returns black.
     /// </summary>
     public Color CalculateColorFromAngle(float angle)
     {
-        float angleListNum = 60f;
-        float angleListNum2 = (2 * angleListNum);
-        float angleListNum3 = (3 * angleListNum);
-        float angleListNum4 = (4 * angleListNum);
-        float angleListNum5 = (5 * angleListNum);
+        float bandWidth = 60f;
+        float twoBands = (2 * bandWidth);
+        float threeBands = (3 * bandWidth);
+        float fourBands = (4 * bandWidth);
+        float fiveBands = (5 * bandWidth);
 
-        float red = 0, blue = 0, green = 0;
+        float red = 0, green = 0, blue = 0;
 
-        if (angle < angleListNum)
+        if (angle < bandWidth)
         {
             red = 1f;
-            blue = angle / angleListNum;
-            green = 0;
+            green = angle / bandWidth;
+            blue = 0;
         }
-        else if (angle < angleListNum2)
+        else if (angle < twoBands)
         {
-            red = 1f - (angle - angleListNum) / angleListNum;
-            blue = 1f;
-            green = 0;
+            red = 1f - (angle - bandWidth) / bandWidth;
+            green = 1f;
+            blue = 0;
         }
-        else if (angle < angleListNum3)
+        else if (angle < threeBands)
         {
             red = 0;
-            blue = 1f;
-            green = (angle - angleListNum2) / angleListNum;
+            green = 1f;
+            blue = (angle - twoBands) / bandWidth;
         }
 
-        else if (angle < angleListNum4)
+        else if (angle < fourBands)
         {
             red = 0;
-            blue = 1f - (angle - angleListNum3) / angleListNum;
-            green = 1f;
+            green = 1f - (angle - threeBands) / bandWidth;
+            blue = 1f;
         }
-        else if (angle < angleListNum5)
+        else if (angle < fiveBands)
         {
-            red = (angle - angleListNum4) / angleListNum;
-            blue = 0;
-            green = 1f;
+            red = (angle - fourBands) / bandWidth;
+            green = 0;
+            blue = 1f;
         }
         else if (angle < 360)
         {
             red = 1f;
-            blue = 0;
-            green = 1f - (angle - angleListNum5) / angleListNum;
+            green = 0;
+            blue = 1f - (angle - fiveBands) / bandWidth;
         }
 
-        return new Color(red, blue, green);
+        return new Color(red, green, blue);
     }
 
     /// <summary>

@@ -64,9 +64,8 @@ public class CancelTimerButtonTouchHandler : MonoBehaviour {
 		if (hit3 != null && hit3.gameObject == gameObject && touched) {
 			touched = false;
 			spriteRenderer.color = new Color (oldColor.r, oldColor.g, oldColor.b, 1);
-			string tcpMessage = "cancel timer" ;
 			if (!GameObject.Find ("Debug Checker").GetComponent<DebugChecker> ().DebugMode) {
-				tcpSender.Connect (tcpMessage);
+				tcpSender.Connect ("cancel timer");
 			}
 
 			// The local timer is removed right away, without waiting for the controller's reply.

@@ -72,7 +72,7 @@ public class ChandeWifiUDP : MonoBehaviour {
 		UdpClient client = new UdpClient();
 		// Broadcasts the hello three times, one second apart, stopping early once a listener sets
 		// done.
-		IPEndPoint endPointToSend = new IPEndPoint(IPAddress.Parse("255.255.255.255"),41972);
+		IPEndPoint endPointToSend = new IPEndPoint(IPAddress.Parse("255.255.255.255"),port);
 		try {
 			byte[] sendBytes = Encoding.UTF8.GetBytes("Sample Controller Hello");
 			for(int i = 0;i < 3; i++) {

@@ -71,7 +71,7 @@ public class ChangeWifiTCP : MonoBehaviour {
 	void Update() {
 		if(responseData != null) {
 			Debug.Log("responseData = " + responseData);
-			// Timestamp replies have four '&'-separated fields: "timestamp", red, green, time.
+			// Timestamp replies have four '&'-separated fields: "timestamp", hour, minutes, time.
 			string[] splitMessage = responseData.Split('&');
 			responseReceived = false;
 			connectionProgram = false;
@@ -92,13 +92,13 @@ public class ChangeWifiTCP : MonoBehaviour {
 			} else if(splitMessage.Length == 4 && splitMessage[0] == "timestamp") {
 				responseData = null;
 				Debug.Log("Received Timestamp");
-				int red, green, blue;
+				int hour, minutes;
 				// A field that fails to parse leaves its value 0.
-				int.TryParse(splitMessage[1], out red);
-				int.TryParse(splitMessage[2], out green);
+				int.TryParse(splitMessage[1], out hour);
+				int.TryParse(splitMessage[2], out minutes);
 				long time;
 				long.TryParse(splitMessage[3], out time);
-				timerScreenHandler.InstantiateTimerSetScreen(red, green-1, time);
+				timerScreenHandler.InstantiateTimerSetScreen(hour, minutes-1, time);
 			} else if(responseData == "wifi good") {
 				responseData = null;
 				Debug.Log("wifi good Recieved");

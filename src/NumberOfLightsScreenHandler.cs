@@ -74,13 +74,13 @@ public class NumberOfLightsScreenHandler : MonoBehaviour
         // Instantiate the Home Screen.
         else if (!PlayerPrefs.HasKey("ResetSequence"))
         {
-            GameObject gameObject;
+            GameObject menuButtonCopy;
             
             // The menu icon and settings button are reused when one is already in the scene, so
             // going back to this screen does not make duplicates.
             if (GameObject.Find("Slide Menu Icon(Clone)") == null)
             {
-                gameObject = Instantiate(slideMenuIcon, 
+                menuButtonCopy = Instantiate(slideMenuIcon, 
                     new Vector3
                     (-10f, 
                         Camera.main.ViewportToWorldPoint(new Vector3(0, .95f, 0)).y, 
@@ -89,16 +89,16 @@ public class NumberOfLightsScreenHandler : MonoBehaviour
             }
             else
             {
-                gameObject = GameObject.Find("Slide Menu Icon(Clone)");
+                menuButtonCopy = GameObject.Find("Slide Menu Icon(Clone)");
             }
 
-            gameObject.GetComponent<CustomLEDController>().SetTargetX
+            menuButtonCopy.GetComponent<CustomLEDController>().SetTargetX
                 (Camera.main.ViewportToWorldPoint(new Vector3(.05f, 0f, 0f)).x, 
                     10f);
             
             if (GameObject.Find("Settings Button(Clone)") == null)
             {
-                gameObject = Instantiate(settingsMenuButton, 
+                menuButtonCopy = Instantiate(settingsMenuButton, 
                     new Vector3
                     (10f, 
                         Camera.main.ViewportToWorldPoint(new Vector3(0, .96f, 0)).y,
@@ -107,10 +107,10 @@ public class NumberOfLightsScreenHandler : MonoBehaviour
             }
             else
             {
-                gameObject = GameObject.Find("Settings Button(Clone)");
+                menuButtonCopy = GameObject.Find("Settings Button(Clone)");
             }
 
-            gameObject.GetComponent<CustomLEDController>().SetTargetX
+            menuButtonCopy.GetComponent<CustomLEDController>().SetTargetX
                 (Camera.main.ViewportToWorldPoint(new Vector3(.95f, 0f, 0f)).x, 
                     10f);
             GameObject.Find("Screen Instantiator").GetComponent<HomeScreenInstantiator>()

@@ -236,8 +236,8 @@ public class PersonalTouchHandler : MonoBehaviour {
             GameObject sad = Instantiate(ssmiley, new Vector3(-10f, -0.33f), Quaternion.identity);
             sad.GetComponent<CustomLEDController>().SetTargetX(0f, 10f);
 
-            GameObject temp00 = Instantiate(navailable, new Vector3(-10f, 2.5f), Quaternion.identity);
-            temp00.GetComponent<CustomLEDController>().SetTargetX(0f, 10f);
+            GameObject noUpdateAvailable = Instantiate(navailable, new Vector3(-10f, 2.5f), Quaternion.identity);
+            noUpdateAvailable.GetComponent<CustomLEDController>().SetTargetX(0f, 10f);
         } else {
             GameObject happy = Instantiate(hsmiley, new Vector3(-10f, -0.33f), Quaternion.identity);
             happy.GetComponent<CustomLEDController>().SetTargetX(0f, 10f);

@@ -265,7 +265,7 @@ public class SaveTimerButtonHandler : MonoBehaviour {
 	/// Days are 0 for Sunday through 6 for Saturday, joined by commas in week order. Passing false
 	/// gives the next-day list, but every shown caller passes true.
 	/// </summary>
-	private string GetRepeatDaysString(bool startTime) {
+	private string GetRepeatDaysString(bool startDays) {
 		string repeatDays = string.Empty;
 		string endDays = string.Empty;
 		bool comma = false;
@@ -335,7 +335,7 @@ public class SaveTimerButtonHandler : MonoBehaviour {
 				comma = true;
 			}
 		}
-		if (startTime) {
+		if (startDays) {
 			return repeatDays;
 		} else {
 			return endDays;

@@ -138,15 +138,15 @@ public class SavedPatternsScreenHandler : MonoBehaviour {
 	}
 
 	private void ResetFirstAndLastObject() {
-		bool checkedPar = false;
+		bool firstFound = false;
 		firstInList = null;
 		foreach(List<GameObject> list in patternList) {
 			if(list != null) {
 				foreach(GameObject go in list) {
 					// Only rows whose first child is the cloned border line count as row anchors.
 					// Throws if a tagged object has no children.
-					if(!checkedPar && go != null && go.tag == "Active" && go.transform.GetChild(0) != null && go.transform.GetChild(0).name == "Border Line 1(Clone)") {
-						checkedPar = true;
+					if(!firstFound && go != null && go.tag == "Active" && go.transform.GetChild(0) != null && go.transform.GetChild(0).name == "Border Line 1(Clone)") {
+						firstFound = true;
 						firstInList = go;
 						lastElementInList = go;
 					}

@@ -235,7 +235,7 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
                     // first becomes 1, giving 19.
                     if(hourNumber.name == "Speed Numbers 2(Clone)")
                     {
-                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().ChangeToOne();
+                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().StepDown();
                     }
                     return nine;
                 case "Speed Numbers 1(Clone)":
@@ -277,7 +277,7 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
                     // digit down too, so 10 becomes 09.
                     if(hourNumber.name == "Speed Numbers 1(Clone)")
                     {
-                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().ChangeToOne();
+                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().StepDown();
                     }
                     return nine;
                 case "Speed Numbers 1(Clone)":
@@ -341,7 +341,7 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
                     // if our minute numbers are not 00
                     if(hourNumber.name == "Speed Numbers 2(Clone)" && (tenthMinArrow.GetComponent<TenthSecondArrowTouchHandler>().CurrentNumber.name != "Speed Numbers 0(Clone)" || singleMinArrow.GetComponent<SingleSecondArrowTouchHandler>().CurrentNumber.name != "Speed Numbers 0(Clone)"))
                     {
-                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().ChangeToOne();
+                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().StepDown();
                     }
 
                     return four;
@@ -349,7 +349,7 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
                     // Stepping 24 to 25 is never valid, so the result becomes 15.
                     if(hourNumber.name == "Speed Numbers 2(Clone)")
                     {
-                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().ChangeToOne();
+                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().StepDown();
                     }
                     return five;
                 case "Speed Numbers 5(Clone)":
@@ -385,7 +385,7 @@ public class SingleDigitArrowTouchHandler : MonoBehaviour
                     // 12-hour clock goes on to 01.
                     if(hourNumber.name == "Speed Numbers 1(Clone)")
                     {
-                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().ChangeToOne();
+                        hourArrow.GetComponent<TenthDigitHourArrowTouchHandler>().StepDown();
                         return one;
                     }
                     return three;

@@ -142,11 +142,11 @@ public class TCPSender : MonoBehaviour {
 					responseData = null;
 					Debug.Log ("Received Timestamp");
 					int hour;
-					// A field that fails to parse becomes 0; index is passed on 1-based minus one,
+					// A field that fails to parse becomes 0; minutes is passed on minus one,
 					// e.g. 2 becomes 1.
 					Int32.TryParse (responseValues [1], out hour);
-					int index;
-					Int32.TryParse (responseValues [2], out index);
+					int minutes;
+					Int32.TryParse (responseValues [2], out minutes);
 					long timestamp;
 					Int64.TryParse (responseValues [3], out timestamp);
 					// The phone keeps the countdown the controller holds, even one it did not set
@@ -154,9 +154,9 @@ public class TCPSender : MonoBehaviour {
 					PlayerPrefs.SetString ("Timer Set", "true");
 					PlayerPrefs.SetString ("Timer Started Time", responseValues [3]);
 					PlayerPrefs.SetInt ("hours", hour);
-					PlayerPrefs.SetInt ("minutes", index - 1);
+					PlayerPrefs.SetInt ("minutes", minutes - 1);
 					PlayerPrefs.SetInt ("seconds", 59);
-					timerScreenHandler.InstantiateTimerSetScreen (hour, index - 1, timestamp);
+					timerScreenHandler.InstantiateTimerSetScreen (hour, minutes - 1, timestamp);
 				}
 			}
 

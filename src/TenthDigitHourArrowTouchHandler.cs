@@ -241,10 +241,9 @@ public class TenthDigitHourArrowTouchHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Public; it applies one downward step in the same way as a press. The name does not limit the
-	/// result to one.
+	/// Public; it applies one downward step in the same way as a press.
 	/// </summary>
-	public void ChangeToOne()
+	public void StepDown()
 	{
 		GameObject newNumber = Instantiate (GetNextDecreasingNumber (), currentNumber.transform.position, Quaternion.identity);
 		newNumber.layer = currentNumber.layer;

@@ -258,7 +258,7 @@ public class WifiConnector : MonoBehaviour {
 		if(done == false) {
 			nameOrPasswordWrong = false;
 			UdpClient client = new UdpClient();
-			IPEndPoint endPointToSend = new IPEndPoint(IPAddress.Parse("255.255.255.255"),broadcastPort);
+			IPEndPoint endPointToSend = new IPEndPoint(IPAddress.Parse(broadcastIP),broadcastPort);
 			try { 
 				for(int i = 0;i < 5; i++) {
 					byte[] sendBytes = Encoding.UTF8.GetBytes("Kill Thread");
