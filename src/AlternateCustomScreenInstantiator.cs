@@ -584,17 +584,7 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
 
     public void ChangeCustomTextLayer()
     {
-        foreach (GameObject led in ledList)
-        {
-            // Each LED light sees only its own layer. For example, LED 7 gets 256 << 2 = 1024,
-            // which is layer 10. This resets any extra bit added earlier. An LED still sliding in
-            // has no light yet; VerticalLEDSlider sets its mask when it lands.
-            if (led.GetComponentInChildren<Light>() != null)
-            {
-                led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
-                    << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
-            }
-        }
+        ResetLightCullingMasks();
         if (IsStreakingScreen())
         {
             Debug.Log("Changing Gap Layer");
@@ -789,18 +779,26 @@ public class AlternateCustomScreenInstantiator : MonoBehaviour
         return ledList[i].GetComponentInChildren<Light>().color;
     }
 
-    public void ChangeBackgroundLayer()
+    private void ResetLightCullingMasks()
     {
-        GameObject.Find("Reflective Background").layer = (currentLEDNumber % 5) + 8;
         foreach (GameObject led in ledList)
         {
-            // As in ChangeCustomTextLayer, an LED still sliding in has no light yet.
-            if (led.GetComponentInChildren<Light>() != null)
+            // Each LED light sees only its own layer. For example, LED 7 gets 256 << 2 = 1024,
+            // which is layer 10. This resets any extra bit added earlier. An LED still sliding in
+            // has no light yet; VerticalLEDSlider sets its mask when it lands.
+            Light light = led.GetComponentInChildren<Light>();
+            if (light != null)
             {
-                led.GetComponentInChildren<Light>().cullingMask = 0b0000_0001_0000_0000
+                light.cullingMask = 0b0000_0001_0000_0000
                     << (led.GetComponent<CustomLEDIdentification>().GetLEDNumber() % 5);
             }
         }
+    }
+
+    public void ChangeBackgroundLayer()
+    {
+        GameObject.Find("Reflective Background").layer = (currentLEDNumber % 5) + 8;
+        ResetLightCullingMasks();
 
         ledList[currentLEDNumber].GetComponentInChildren<Light>().cullingMask++; // Also include the reflective background
 
